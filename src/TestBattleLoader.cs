@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Renromex.LiNK;
+using Renromex.LiNK.AuthenticationProviders;
+using Renromex.Framework.Utils;
+
+
+public class TestBattleLoader : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () 
+    {
+        // Loads the profile with no authentication token, then opens the battle scene only if a
+        // player exists.
+        NKDontDestroySingleton<TKProfileService>.getSingleton().Load((AuthenticationProviderToken)null).Then(delegate(TKProfile valid)
+        {
+            if (NKDontDestroySingleton<TKProfileService>.getSingleton().Player == null)
+            {
+                Debug.LogError("Player not found");
+                return;
+            }
+            else
+            {
+                SceneManager.LoadScene("NewBattle-BattlePriest");
+            }
+
+        }, delegate(System.Exception reason)
+        {
+            // A load failure is dropped: nothing is logged and no scene loads.
+            return;
+        });	
+    }
+}
