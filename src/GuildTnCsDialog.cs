@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Secure = Assets.Code.Secure;
+using Secure;
 
 #nullable enable
 

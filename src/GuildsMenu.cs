@@ -1,4 +1,4 @@
-using Assets.Code.Secure;
+using Secure;
 using Renromex.LiNK.DataModels;
 using System;
 using System.Collections.Generic;

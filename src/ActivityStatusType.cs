@@ -1,0 +1,6 @@
+public enum ActivityStatusType
+{
+	None,
+	TowerDefense,
+	HeroicMission,
+}

@@ -1,0 +1,4 @@
+public class AdventureDef
+{
+	public int advId;
+}

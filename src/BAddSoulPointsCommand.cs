@@ -1,0 +1,9 @@
+public class BAddSoulPointsCommand : BBaseCommand
+{
+	public int amount;
+
+	public void Init(int amount)
+	{
+		this.amount = amount;
+	}
+}

@@ -1,0 +1,9 @@
+public enum BBasicActionType
+{
+	Dodge
+}
+
+public class BBasicCommand : BBaseCommand
+{
+	public BBasicActionType op;
+}

@@ -1,0 +1,13 @@
+public class BBonusDamageCommand : BBaseCommand
+{
+	public float amount;
+	public DamageType damageType;
+	public bool isPercent;
+
+	public void Init(float amount, DamageType damageType, bool isPercent)
+	{
+		this.amount = amount;
+		this.damageType = damageType;
+		this.isPercent = isPercent;
+	}
+}

@@ -1,0 +1,4 @@
+public class BCounterDamage
+{
+	public int damage;
+}

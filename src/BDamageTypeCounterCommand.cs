@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+public class BDamageTypeCounterCommand : BBaseCommand
+{
+	public BSkillModel skill;
+	public int minDamage;
+	public int maxDamage;
+	public List<DamageType> conditionDamageTypes;
+	public DamageType damageType;
+
+	public void Init(BSkillModel skill, int minDamage, int maxDamage, List<DamageType> conditionDamageTypes, DamageType damageType)
+	{
+		this.skill = skill;
+		this.minDamage = minDamage;
+		this.maxDamage = maxDamage;
+		this.conditionDamageTypes = conditionDamageTypes;
+		this.damageType = damageType;
+	}
+}

@@ -1,0 +1,13 @@
+public class BDodgeCounterCommand : BBaseCommand
+{
+	public BSkillModel skill;
+	public int minDamage;
+	public int maxDamage;
+
+	public void Init(BSkillModel skill, int minDamage, int maxDamage)
+	{
+		this.skill = skill;
+		this.minDamage = minDamage;
+		this.maxDamage = maxDamage;
+	}
+}

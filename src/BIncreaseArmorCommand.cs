@@ -1,0 +1,9 @@
+public class BIncreaseArmorCommand : BBaseCommand
+{
+	public float amount;
+
+	public void Init(float amount)
+	{
+		this.amount = amount;
+	}
+}

@@ -1,0 +1,11 @@
+public class BIncreaseAttackDamageForTurnsCommand : BBaseCommand
+{
+	public int turns;
+	public float amount;
+
+	public void Init(int turns, float amount)
+	{
+		this.turns = turns;
+		this.amount = amount;
+	}
+}

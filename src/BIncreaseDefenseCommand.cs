@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class BIncreaseDefenseCommand : BBaseCommand
+{
+	public BSkillModel skill;
+	public float amount;
+	public List<SkillCode> skills;
+
+	public void Init(BSkillModel skill, float amount, List<SkillCode> skills)
+	{
+		this.skill = skill;
+		this.amount = amount;
+		this.skills = skills;
+	}
+}

@@ -1,0 +1,9 @@
+public class BIncreaseMaxHealthCommand : BBaseCommand
+{
+	public int amount;
+
+	public void Init(int amount)
+	{
+		this.amount = amount;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class BNewTutorialManager
+{
+	public static void SetNull()
+	{
+		throw new NotImplementedException();
+	}
+}

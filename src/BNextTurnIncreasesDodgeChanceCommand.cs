@@ -1,0 +1,4 @@
+public class BNextTurnIncreasesDodgeChanceCommand : BBaseCommand
+{
+	public float nextTurnIncreasesDodgeChance;
+}

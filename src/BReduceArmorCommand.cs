@@ -1,0 +1,9 @@
+public class BReduceArmorCommand : BBaseCommand
+{
+	public float amount;
+
+	public void Init(float amount)
+	{
+		this.amount = amount;
+	}
+}

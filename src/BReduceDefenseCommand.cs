@@ -1,0 +1,11 @@
+public class BReduceDefenseCommand : BBaseCommand
+{
+	public BSkillModel skill;
+	public float amount;
+
+	public void Init(BSkillModel skill, float amount)
+	{
+		this.skill = skill;
+		this.amount = amount;
+	}
+}

@@ -1,0 +1,4 @@
+public class BReduceNextAttackDamageCommand : BBaseCommand
+{
+	public float reduceNextAttackDamagePercent;
+}

@@ -1,0 +1,9 @@
+public class BReflectDamageWhenAttackedNextCommand : BBaseCommand
+{
+	public float amount;
+
+	public void Init(float amount)
+	{
+		this.amount = amount;
+	}
+}

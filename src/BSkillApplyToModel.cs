@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class BSkillApplyToModel
+{
+	public List<BSkillApplyToUnitModel> unitActions = new List<BSkillApplyToUnitModel>();
+}

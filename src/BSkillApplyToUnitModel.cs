@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class BSkillApplyToUnitModel
+{
+	public BUnitModel unitModel;
+	public List<BBaseCommand> actions = new List<BBaseCommand>();
+}

@@ -1,0 +1,6 @@
+public class BSkillModelStats
+{
+	public float increaseDuration;
+	public float increaseDodgeChance;
+	public float increaseBonusHealthPercent;
+}

@@ -1,0 +1,6 @@
+public class BUnitModelStatsBonusDamage
+{
+	public bool isPercent;
+	public float amount;
+	public DamageType damageType;
+}

@@ -1,0 +1,6 @@
+public class BUnitModelStatsReflect
+{
+	public bool isPercent;
+	public float amount;
+	public DamageType damageType;
+}

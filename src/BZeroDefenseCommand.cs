@@ -1,0 +1,6 @@
+public class BZeroDefenseCommand : BBaseCommand
+{
+	public void Init()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+public class BattleChestData
+{
+	public int keyCost;
+
+	public LootSet RollLoot()
+	{
+		throw new NotImplementedException();
+	}
+}

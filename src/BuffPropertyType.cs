@@ -1,0 +1,7 @@
+public enum BuffPropertyType
+{
+	Health,
+	Damage,
+	ArmorPercent,
+	CritChance,
+}

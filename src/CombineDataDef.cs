@@ -1,0 +1,4 @@
+public class CombineDataDef
+{
+	public int[] levelXP;
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class CreateGuildDialog : Menu
+{
+	public void Open()
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+
+public class DataAsset
+{
+	public static DataAsset Instance
+	{
+		get
+		{
+			throw new NotImplementedException();
+		}
+	}
+
+	public DataDefAsset def;
+}

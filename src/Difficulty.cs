@@ -1,0 +1,6 @@
+public enum Difficulty
+{
+	Normal,
+	Hard,
+	Extreme,
+}

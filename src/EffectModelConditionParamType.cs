@@ -1,0 +1,6 @@
+public enum EffectModelConditionParamType
+{
+	Chance,
+	SelfHPLessThanPercent,
+	TargetHPLessThanPercent,
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class FeatureUnlockedDialog : Menu
+{
+	public void Open()
+	{
+		throw new NotImplementedException();
+	}
+}

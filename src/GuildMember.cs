@@ -1,0 +1,9 @@
+using System;
+
+public class GuildMember
+{
+	public static void SavePlayerInfo()
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,7 @@
+public enum GuildStatus
+{
+	OpenToJoin,
+	ApplyToJoin,
+	Deleted,
+	Disabled,
+}

@@ -1,0 +1,7 @@
+public enum HeroicMissionStatus
+{
+	Unassigned,
+	InProgress,
+	ReadyForCollection,
+	Collected,
+}

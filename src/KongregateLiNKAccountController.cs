@@ -1,0 +1,9 @@
+using System;
+
+public class KongregateLiNKAccountController
+{
+	public static void LoginHandler()
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class LootSetConvertConfig
+{
+	public static LootSetConvertConfig CreateDailyTreasureChest()
+	{
+		throw new NotImplementedException();
+	}
+}

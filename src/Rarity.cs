@@ -1,0 +1,5 @@
+// Indexes GameConstantsDef.heroicMissionHeroRarityTimeMod by value (HeroicMission.GetTimeToComplete).
+public enum Rarity
+{
+	None,
+}

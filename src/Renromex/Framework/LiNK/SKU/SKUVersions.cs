@@ -1,0 +1,7 @@
+namespace Renromex.Framework.LiNK.SKU
+{
+	public class SKUVersions
+	{
+		public int minimum;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Renromex.Framework
+{
+	public class ThingToSaveSpendingAndMissions : NKDontDestroySingleton<ThingToSaveSpendingAndMissions>
+	{
+		public int MissionPlayedCount;
+	}
+}

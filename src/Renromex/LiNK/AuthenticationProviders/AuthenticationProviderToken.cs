@@ -1,0 +1,6 @@
+namespace Renromex.LiNK.AuthenticationProviders
+{
+	public class AuthenticationProviderToken
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Renromex.LiNK.AuthenticationProviders
+{
+	public class GameCenterToken : AuthenticationProviderToken
+	{
+		public string DisplayName;
+		public string Id;
+	}
+}

@@ -1,0 +1,9 @@
+namespace Renromex.LiNK.AuthenticationProviders
+{
+	public class KongToken : AuthenticationProviderToken
+	{
+		public string DisplayName;
+		public string UserID;
+		public string GameAuthToken;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Renromex.LiNK.AuthenticationProviders
+{
+	public class SteamToken : AuthenticationProviderToken
+	{
+		public string SteamID;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Renromex.LiNK.DataModels
+{
+	public class LoginResponseModel
+	{
+		public UserModel user;
+		public SessionModel session;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Renromex.LiNK.DataModels
+{
+	public class RankModel
+	{
+		public int rank;
+		public int total;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Renromex.LiNK.DataModels
+{
+	public class SessionModel
+	{
+		public string sessionID;
+	}
+}

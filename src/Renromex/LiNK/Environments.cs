@@ -1,0 +1,7 @@
+namespace Renromex.LiNK
+{
+	public enum Environments
+	{
+		LIVE
+	}
+}

@@ -1,0 +1,6 @@
+namespace Renromex.LiNK.Errors
+{
+	public class HttpError
+	{
+	}
+}

@@ -1,0 +1,18 @@
+namespace Renromex.LiNK
+{
+	public class LiNKAccount
+	{
+		public string ID { get; private set; }
+		public string DisplayName { get; private set; }
+
+		public BankGetBalancesCall Bank_GetBalances { get; private set; }
+		public BankSetBalancesCall Bank_AddBalances { get; private set; }
+		public BankSetBalancesCall Bank_SetBalances { get; private set; }
+
+		public ScoresGetScoresCall Scores_GetScores { get; private set; }
+		public ScoresSetCall Scores_Set { get; private set; }
+		public ScoresSetAnonCall Scores_Set_Anon { get; private set; }
+		public ScoresGetRanksCall Scores_GetRanks { get; private set; }
+		public ScoresGetRankCall Scores_GetRank { get; private set; }
+	}
+}

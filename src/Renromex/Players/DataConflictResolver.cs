@@ -1,0 +1,6 @@
+namespace Renromex.Players
+{
+	public class DataConflictResolver<TData>
+	{
+	}
+}

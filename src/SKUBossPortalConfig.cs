@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class SKUBossPortalConfig
+{
+	public int MaxAttacks;
+	public int RefreshAttackCost;
+	public float RefreshAttacksTime;
+}

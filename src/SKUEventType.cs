@@ -1,0 +1,12 @@
+public enum SKUEventType
+{
+	AttackTower,
+	Catacombs,
+	Prestige,
+	HeroBattle,
+	WizardsTower,
+	BossPortal,
+	BossPortalGuilds,
+	BossPortalPlayers,
+	DailyRewards,
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class SKUSettings
+{
+	public SKUBossPortalConfig bossPortalConfig;
+	public SKUPvpConfig pvpConfig;
+	public SKUWizardTowerSettings wizardTowerSettings;
+
+	public static SKUSettings Instance { get; private set; }
+
+	public List<SKUEvent> GetEvents(SKUEventType type, bool activeOnly)
+	{
+		throw new NotImplementedException();
+	}
+}

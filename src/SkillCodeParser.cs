@@ -1,0 +1,9 @@
+using System;
+
+public class SkillCodeParser
+{
+	public static SkillCode Parse(string text)
+	{
+		throw new NotImplementedException();
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class SkillScrollFormulaDef
+{
+	public int GetScrollXP(SkillScrollType type)
+	{
+		throw new NotImplementedException();
+	}
+}

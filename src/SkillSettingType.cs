@@ -1,0 +1,7 @@
+public enum SkillSettingType
+{
+	None,
+	X,
+	Y,
+	Z,
+}

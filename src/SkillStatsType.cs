@@ -1,0 +1,7 @@
+public enum SkillStatsType
+{
+	IncAttack,
+	IncDefense,
+	IncHealth,
+	IncDamage,
+}

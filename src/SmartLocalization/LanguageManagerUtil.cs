@@ -1,0 +1,6 @@
+namespace SmartLocalization
+{
+	public class LanguageManagerUtil
+	{
+	}
+}

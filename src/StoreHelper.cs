@@ -1,0 +1,4 @@
+public class StoreHelper
+{
+	public static StoreController storeController;
+}

@@ -1,0 +1,4 @@
+public class TipDef
+{
+	public string TipString;
+}

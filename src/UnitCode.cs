@@ -1,0 +1,10 @@
+public enum UnitCode
+{
+	None,
+	Fighter,
+	Mage,
+	Orc,
+	LesserDemon,
+	DragonMinion,
+	Zombie,
+}

@@ -1,0 +1,6 @@
+public enum UnitType
+{
+	None,
+	Monster,
+	Defense,
+}

@@ -1,0 +1,5 @@
+public class WeaponAsset
+{
+	public WeaponClassType weaponClass;
+	public GearBonusEffects bonusEffects;
+}
