@@ -2,6 +2,6 @@ public class BuildInfoSettings
 {
 	public static BuildInfoSettings Instance { get; } = new BuildInfoSettings();
 
-	public int buildNumber;
-	public string BuildVersion;
+	public int buildNumber = 1;
+	public string BuildVersion = "1.0.0";
 }

@@ -8,7 +8,7 @@ public class SKUSettings
 	public SKUPvpConfig pvpConfig;
 	public SKUWizardTowerSettings wizardTowerSettings;
 
-	public static SKUSettings Instance { get; private set; }
+	public static SKUSettings Instance { get; internal set; }
 
 	public List<SKUEvent> GetEvents(SKUEventType type, bool activeOnly)
 	{

@@ -1,17 +1,8 @@
-using System;
-using Renromex.LiNK;
+using Renromex.Players;
 
 /// <summary>
 /// The LiNK player record of TKProfileService: Data holds the serialized game save.
 /// </summary>
-public class TKProfile
+public class TKProfile : LiNKPlayer<string>
 {
-	public LiNKAccount LiNKAccount { get; private set; }
-	public LiNKAccountController LiNKAccountController { get; private set; }
-	public string Data { get; set; }
-
-	public void Save()
-	{
-		throw new NotImplementedException();
-	}
 }

@@ -67,6 +67,7 @@ public class EngineTests : IDisposable
 	public void InternetConnectivityNoticesBeingOfflineAtLaunchThenPollsEveryFourSeconds()
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;
+		InternetConnectivity.created = false;
 		InternetConnectivity.Create();
 		Assert.NotEqual(DateTime.MaxValue, InternetConnectivity.offlineSince);
 		Assert.False(InternetConnectivity.Online);

@@ -2,22 +2,28 @@ using Renromex.LiNK;
 
 namespace RenroMex.NetStore
 {
+	/// <summary>
+	/// Fetches this SKU's settings document from the online service.
+	/// </summary>
 	public class SkuSettingsHelper
 	{
 		private int appId;
 		private int skuId;
-		private string skuSignature;
 		private Environments environment;
-		private int timeoutSeconds;
 
-		// The only caller passes null for the fifth argument, so its type is unknown.
+		// The only caller passes null for the fifth argument, so its type is unknown. The stand-in service answers at
+		// once, so the signature and the timeout are not used.
 		public SkuSettingsHelper(int appId, int skuId, string skuSignature, Environments environment, object unknown, int timeoutSeconds)
 		{
 			this.appId = appId;
 			this.skuId = skuId;
-			this.skuSignature = skuSignature;
 			this.environment = environment;
-			this.timeoutSeconds = timeoutSeconds;
+		}
+
+		// Throws when the service cannot be reached.
+		public string Load()
+		{
+			return OnlineService.Server.GetSkuSettings(appId, skuId, environment);
 		}
 	}
 }

@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using OnlineService;
+using Renromex.Framework.Utils;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartUpTests : IDisposable
+{
+	private readonly string previousPath = Application.persistentDataPath;
+	private readonly string folder = Path.Combine(Path.GetTempPath(), "start-up-tests-" + Guid.NewGuid().ToString("N"));
+
+	public StartUpTests()
+	{
+		EngineHost.Reset();
+		Application.persistentDataPath = folder;
+	}
+
+	public void Dispose()
+	{
+		TKProfileService.onKong = false;
+		TKProfileService.onNK = false;
+		OnlineAccounts.Error = null;
+		Server.Error = null;
+		Server.SkuSettings.Clear();
+		EngineHost.Reset();
+		Application.persistentDataPath = previousPath;
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
+	}
+
+	private static Main StartUp()
+	{
+		Main main = new GameObject("Main").AddComponent<Main>();
+		EngineHost.Frame(0.02f);
+		main.Initialise();
+		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
+		{
+			EngineHost.Frame(0.02f);
+		}
+		return main;
+	}
+
+	private static TKProfileService Service
+	{
+		get { return NKDontDestroySingleton<TKProfileService>.getSingleton(); }
+	}
+
+	private static string Text(string key)
+	{
+		return Localization.Instance.GetText(key);
+	}
+
+	[Fact]
+	public void DefaultStartUpCompletesThenTheNextRunLoadsTheSavedPlayer()
+	{
+		Main main = StartUp();
+		Assert.True(main.initialiseSucceeded);
+		Assert.Equal("Complete", main.initialiseStage);
+		Assert.Equal(1f, main.initialiseProgress);
+		Assert.Equal("TKMain", main.name);
+		Assert.Null(Service.Player.LiNKAccount);
+		Assert.Equal(Server.GetTime(), TimeUtils.ServerTimeUTC, TimeSpan.FromSeconds(5));
+		Service.Player.Data = "saved by the first run";
+		Service.Player.Save();
+
+		EngineHost.Reset();
+		Assert.True(StartUp().initialiseSucceeded);
+		Assert.Equal("saved by the first run", Service.Player.Data);
+		Assert.Single(Service.GetPlayerSlotsInfo());
+	}
+
+	[Fact]
+	public void StartUpStopsWithTheUpdateTextsBelowTheMinimumVersion()
+	{
+		JObject settings = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "SKUSettings.json")));
+		settings["versions"]["minimum"] = BuildInfoSettings.Instance.buildNumber + 1;
+		Server.SkuSettings[(TKProfileService.APP_ID, TKProfileService.SKU_ID, TKProfileService.ENVIRONMENT)] = settings.ToString();
+
+		Main main = StartUp();
+		Assert.False(main.initialiseSucceeded);
+		Assert.Equal(Text("TitleMenu.UpdateClient.Title"), main.initialiseErrorTitle);
+		Assert.Equal(Text("TitleMenu.UpdateClient.Message"), main.initialiseErrorMessage);
+	}
+
+	[Fact]
+	public void StartUpStopsWhenTheSettingsCannotBeLoaded()
+	{
+		Server.Error = "503 Service Unavailable";
+
+		Main main = StartUp();
+		Assert.False(main.initialiseSucceeded);
+		Assert.Equal("Error", main.initialiseErrorTitle);
+		Assert.Equal("SKU settings couldn't be loaded.\n503 Service Unavailable.", main.initialiseErrorMessage);
+	}
+
+	private static void SignInKongregate()
+	{
+		EngineHost.Reset();
+		KongregateAPIBehaviour.Init();
+		KongregateAPIBehaviour.instance.userId = "kong-7";
+		KongregateAPIBehaviour.instance.username = "Kong Keeper";
+		KongregateAPIBehaviour.instance.gameAuthToken = "kong-auth";
+	}
+
+	[Fact]
+	public void KongregateGuestPlaysLocallyAndASignedInUserGetsAnAccount()
+	{
+		TKProfileService.onKong = true;
+		KongregateAPIBehaviour.Init();
+		KongregateAPIBehaviour.instance.userId = "";
+
+		Assert.True(StartUp().initialiseSucceeded);
+		Assert.Null(Service.Player.LiNKAccount);
+		Assert.NotNull(KongregateAPIBehaviour.instance.onLoginAction);
+
+		SignInKongregate();
+		Assert.True(StartUp().initialiseSucceeded);
+		Assert.Equal("Kong Keeper", Service.Player.LiNKAccount.DisplayName);
+
+		SignInKongregate();
+		OnlineAccounts.Error = "ERR_API_IS_NOT_AVAILABLE";
+		Main main = StartUp();
+		Assert.False(main.initialiseSucceeded);
+		Assert.Equal(Text("TitleMenu.Maintenance.Title"), main.initialiseErrorTitle);
+		Assert.Equal(Text("TitleMenu.Maintenance.Message"), main.initialiseErrorMessage);
+	}
+
+	[Fact]
+	public void WebsiteLoginFollowsThePageCookies()
+	{
+		TKProfileService.onNK = true;
+		Main main = StartUp();
+		Assert.True(main.initialiseSucceeded);
+		Assert.Null(Service.Player.LiNKAccount);
+
+		WebPage.Cookies["loggedin"] = "1";
+		WebPage.Cookies["user"] = "web-42";
+		WebPage.Cookies["name"] = "Web Keeper";
+		WebPage.Cookies["token"] = "web-token";
+		EngineHost.Frame(2.1f);
+		Assert.Equal("Web Keeper", Service.Player.LiNKAccount.DisplayName);
+		Assert.Equal("web-42", TKProfileService.nkUserID);
+
+		WebPage.Cookies.Clear();
+		EngineHost.Frame(2.1f);
+		Assert.Null(main.initialiseSucceeded);
+		for (int frame = 0; frame < 10; frame++)
+		{
+			EngineHost.Frame(0.1f);
+		}
+		Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void SceneLoadHelperLoadsOneSceneAtATime()
+	{
+		new GameObject("Loader").AddComponent<TestTest>().LoadMenus();
+		SceneLoadHelper helper = NKDontDestroySingleton<SceneLoadHelper>.getSingleton();
+		Assert.Null(helper.LoadLevel("MenusScene"));
+		for (int frame = 0; frame < 10; frame++)
+		{
+			EngineHost.Frame(0.1f);
+		}
+		Assert.Equal("MenusScene", helper.loadedLevel);
+		Assert.Equal("MenusScene", SceneManager.GetActiveScene().name);
+		Assert.NotNull(helper.LoadLevel("MenusScene"));
+	}
+
+	[Fact]
+	public void SceneLoadersOpenTheirSceneOnceTheProfileHasLoaded()
+	{
+		new GameObject("Battle").AddComponent<TestBattleLoader>();
+		EngineHost.Frame(0.1f);
+		EngineHost.Frame(0.1f);
+		Assert.Equal("NewBattle-BattlePriest", SceneManager.GetActiveScene().name);
+
+		LiNKSceneLoader loader = new GameObject("Loader").AddComponent<LiNKSceneLoader>();
+		loader.sceneName = "MenusScene";
+		LiNKLoginSceneLoader login = new GameObject("Login").AddComponent<LiNKLoginSceneLoader>();
+		login.sceneName = "TitleScene";
+		EngineHost.Frame(0.1f);
+		EngineHost.Frame(0.1f);
+		Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
+	}
+}
