@@ -2,10 +2,16 @@ using System;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 
+/// <summary>
+/// Saved progress of one adventure: which modes (difficulties) are completed. A mode's chest is
+/// there to win until the mode is completed.
+/// </summary>
 [Serializable]
 public class AdventureData
 {
 	public int adventureID;
+	// Indexed by (int)Difficulty.
+	public bool[] modesCompleted = new bool[3];
 
 	[NonSerialized, XmlIgnore, JsonIgnore]
 	public AdventureDef adventureDef;
@@ -18,16 +24,16 @@ public class AdventureData
 
 	public void ResetModeData()
 	{
-		throw new NotImplementedException();
+		modesCompleted = new bool[3];
 	}
 
 	public bool IsModeCompleted(Difficulty difficulty)
 	{
-		throw new NotImplementedException();
+		return modesCompleted[(int)difficulty];
 	}
 
 	public bool IsChestAvailable(Difficulty difficulty)
 	{
-		throw new NotImplementedException();
+		return !modesCompleted[(int)difficulty];
 	}
 }

@@ -1,10 +1,16 @@
-using System;
+using System.Collections.Generic;
 
+/// <summary>
+/// Sends the game's analytics events to the analytics SDK.
+/// </summary>
 public class AnalyticsManager : Singleton<AnalyticsManager>
 {
 	public enum LootSources
 	{
 		DailyChest,
+		BattleChest,
+		HeroicMission,
+		Shop,
 	}
 
 	public enum VideoRewardType
@@ -14,16 +20,38 @@ public class AnalyticsManager : Singleton<AnalyticsManager>
 
 	public void EnchantItem(string itemName, string itemClass, int level, int enchantLevel, int cost)
 	{
-		throw new NotImplementedException();
+		Log("EnchantItem", new Dictionary<string, string>
+		{
+			{ "item", itemName },
+			{ "class", itemClass },
+			{ "level", level.ToString() },
+			{ "enchantLevel", enchantLevel.ToString() },
+			{ "cost", cost.ToString() },
+		});
 	}
 
 	public void StartExploring(string locCode, Hero hero, string lootType, int missionAreaId)
 	{
-		throw new NotImplementedException();
+		Log("StartExploring", new Dictionary<string, string>
+		{
+			{ "location", locCode },
+			{ "hero", hero.unitCode.ToString() },
+			{ "lootType", lootType },
+			{ "missionArea", missionAreaId.ToString() },
+		});
 	}
 
 	public void EndExploring(int missionAreaId, HeroicLootType lootType)
 	{
-		throw new NotImplementedException();
+		Log("EndExploring", new Dictionary<string, string>
+		{
+			{ "missionArea", missionAreaId.ToString() },
+			{ "lootType", lootType.ToString() },
+		});
+	}
+
+	void Log(string eventName, Dictionary<string, string> parameters)
+	{
+		SA_Singleton<FlurryUnity>.Instance.LogEvent(eventName, parameters);
 	}
 }

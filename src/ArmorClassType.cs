@@ -1,4 +1,7 @@
-// Indexes GlobalAssetsDef.armorTypeSprites by value (Armor.GetClassIcon). No value is named in the scripts yet.
+// Indexes GlobalAssetsDef.armorTypeSprites by value (Armor.GetClassIcon).
 public enum ArmorClassType
 {
+	Cloth,
+	Leather,
+	Plate,
 }

@@ -1,9 +1,7 @@
-using System;
-
 public class ArmorClassTypeParser
 {
 	public static string ToString(ArmorClassType type)
 	{
-		throw new NotImplementedException();
+		return Localization.Instance.GetText("Enum.ArmorClassType." + type);
 	}
 }

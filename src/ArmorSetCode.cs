@@ -1,4 +1,7 @@
 public enum ArmorSetCode
 {
 	None,
+	KnightPlate,
+	MageRobes,
+	RangerLeathers,
 }

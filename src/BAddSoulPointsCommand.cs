@@ -6,4 +6,9 @@ public class BAddSoulPointsCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.initialSoulEnergy += amount;
+	}
 }

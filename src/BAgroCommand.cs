@@ -1,3 +1,7 @@
 public class BAgroCommand : BBaseCommand
 {
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.agroCount++;
+	}
 }

@@ -6,4 +6,9 @@ public class BAutoReviveOnceCommand : BBaseCommand
 	{
 		this.hp = hp;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.autoReviveHP = hp;
+	}
 }

@@ -10,4 +10,9 @@ public class BBonusDamageCommand : BBaseCommand
 		this.damageType = damageType;
 		this.isPercent = isPercent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.bonusDamageList.Add(new BUnitModelStatsBonusDamage { amount = amount, damageType = damageType, isPercent = isPercent });
+	}
 }

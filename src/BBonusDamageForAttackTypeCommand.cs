@@ -10,4 +10,9 @@ public class BBonusDamageForAttackTypeCommand : BBaseCommand
 		this.damageType = damageType;
 		this.isPercent = isPercent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.bonusDamageForAttackType.Add(new BUnitModelStatsBonusDamage { amount = amount, damageType = damageType, isPercent = isPercent });
+	}
 }

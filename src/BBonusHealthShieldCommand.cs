@@ -6,4 +6,9 @@ public class BBonusHealthShieldCommand : BBaseCommand
 	{
 		hpAmount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.bonusHealthShield += hpAmount;
+	}
 }

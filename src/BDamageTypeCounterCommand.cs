@@ -16,4 +16,9 @@ public class BDamageTypeCounterCommand : BBaseCommand
 		this.conditionDamageTypes = conditionDamageTypes;
 		this.damageType = damageType;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.counterDamages.Add(new BCounterDamage { skill = skill, minDamage = minDamage, maxDamage = maxDamage, conditionDamageTypes = conditionDamageTypes, damageType = damageType });
+	}
 }

@@ -6,4 +6,9 @@ public class BDefyDeathCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.defyDeathChance += amount;
+	}
 }

@@ -1,3 +1,7 @@
 public class BDisableHealTargetCommand : BBaseCommand
 {
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.disableHealCount++;
+	}
 }

@@ -1,3 +1,7 @@
 public class BDisableSoulSkillCommand : BBaseCommand
 {
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.disableSoulSkillCount++;
+	}
 }

@@ -10,4 +10,11 @@ public class BDodgeCounterCommand : BBaseCommand
 		this.minDamage = minDamage;
 		this.maxDamage = maxDamage;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.dodgeCounterSkill = skill;
+		unit.stats.minDodgeCounterDamage = minDamage;
+		unit.stats.maxDodgeCounterDamage = maxDamage;
+	}
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class BHealCommand : BBaseCommand
 {
 	public BSkillModel skill;
@@ -7,5 +9,13 @@ public class BHealCommand : BBaseCommand
 	{
 		this.skill = skill;
 		this.amount = amount;
+	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		if (!unit.stats.IsHealingDisabled())
+		{
+			unit.hp = Mathf.Min(unit.maxHP, unit.hp + amount);
+		}
 	}
 }

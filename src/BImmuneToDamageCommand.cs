@@ -6,4 +6,9 @@ public class BImmuneToDamageCommand : BBaseCommand
 	{
 		this.turns = turns;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.immuneToDamageCount += turns;
+	}
 }

@@ -1,3 +1,8 @@
 public class BImmuneToStunnedCommand : BBaseCommand
 {
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.immuneToStunnedCount++;
+	}
 }

@@ -6,4 +6,9 @@ public class BIncreaseArmorCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.resistance.physical += amount;
+	}
 }

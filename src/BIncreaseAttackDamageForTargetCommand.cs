@@ -8,4 +8,11 @@ public class BIncreaseAttackDamageForTargetCommand : BBaseCommand
 		this.owner = owner;
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		float current;
+		unit.stats.increasedDamageFromAttacker.TryGetValue(owner, out current);
+		unit.stats.increasedDamageFromAttacker[owner] = current + amount;
+	}
 }

@@ -8,4 +8,10 @@ public class BIncreaseAttackDamageForTurnsCommand : BBaseCommand
 		this.turns = turns;
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.increasedDamageForAttack = amount;
+		unit.stats.increasedDamageAttackCount = turns;
+	}
 }

@@ -6,4 +6,9 @@ public class BIncreaseCritChanceCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.critChance += amount;
+	}
 }

@@ -11,4 +11,20 @@ public class BIncreaseDamageCommand : BBaseCommand
 		this.amount = amount;
 		this.isPercent = isPercent;
 	}
+
+	// With skills listed, only those skills deal more (BUnitModel.FillAllSkills).
+	public override void Apply(BUnitModel unit)
+	{
+		if (applyToSkills == null || applyToSkills.Count == 0)
+		{
+			if (isPercent)
+			{
+				unit.stats.increaseDamagePercent += amount;
+			}
+			else
+			{
+				unit.stats.increaseDamage += amount;
+			}
+		}
+	}
 }

@@ -12,4 +12,13 @@ public class BIncreaseDefenseCommand : BBaseCommand
 		this.amount = amount;
 		this.skills = skills;
 	}
+
+	// A percent for listed skills is only kept; with none listed the amount is flat defence.
+	public override void Apply(BUnitModel unit)
+	{
+		if (skills.Count == 0)
+		{
+			unit.stats.defense += amount;
+		}
+	}
 }

@@ -10,4 +10,13 @@ public class BIncreaseDodgeChanceCommand : BBaseCommand
 		this.amount = amount;
 		this.skills = skills;
 	}
+
+	// With skills listed, the bonus is for those skills' dodge effects (BUnitModel.FillAllSkills).
+	public override void Apply(BUnitModel unit)
+	{
+		if (skills.Count == 0)
+		{
+			unit.stats.dodgeChance += amount;
+		}
+	}
 }

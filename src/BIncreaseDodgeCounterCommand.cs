@@ -8,4 +8,9 @@ public class BIncreaseDodgeCounterCommand : BBaseCommand
 		this.skill = skill;
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.dodgeCounterBonus += amount;
+	}
 }

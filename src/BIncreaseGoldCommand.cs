@@ -6,4 +6,9 @@ public class BIncreaseGoldCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.increaseGold += amount;
+	}
 }

@@ -6,4 +6,9 @@ public class BIncreaseMaxHealthCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.maxHP += amount;
+	}
 }

@@ -6,4 +6,9 @@ public class BIncreaseMirrorImageHPPercentCommand : BBaseCommand
 	{
 		this.percent = percent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.increaseMirrorImageHPPercent += percent;
+	}
 }

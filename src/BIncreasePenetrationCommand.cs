@@ -8,4 +8,9 @@ public class BIncreasePenetrationCommand : BBaseCommand
 		this.damageType = damageType;
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.penetration.Add(damageType, amount);
+	}
 }

@@ -6,4 +6,9 @@ public class BIncreaseStunnedTargetDamageCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.increaseStunnedTargetDamage += amount;
+	}
 }

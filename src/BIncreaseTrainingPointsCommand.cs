@@ -6,4 +6,9 @@ public class BIncreaseTrainingPointsCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.increaseTrainingPoints += amount;
+	}
 }

@@ -6,4 +6,9 @@ public class BIncreaseTrueDamageChanceCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.trueDamageChance += amount;
+	}
 }

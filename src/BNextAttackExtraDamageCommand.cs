@@ -8,4 +8,10 @@ public class BNextAttackExtraDamageCommand : BBaseCommand
 		this.amount = amount;
 		this.isPercent = isPercent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.nextAttackExtraDamage = amount;
+		unit.stats.nextAttackExtraDamageIsPercent = isPercent;
+	}
 }

@@ -1,4 +1,9 @@
 public class BNextTurnIncreasesDodgeChanceCommand : BBaseCommand
 {
 	public float nextTurnIncreasesDodgeChance;
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.nextTurnIncreasesDodgeChance += nextTurnIncreasesDodgeChance;
+	}
 }

@@ -12,4 +12,9 @@ public class BReceiveMoreDamagePercentCommand : BBaseCommand
 		this.amount = amount;
 		this.skills = skills;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.receiveMoreDamagePercent += amount;
+	}
 }

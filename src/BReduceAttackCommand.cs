@@ -12,4 +12,9 @@ public class BReduceAttackCommand : BBaseCommand
 		this.amount = amount;
 		this.skills = skills;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.attack -= skill == null ? unit.stats.attack * amount : amount;
+	}
 }

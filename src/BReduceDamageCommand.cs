@@ -6,4 +6,9 @@ public class BReduceDamageCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.reduceDamagePercent += amount;
+	}
 }

@@ -6,4 +6,9 @@ public class BReduceDamageReceivedCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.reduceDamageReceivedPercent += amount;
+	}
 }

@@ -8,4 +8,9 @@ public class BReduceDefenseCommand : BBaseCommand
 		this.skill = skill;
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.defense -= amount * (1 - unit.stats.reduceReduceDefensePercent);
+	}
 }

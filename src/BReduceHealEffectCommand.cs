@@ -8,4 +8,16 @@ public class BReduceHealEffectCommand : BBaseCommand
 		this.amount = amount;
 		this.isPercent = isPercent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		if (isPercent)
+		{
+			unit.stats.extraHealPercent -= amount;
+		}
+		else
+		{
+			unit.stats.extraHealHP -= amount;
+		}
+	}
 }

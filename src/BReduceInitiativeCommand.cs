@@ -6,4 +6,9 @@ public class BReduceInitiativeCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.initiative -= amount;
+	}
 }

@@ -12,4 +12,9 @@ public class BReduceReduceDefenseCommand : BBaseCommand
 		this.amount = amount;
 		this.skills = skills;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.reduceReduceDefensePercent += amount;
+	}
 }

@@ -8,4 +8,9 @@ public class BReduceResistanceCommand : BBaseCommand
 		this.damageType = damageType;
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.resistance.Add(damageType, -amount);
+	}
 }

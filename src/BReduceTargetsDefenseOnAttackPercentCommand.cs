@@ -6,4 +6,9 @@ public class BReduceTargetsDefenseOnAttackPercentCommand : BBaseCommand
 	{
 		this.percent = percent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.reduceTargetsDefenceOnAttackPercent += percent;
+	}
 }

@@ -10,4 +10,9 @@ public class BReflectDamageCommand : BBaseCommand
 		this.damageType = damageType;
 		this.isPercent = isPercent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.reflectAttacks.Add(new BUnitModelStatsReflect { amount = amount, damageType = damageType, isPercent = isPercent });
+	}
 }

@@ -6,4 +6,9 @@ public class BReflectDamageWhenAttackedNextCommand : BBaseCommand
 	{
 		this.amount = amount;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.nextAttackReflectDamagePercent += amount;
+	}
 }

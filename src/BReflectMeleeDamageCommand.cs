@@ -10,4 +10,9 @@ public class BReflectMeleeDamageCommand : BBaseCommand
 		this.damageType = damageType;
 		this.isPercent = isPercent;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.reflectMeleeAttacks.Add(new BUnitModelStatsReflect { amount = amount, damageType = damageType, isPercent = isPercent });
+	}
 }

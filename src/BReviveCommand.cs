@@ -6,4 +6,12 @@ public class BReviveCommand : BBaseCommand
 	{
 		this.hp = hp;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		if (!unit.IsAlive())
+		{
+			unit.hp = hp;
+		}
+	}
 }

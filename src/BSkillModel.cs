@@ -1,11 +1,17 @@
+// One skill of a unit in battle, at its skill level; rolls its values with the battle's random
+// source.
 public class BSkillModel
 {
 	public BUnitModel owner;
 	public int activateIndex;
 	public SkillAsset skillAsset;
-	public BRandom random;
 	public int skillLevel;
 	public BSkillModelStats stats = new BSkillModelStats();
+
+	public BRandom random
+	{
+		get { return owner.random; }
+	}
 
 	public SkillCode SkillCode
 	{

@@ -10,4 +10,9 @@ public class BSlowCommand : BBaseCommand
 		this.isPercent = isPercent;
 		this.skill = skill;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.initiative -= isPercent ? unit.stats.initiative * amount : amount;
+	}
 }

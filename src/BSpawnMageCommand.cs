@@ -1,5 +1,3 @@
-using System;
-
 public class BSpawnMageCommand : BBaseCommand
 {
 	public TeamMemberDef def;
@@ -11,6 +9,9 @@ public class BSpawnMageCommand : BBaseCommand
 
 	public TeamMemberDef BuildTeamMemberDef(int level, UnitCode unitCode, int row, int column)
 	{
-		throw new NotImplementedException();
+		TeamMemberDef def = BSummonCommand.MonsterDef(level, unitCode);
+		def.row = row;
+		def.column = column;
+		return def;
 	}
 }

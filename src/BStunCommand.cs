@@ -14,4 +14,9 @@ public class BStunCommand : BBaseCommand
 	{
 		this.stunType = stunType;
 	}
+
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.stunnedCount++;
+	}
 }

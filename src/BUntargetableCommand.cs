@@ -1,3 +1,7 @@
 public class BUntargetableCommand : BBaseCommand
 {
+	public override void Apply(BUnitModel unit)
+	{
+		unit.stats.untargetableCount++;
+	}
 }

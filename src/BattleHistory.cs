@@ -1,5 +1,8 @@
 using System;
 
+/// <summary>
+/// One saved hero battle against another player, as HeroBattleData keeps the newest few.
+/// </summary>
 [Serializable]
 public class BattleHistory
 {
@@ -12,8 +15,10 @@ public class BattleHistory
 	public int currency2Gained;
 	public string replay;
 
+	/// <summary>
+	/// A new entry starts blank; the caller sets every field after this.
+	/// </summary>
 	public void Init()
 	{
-		throw new NotImplementedException();
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,17 +6,21 @@ public class CampaignAsset
 	public int id;
 	public string CampaignName;
 	public bool isEvent;
+	// An event campaign runs while an SKU event of this type is active.
+	public SKUEventType eventType;
 	public bool isDynamic;
 	public int preReqCampaignID;
 	public List<AdventureDef> adventures = new List<AdventureDef>();
+	public Sprite icon;
+	public Sprite lockedIcon;
 
 	public Sprite GetIconSprite()
 	{
-		throw new NotImplementedException();
+		return icon;
 	}
 
 	public Sprite GetLockedIconSprite()
 	{
-		throw new NotImplementedException();
+		return lockedIcon;
 	}
 }

@@ -1,3 +1,6 @@
 public enum CombineMenuType
 {
+	Hero,
+	Weapon,
+	Armor,
 }

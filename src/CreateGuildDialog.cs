@@ -4,6 +4,6 @@ public class CreateGuildDialog : Menu
 {
 	public void Open()
 	{
-		throw new NotImplementedException();
+		Show();
 	}
 }

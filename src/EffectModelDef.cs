@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 public class EffectModelDef
@@ -8,19 +7,25 @@ public class EffectModelDef
 	public SkillSettingType durationSkillSetting;
 	public DamageType damageType;
 	public List<DamageType> conditionDamageTypes = new List<DamageType>();
+	// Extra values by name, each naming the skill setting that holds it. A param may be present
+	// with None when only its presence counts (e.g. RandomEffect).
+	public Dictionary<EffectModelParamType, SkillSettingType> parameters = new Dictionary<EffectModelParamType, SkillSettingType>();
+	public Dictionary<EffectModelConditionParamType, SkillSettingType> conditions = new Dictionary<EffectModelConditionParamType, SkillSettingType>();
 
 	public bool HasParam(EffectModelParamType paramType)
 	{
-		throw new NotImplementedException();
+		return parameters.ContainsKey(paramType);
 	}
 
 	public SkillSettingType GetParam(EffectModelParamType paramType)
 	{
-		throw new NotImplementedException();
+		SkillSettingType settingType;
+		return parameters.TryGetValue(paramType, out settingType) ? settingType : SkillSettingType.None;
 	}
 
 	public SkillSettingType GetCondition(EffectModelConditionParamType paramType)
 	{
-		throw new NotImplementedException();
+		SkillSettingType settingType;
+		return conditions.TryGetValue(paramType, out settingType) ? settingType : SkillSettingType.None;
 	}
 }

@@ -1,4 +1,6 @@
 public enum EnemyLootDropType
 {
 	Gold,
+	Food,
+	TrainingPoints,
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class GlobalAssetsDef
@@ -7,9 +6,11 @@ public class GlobalAssetsDef
 	public Sprite[] armorTypeSprites;
 	// Indexed by (int)CurrencyType.
 	public Sprite[] currencySprites;
+	// Indexed by (int)CombineMenuType, then by (int)Rarity.
+	public Sprite[][] boosterSprites;
 
 	public Sprite GetBoosterSprite(CombineMenuType combineType, Rarity rarity)
 	{
-		throw new NotImplementedException();
+		return boosterSprites[(int)combineType][(int)rarity];
 	}
 }

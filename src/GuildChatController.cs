@@ -1,9 +1,15 @@
-using System;
+using Secure;
 using UnityEngine;
 
+/// <summary>
+/// Guild chat: a signed-in player chats in their guild's room while they are a member allowed to chat.
+/// </summary>
 public class GuildChatController : MonoBehaviour
 {
 	public static GuildChatController Instance { get; private set; }
+
+	// The guild whose room the chat is in, or null when the player may not chat.
+	public string Room { get; private set; }
 
 	private void Awake()
 	{
@@ -12,6 +18,8 @@ public class GuildChatController : MonoBehaviour
 
 	public void PlayerLinkIDOrGuildChanged()
 	{
-		throw new NotImplementedException();
+		Renromex.LiNK.LiNKAccount account = NKDontDestroySingleton<TKProfileService>.getSingleton().Player?.LiNKAccount;
+		GuildData guildData = PlayerProfile.Instance.guildData;
+		Room = account != null && guildData.IsPlayerAllowedToChat() ? guildData.guildID : null;
 	}
 }

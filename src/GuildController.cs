@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class GuildController : MonoBehaviour
@@ -7,6 +6,8 @@ public class GuildController : MonoBehaviour
 
 	public static GuildController Instance { get; private set; }
 
+	public GuildsMenu guildsMenu;
+
 	private void Awake()
 	{
 		Instance = this;
@@ -14,6 +15,11 @@ public class GuildController : MonoBehaviour
 
 	public void OpenMenu(GuildOpenForMenu menu)
 	{
-		throw new NotImplementedException();
+		switch (menu)
+		{
+			case GuildOpenForMenu.Guilds:
+				guildsMenu.Open();
+				break;
+		}
 	}
 }

@@ -1,9 +1,8 @@
-using System;
-
+// The hero's name as the data gives it.
 public class HeroTypeR
 {
 	public static string GetString(UnitCode unitCode)
 	{
-		throw new NotImplementedException();
+		return DataAsset.Instance.def.GetUnit(unitCode).UnitName;
 	}
 }

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 
 public class HeroicMissionAreaDef
 {
@@ -6,9 +6,10 @@ public class HeroicMissionAreaDef
 	public string ItemName;
 	public string locCode;
 	public HeroicLootType lootType;
+	public List<UnitCode> preferredHeroes = new List<UnitCode>();
 
 	public bool IsPreferredHero(UnitCode unitCode)
 	{
-		throw new NotImplementedException();
+		return preferredHeroes.Contains(unitCode);
 	}
 }

@@ -5,6 +5,6 @@ public class Kitchen
 {
 	public int GetFoodStorageSize(int lordLevel)
 	{
-		throw new NotImplementedException();
+		return DataAsset.Instance.def.lordLevels[lordLevel - 1].foodStorage;
 	}
 }

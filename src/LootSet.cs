@@ -1,43 +1,86 @@
-using System;
 using System.Collections.Generic;
 
+/// <summary>
+/// A set of rewards. Random adventure loot stays a count of items until Convert rolls it.
+/// </summary>
 public class LootSet
 {
 	public List<Loot> loot = new List<Loot>();
+	// What the caller says of the loot, a reward and its source for analytics; Convert passes both on to the new set.
+	bool reward;
+	AnalyticsManager.LootSources source;
 
-	public LootSet(bool unknown, AnalyticsManager.LootSources source)
+	public LootSet(bool reward, AnalyticsManager.LootSources source)
 	{
-		throw new NotImplementedException();
+		this.reward = reward;
+		this.source = source;
 	}
 
 	public List<LootDef> ConvertToLootDefs()
 	{
-		throw new NotImplementedException();
+		return loot.ConvertAll(item => item.ToDef());
 	}
 
 	public void AddRewardDefs(List<LootDef> defs)
 	{
-		throw new NotImplementedException();
+		foreach (LootDef def in defs)
+		{
+			loot.Add(def.ToLoot());
+		}
 	}
 
 	public void AddGuildMarks(int amount)
 	{
-		throw new NotImplementedException();
+		loot.Add(new LootGuildMarks(amount));
 	}
 
 	public void AddRandomAdventureLoot(int count)
 	{
-		throw new NotImplementedException();
+		loot.Add(new LootRandomAdventure(count));
 	}
 
 	public void AddSoulStone(UnitCode unitCode)
 	{
-		throw new NotImplementedException();
+		loot.Add(new LootSoulStone(unitCode, 1));
 	}
 
+	/// <summary>
+	/// A new set: this set's loot, each random adventure item rolled by the config, with rewards of the same kind
+	/// added into one. This set is left as it was.
+	/// </summary>
 	public LootSet Convert(LootSetConvertConfig config)
 	{
-		throw new NotImplementedException();
+		List<LootDef> defs = new List<LootDef>();
+		foreach (LootDef def in ConvertToLootDefs())
+		{
+			if (def.type != LootType.RandomAdventure)
+			{
+				defs.Add(def);
+				continue;
+			}
+			for (int i = 0; i < def.amount; i++)
+			{
+				defs.Add(config.RollAdventureLoot());
+			}
+		}
+
+		List<LootDef> merged = new List<LootDef>();
+		foreach (LootDef def in defs)
+		{
+			LootDef same = merged.Find(other => other.IsSameKind(def));
+			if (same != null)
+			{
+				same.amount += def.amount;
+			}
+			else
+			{
+				merged.Add(def);
+			}
+		}
+
+		LootSet converted = new LootSet(reward, source);
+		converted.AddRewardDefs(merged);
+		return converted;
 	}
 
 	public bool HasLoot()

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The menus scene's holder of the shared dialogs, and of the order in which menus were shown.
+/// </summary>
 public class Menus : MonoBehaviour
 {
 	public static Menus Instance { get; private set; }
@@ -14,6 +18,11 @@ public class Menus : MonoBehaviour
 	public RewardItemsDialog rewardItemsDialog;
 	public FeatureUnlockedDialog featureUnlockedDialog;
 	public ChestContentsPopup chestContentsPopup;
+
+	// The shown menus, oldest first; the last one is on top.
+	internal readonly List<Menu> shown = new List<Menu>();
+	// The frame whose back key press a menu has answered.
+	internal int backFrame = -1;
 
 	private void Awake()
 	{

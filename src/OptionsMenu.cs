@@ -46,6 +46,7 @@ public class OptionsMenu : Menu
 		lblLanguage.text = Localization.Instance.GetText("OptionsDlg.LanguageBtn");
 
 		pnlSteam.gameObject.SetActive (false);
+		resolutions = new List<Resolution>(Screen.resolutions);
 
 		UpdateShowCombatActionsText();
 		showCombatActionsBtn.onClick.AddListener(ShowCombatActionsClicked);

@@ -2,8 +2,12 @@ using System;
 
 public class OtherGuildMenu : Menu
 {
+	public TMPro.TextMeshProUGUI lblName;
+
+	// Shows another player's guild.
 	public void Open(Guild guild)
 	{
-		throw new NotImplementedException();
+		lblName.text = guild.name;
+		Show();
 	}
 }

@@ -1,15 +1,19 @@
 using System;
 
+// Progress of the player's quests.
 [Serializable]
 public class PlayerQuests
 {
+	public bool joinedAGuild;
+	public int equipmentEnchanted;
+
 	public void JoinedAGuild()
 	{
-		throw new NotImplementedException();
+		joinedAGuild = true;
 	}
 
 	public void EnchantEquipment()
 	{
-		throw new NotImplementedException();
+		equipmentEnchanted++;
 	}
 }

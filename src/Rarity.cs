@@ -1,5 +1,9 @@
-// Indexes GameConstantsDef.heroicMissionHeroRarityTimeMod by value (HeroicMission.GetTimeToComplete).
+// Indexes GameConstantsDef.heroicMissionHeroRarityTimeMod and the other per-rarity tables by value.
 public enum Rarity
 {
 	None,
+	Common,
+	Rare,
+	Epic,
+	Legendary,
 }

@@ -1,9 +1,14 @@
-using System;
+using TMPro;
 
 public class RewardItemsDialog : Menu
 {
+	public TextMeshProUGUI titleTxt;
+	public BRewardItemsPanel itemRewardsPanel;
+
 	public void Open(LootSet lootSet, string title)
 	{
-		throw new NotImplementedException();
+		Show();
+		titleTxt.text = title;
+		itemRewardsPanel.DisplayRewards(lootSet);
 	}
 }

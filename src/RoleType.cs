@@ -1,3 +1,7 @@
 public enum RoleType
 {
+	Warrior,
+	Ranger,
+	Mage,
+	Healer,
 }

@@ -5,10 +5,15 @@ public class SKUEvent
 {
 	public string id;
 	public SKUEventType type;
+	public DateTime startDate;
 	public DateTime endDate;
 
+	/// <summary>
+	/// Active on the server clock from startDate up to, but not at, endDate.
+	/// </summary>
 	public bool IsActive()
 	{
-		throw new NotImplementedException();
+		DateTime now = TimeUtils.ServerTimeUTC;
+		return now >= startDate && now < endDate;
 	}
 }

@@ -1,9 +1,10 @@
-using System;
-
 public class ShopItemMenu : Menu
 {
+	public ShopTab tab;
+
 	public void Open(ShopTab tab)
 	{
-		throw new NotImplementedException();
+		this.tab = tab;
+		Show();
 	}
 }

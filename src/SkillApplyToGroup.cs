@@ -3,7 +3,8 @@ using System.Collections.Generic;
 public class SkillApplyToGroup
 {
 	public List<EffectModelDef> effects = new List<EffectModelDef>();
-	public int instanceCount;
+	// How many times the group is applied; once unless the data says otherwise.
+	public int instanceCount = 1;
 	public bool optional;
 	public List<SkillCode> skills = new List<SkillCode>();
 	public SelectionFilter selection;

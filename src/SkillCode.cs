@@ -1,3 +1,27 @@
+// Gear text names a skill by its code with spaces, e.g. "Last Stand (passive)" (SkillCodeParser).
 public enum SkillCode
 {
+	None,
+	Slash,
+	ShieldBash,
+	ShieldWall,
+	IronWill,
+	Fireball,
+	ChainLightning,
+	ArcaneMastery,
+	Mend,
+	DivineShield,
+	Resurrect,
+	DivineGrace,
+	PiercingShot,
+	TrickShot,
+	Volley,
+	EagleEye,
+	Cleave,
+	ThickHide,
+	RottingBite,
+	Hellfire,
+	Scorch,
+	Spikes,
+	LastStand,
 }

@@ -1,9 +1,10 @@
-using System;
-
 public class SkillScrollFormulaDef
 {
+	// Indexed by (int)SkillScrollType.
+	public int[] scrollXP;
+
 	public int GetScrollXP(SkillScrollType type)
 	{
-		throw new NotImplementedException();
+		return scrollXP[(int)type];
 	}
 }

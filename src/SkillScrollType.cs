@@ -1,3 +1,7 @@
+// Indexes SkillScrollFormulaDef.scrollXP by value.
 public enum SkillScrollType
 {
+	Small,
+	Medium,
+	Large,
 }

@@ -1,4 +1,5 @@
 public enum SkillType
 {
 	Passive,
+	Active,
 }

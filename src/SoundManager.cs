@@ -1,19 +1,23 @@
-using System;
-
+/// <summary>
+/// Plays the sound effects on the device's audio output at the player's effects volume, and sets
+/// the music volume there.
+/// </summary>
 public class SoundManager
 {
+	static float sfxVolume = 1f;
+
 	public static void PlaySFX(AudioEffectType track, float volume = 1f)
 	{
-		throw new NotImplementedException();
+		AudioDevice.Played.Add((track.ToString(), volume * sfxVolume));
 	}
 
 	public static void SetMusicVolume(float volume)
 	{
-		throw new NotImplementedException();
+		AudioDevice.MusicVolume = volume;
 	}
 
 	public static void SetSFXVolume(float volume)
 	{
-		throw new NotImplementedException();
+		sfxVolume = volume;
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -6,13 +5,74 @@ public class StageDef
 {
 	public List<TeamMemberDef> units = new List<TeamMemberDef>();
 
-	public static StageDef Read(BinaryReader reader)
-	{
-		throw new NotImplementedException();
-	}
-
+	// Per unit: code, level, hp, row, column, the skills (code and level), then the weapon code
+	// and weapon, and the armour set code and armour; an empty slot is its None code alone.
 	public void Write(BinaryWriter writer)
 	{
-		throw new NotImplementedException();
+		writer.Write(units.Count);
+		foreach(TeamMemberDef unit in units)
+		{
+			writer.Write((int)unit.unitCode);
+			writer.Write(unit.level);
+			writer.Write(unit.hp);
+			writer.Write(unit.row);
+			writer.Write(unit.column);
+			writer.Write(unit.skills.Count);
+			foreach(SkillLevelDef skill in unit.skills)
+			{
+				writer.Write((int)skill.skillCode);
+				writer.Write(skill.level);
+			}
+			writer.Write((int)(unit.HasWeapon() ? unit.weapon.weaponCode : WeaponCode.None));
+			if(unit.HasWeapon())
+			{
+				unit.weapon.Write(writer);
+			}
+			writer.Write((int)(unit.HasArmorSet() ? unit.armorSet.armorSetCode : ArmorSetCode.None));
+			if(unit.HasArmorSet())
+			{
+				unit.armorSet.Write(writer);
+			}
+		}
+	}
+
+	// Definitions are taken from the game data; empty slots come back as None items, as
+	// Unit.CreateTeamMember makes them.
+	public static StageDef Read(BinaryReader reader)
+	{
+		DataDefAsset def = DataAsset.Instance.def;
+		StageDef stage = new StageDef();
+		int count = reader.ReadInt32();
+		for(int i = 0; i < count; i++)
+		{
+			TeamMemberDef unit = new TeamMemberDef();
+			unit.unitCode = (UnitCode)reader.ReadInt32();
+			unit.level = reader.ReadInt32();
+			unit.hp = reader.ReadInt32();
+			unit.row = reader.ReadInt32();
+			unit.column = reader.ReadInt32();
+			int skillCount = reader.ReadInt32();
+			for(int s = 0; s < skillCount; s++)
+			{
+				SkillCode skillCode = (SkillCode)reader.ReadInt32();
+				unit.skills.Add(new SkillLevelDef(skillCode, reader.ReadInt32(), def.GetSkill(skillCode)));
+			}
+			unit.weapon = new Weapon();
+			unit.weapon.weaponCode = (WeaponCode)reader.ReadInt32();
+			if(unit.HasWeapon())
+			{
+				unit.weapon.Read(reader);
+				unit.weapon.weaponDef = def.GetWeapon(unit.weapon.weaponCode);
+			}
+			unit.armorSet = new Armor();
+			unit.armorSet.armorSetCode = (ArmorSetCode)reader.ReadInt32();
+			if(unit.HasArmorSet())
+			{
+				unit.armorSet.Read(reader);
+				unit.armorSet.InitDataDef(def.GetArmorSet(unit.armorSet.armorSetCode));
+			}
+			stage.units.Add(unit);
+		}
+		return stage;
 	}
 }

@@ -1,4 +1,4 @@
 public class StoreHelper
 {
-	public static StoreController storeController;
+	public static StoreController storeController = new StoreController();
 }

@@ -1,14 +1,14 @@
 /// <summary>
-/// Pair of values inside a StructWrapper wallet payload.
+/// The "attacksLeft" and "nextAttackTime" currencies inside a StructWrapper wallet payload.
 /// </summary>
 public class Struct<T1, T2>
 {
-	public T1 item1;
-	public T2 item2;
+	public T1 attacksLeft;
+	public T2 nextAttackTime;
 
 	public Struct(T1 item1, T2 item2)
 	{
-		this.item1 = item1;
-		this.item2 = item2;
+		attacksLeft = item1;
+		nextAttackTime = item2;
 	}
 }

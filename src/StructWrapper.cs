@@ -1,13 +1,13 @@
 /// <summary>
-/// Wallet payload wrapper around one value (BossPortal stores attacks left and the next attack
-/// time this way).
+/// Balances payload naming the wallet "UserData" (BossPortal stores attacks left and the next
+/// attack time this way); it is sent as its JSON, {"UserData":...}.
 /// </summary>
 public class StructWrapper<T>
 {
-	public T value;
+	public T UserData;
 
 	public StructWrapper(T value)
 	{
-		this.value = value;
+		UserData = value;
 	}
 }

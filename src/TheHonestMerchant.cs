@@ -1,14 +1,25 @@
-using System;
+using Secure;
+using UnityEngine;
 
+/// <summary>
+/// Gives shop buyers what was shown: multiplied rewards are rounded to whole amounts and a purchase awards that
+/// exact loot to the profile, whichever item paid for it.
+/// </summary>
 public class TheHonestMerchant
 {
 	public static void ApplyMultiplication(LootSet lootSet, float multiplier)
 	{
-		throw new NotImplementedException();
+		foreach (Loot reward in lootSet.loot)
+		{
+			reward.amount = Mathf.RoundToInt(reward.amount * multiplier);
+		}
 	}
 
 	public static void ApplyPurchase(ShopItemDef item, LootSet lootSet)
 	{
-		throw new NotImplementedException();
+		foreach (Loot reward in lootSet.loot)
+		{
+			reward.Award(PlayerProfile.Instance);
+		}
 	}
 }

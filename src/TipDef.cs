@@ -1,4 +1,5 @@
 public class TipDef
 {
 	public string TipString;
+	public int minLordLevel;
 }

@@ -1,10 +1,13 @@
-using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
 using UnityEngine;
 
 public class UnitAsset
 {
 	public UnitCode unitCode;
+	// None for heroes.
+	public UnitType unitType;
 	public string UnitName;
 	public string Description;
 	public Sprite icon;
@@ -15,29 +18,45 @@ public class UnitAsset
 	public float initiative;
 	public float dodgeChance;
 	public float goldMult;
-	public ResistDef resist;
+	public ResistDef resist = new ResistDef();
 	public WeaponClassType weaponClassType;
 	public ArmorClassType armorClassType;
 	public CraftingRecipeDef craftingRecipe;
 	public List<SkillAsset> skills = new List<SkillAsset>();
+	public float baseAttack;
+	public float attackPerLevel;
+	public float baseDefense;
+	public float defensePerLevel;
+	// Written in the data as a formula such as "120 + 12x" (ParseUtil.ParseHP).
+	[JsonProperty("hp")]
+	string hpFormula;
+	int baseHP;
+	float hpPerLevel;
+
+	[OnDeserialized]
+	void ReadHP(StreamingContext context)
+	{
+		ParseUtil.ParseHP(hpFormula, ref baseHP, ref hpPerLevel);
+	}
 
 	public SkillAsset GetSkill(SkillCode skillCode)
 	{
-		throw new NotImplementedException();
+		return skills.Find(skill => skill.skillCode == skillCode);
 	}
 
+	// Stats grow by the same amount for every level above 1.
 	public float GetAttack(int level)
 	{
-		throw new NotImplementedException();
+		return baseAttack + attackPerLevel * (level - 1);
 	}
 
 	public float GetDefense(int level)
 	{
-		throw new NotImplementedException();
+		return baseDefense + defensePerLevel * (level - 1);
 	}
 
 	public int GetMaxHP(int level)
 	{
-		throw new NotImplementedException();
+		return Mathf.RoundToInt(baseHP + hpPerLevel * (level - 1));
 	}
 }

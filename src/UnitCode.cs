@@ -7,4 +7,7 @@ public enum UnitCode
 	LesserDemon,
 	DragonMinion,
 	Zombie,
+	Priest,
+	Archer,
+	Barricade,
 }

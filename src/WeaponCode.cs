@@ -1,4 +1,8 @@
 public enum WeaponCode
 {
 	None,
+	Longsword,
+	EmberStaff,
+	HuntingBow,
+	OakWand,
 }

@@ -1,13 +1,14 @@
 #pragma warning disable CS8981 // the lower-case name is the one src uses
 /// <summary>
-/// Wallet payload wrapper around one value (HeroBattleData stores guild marks this way).
+/// Balances payload naming the wallet "UserData" (HeroBattleData stores guild marks this way);
+/// it is sent as its JSON, {"UserData":...}.
 /// </summary>
 public class kj<T>
 {
-	public T value;
+	public T UserData;
 
 	public kj(T value)
 	{
-		this.value = value;
+		UserData = value;
 	}
 }

@@ -1,13 +1,13 @@
 #pragma warning disable CS8981 // the lower-case name is the one src uses
 /// <summary>
-/// Single value inside a kj wallet payload.
+/// The "guildMarks" currency inside a kj wallet payload.
 /// </summary>
 public class kv<T>
 {
-	public T value;
+	public T guildMarks;
 
 	public kv(T value)
 	{
-		this.value = value;
+		guildMarks = value;
 	}
 }

@@ -57,6 +57,12 @@ namespace OnlineService
 			return Find(sessionID).Save;
 		}
 
+		// The LiNK ID of the session's account; other parts of the service are reached with the session this way.
+		public static string LiNKID(string sessionID)
+		{
+			return Find(sessionID).LiNKID;
+		}
+
 		static Account Find(string sessionID)
 		{
 			Check();

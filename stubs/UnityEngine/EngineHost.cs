@@ -117,6 +117,7 @@ namespace UnityEngine
 			operations.Clear();
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
+			Input.pressedFrame = -1;
 			SceneManager.activeScene = "";
 			SceneManager.pendingScene = null;
 			PlayerPrefs.values = null;

@@ -16,6 +16,9 @@ namespace UnityEngine
 
 		public static bool fullScreen { get; set; } = true;
 
+		// The display modes offered, smallest first (a setting of the stand-in).
+		public static Resolution[] resolutions { get; set; } = { new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 } };
+
 		public static Rect safeArea
 		{
 			get { return new Rect(0f, 0f, width, height); }

@@ -11,6 +11,16 @@ namespace Renromex.LiNK
 			ID = id;
 			DisplayName = displayName;
 			SessionID = sessionID;
+
+			Bank_GetBalances = new BankGetBalancesCall(sessionID);
+			Bank_AddBalances = new BankSetBalancesCall(sessionID, true);
+			Bank_SetBalances = new BankSetBalancesCall(sessionID, false);
+
+			Scores_GetScores = new ScoresGetScoresCall(sessionID);
+			Scores_Set = new ScoresSetCall(sessionID);
+			Scores_Set_Anon = new ScoresSetAnonCall(sessionID);
+			Scores_GetRanks = new ScoresGetRanksCall(sessionID);
+			Scores_GetRank = new ScoresGetRankCall(sessionID);
 		}
 
 		public string ID { get; private set; }

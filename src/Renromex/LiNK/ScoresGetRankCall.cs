@@ -1,14 +1,36 @@
 using System;
+using OnlineService;
 using Renromex.LiNK.DataModels;
 using Renromex.LiNK.Errors;
 
 namespace Renromex.LiNK
 {
+	/// <summary>
+	/// The account's own place on a leaderboard: rank from 0 at the top, -1 when it has no score.
+	/// </summary>
 	public class ScoresGetRankCall
 	{
+		private readonly string sessionID;
+
+		public ScoresGetRankCall(string sessionID)
+		{
+			this.sessionID = sessionID;
+		}
+
 		public void Call(string leaderboardId, Action<HttpError, RankModel> callback)
 		{
-			throw new NotImplementedException();
+			(int rank, int total) place;
+			try
+			{
+				place = Leaderboards.GetRank(sessionID, leaderboardId);
+			}
+			catch (Exception e)
+			{
+				callback(new HttpError(e.Message), null);
+				return;
+			}
+
+			callback(null, new RankModel() { rank = place.rank, total = place.total });
 		}
 	}
 }
