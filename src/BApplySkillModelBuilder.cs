@@ -763,7 +763,7 @@ public class BApplySkillModelBuilder
                 float revAmount = meleeReflect.isPercent ? damageRounded * meleeReflect.amount : meleeReflect.amount;
                 DamageType revDamageType = meleeReflect.damageType == DamageType.Undefined ? damageType : meleeReflect.damageType;
                 float revPenentration = attackerTargetRef.stats.penetration.GetRes(revDamageType);
-                revAmount = attackerTargetRef.CalcRes((float)revAmount, damageType, out hp0orLess, revPenentration);
+                revAmount = attackerTargetRef.CalcRes((float)revAmount, revDamageType, out hp0orLess, revPenentration);
                 dealDamageCommand.AddReflectDamage(Mathf.CeilToInt(revAmount), revDamageType);
             }
         }
@@ -775,7 +775,7 @@ public class BApplySkillModelBuilder
 				float revAmount = reflect.isPercent ? damageRounded * reflect.amount : reflect.amount;
 				DamageType revDamageType = reflect.damageType == DamageType.Undefined ? damageType : reflect.damageType;
 				float revPenentration = attackerTargetRef.stats.penetration.GetRes(revDamageType);
-				revAmount = attackerTargetRef.CalcRes((float)revAmount, damageType, out hp0orLess, revPenentration);
+				revAmount = attackerTargetRef.CalcRes((float)revAmount, revDamageType, out hp0orLess, revPenentration);
 				dealDamageCommand.AddReflectDamage(Mathf.CeilToInt(revAmount), revDamageType);
 			}
 		}

@@ -1,5 +1,3 @@
-using System;
-
 public class CreateGuildDialog : Menu
 {
 	public void Open()

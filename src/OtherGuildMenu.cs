@@ -1,8 +1,8 @@
-using System;
+using TMPro;
 
 public class OtherGuildMenu : Menu
 {
-	public TMPro.TextMeshProUGUI lblName;
+	public TextMeshProUGUI lblName;
 
 	// Shows another player's guild.
 	public void Open(Guild guild)

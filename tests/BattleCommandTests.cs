@@ -149,14 +149,14 @@ public class BattleCommandTests : IDisposable
 		BUnitModel zombie = battle.team2.units[0];
 
 		// Spikes, a passive of the barricade, reflects a share of melee hits as physical damage,
-		// lowered by the attacker's resistance to its own hit (poison for the zombie).
+		// lowered by the attacker's resistance to that physical damage.
 		BUnitModelStatsReflect reflect = Assert.Single(spikes.stats.reflectMeleeAttacks);
 		Assert.True(reflect.isPercent);
 		BDealDamageCommand bite = Actions(zombie.skills[0]).OfType<BDealDamageCommand>().Single();
 		BDamageEntry reflected = Assert.Single(bite.reflectDamage);
 		bool highResistance;
 		Assert.Equal(DamageType.Physical, reflected.damageType);
-		Assert.Equal(Mathf.CeilToInt(zombie.CalcRes(bite.damageAmount * reflect.amount, DamageType.Poison, out highResistance, 0)), reflected.amount);
+		Assert.Equal(Mathf.CeilToInt(zombie.CalcRes(bite.damageAmount * reflect.amount, DamageType.Physical, out highResistance, 0)), reflected.amount);
 		Assert.True(reflected.amount > 0);
 
 		// Rotting Bite heals the zombie by a fifth of the damage before it is rounded up.

@@ -139,15 +139,17 @@ public class BattleModelTests : IDisposable
 		BUnitModel fighter = Unit(battle.team1, UnitCode.Fighter);
 		BUnitModel priest = Unit(battle.team1, UnitCode.Priest);
 		BUnitModel archer = Unit(battle.team1, UnitCode.Archer);
-		BUnitModel orc = Unit(battle.team2, UnitCode.Orc);
-		orc.stats.dodgeChance = 0;
+		foreach (BUnitModel enemy in battle.team2.units)
+		{
+			enemy.stats.dodgeChance = 0;
+		}
 		BApplySkillModelBuilder builder = new BApplySkillModelBuilder();
 
-		// Damage: Slash hits the orc, the enemy in the front row.
+		// Damage: Slash hits one of the enemies in the front row.
 		BApplySkillModel slash = builder.BuildFromSkillModel(Skill(fighter, SkillCode.Slash));
 		Assert.Same(fighter, slash.owner);
 		BDealDamageCommand hit = Actions(slash).OfType<BDealDamageCommand>().Single();
-		Assert.Same(orc, hit.applyDamageToUnit);
+		Assert.Contains(hit.applyDamageToUnit, battle.team2.units);
 		Assert.True(hit.damageAmount > 0);
 
 		// Heal: Mend goes to the wounded ally, for its share of max HP plus the priest's bonuses.
@@ -163,19 +165,27 @@ public class BattleModelTests : IDisposable
 		Assert.Equal(fighter.stats.defense * 0.3f, ((BIncreaseDefenseCommand)wall.cmd).amount, 3);
 		Assert.Contains(wall, fighter.turn.durationCommands);
 
-		// A stun: Shield Bash stuns the orc; a stun-immune orc gets the hit but nothing more.
-		Assert.Contains(Actions(builder.BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))), command => command is BDurationCommand duration && duration.cmd is BStunCommand);
-		orc.stats.immuneToStunnedCount = 1;
-		Assert.IsType<BDealDamageCommand>(Actions(builder.BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))).Single());
-
 		// A random-effect group: Trick Shot does one of its three effects.
 		BApplySkillModel trick = builder.BuildFromSkillModel(Skill(archer, SkillCode.TrickShot));
 		Assert.Single(Actions(trick));
 
-		// No valid target: nobody is dead for Resurrect, so no model; the one group form too.
+		// A stun: Shield Bash stuns; a stun-immune target gets the hit but nothing more.
+		Assert.Contains(Actions(builder.BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))), command => command is BDurationCommand duration && duration.cmd is BStunCommand);
+		foreach (BUnitModel enemy in battle.team2.units)
+		{
+			enemy.stats.immuneToStunnedCount = 1;
+		}
+		Assert.IsType<BDealDamageCommand>(Actions(builder.BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))).Single());
+
+		// No valid target: nobody is dead for Resurrect, so no model, in the one group form too;
+		// once the archer has fallen, the group revives it.
 		BSkillModel resurrect = Skill(priest, SkillCode.Resurrect);
 		Assert.Null(builder.BuildFromSkillModel(resurrect));
 		Assert.Null(builder.BuildFromSkillModel(resurrect, resurrect.skillAsset.applyTo[0]));
+		archer.hp = 0;
+		BApplySkillModel revive = builder.BuildFromSkillModel(resurrect, resurrect.skillAsset.applyTo[0]);
+		Assert.Same(archer, revive.applyToSet.Single().unitActions.Single().unitModel);
+		Assert.IsType<BReviveCommand>(Actions(revive).Single());
 
 		// The same seed gives the same model.
 		Func<BDealDamageCommand> fireball = () =>

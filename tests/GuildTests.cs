@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using OnlineService;
 using Secure;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class GuildTests : IDisposable
