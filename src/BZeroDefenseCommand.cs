@@ -1,5 +1,6 @@
 public class BZeroDefenseCommand : BBaseCommand
 {
+	// The command carries no values, so there is nothing to set.
 	public void Init()
 	{
 	}

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
-using UnityEngine;
 
 /// <summary>
 /// Persisted weapon, the counterpart of Armor: weaponCode is saved and the def is found again from
@@ -47,25 +45,6 @@ public class Weapon : EquippableItem
 		}
 	}
 
-	public override string GetDescription()
-	{
-		return weaponDef.Description;
-	}
-
-	public override string GetBonusDescription()
-	{
-		return weaponDef.bonusEffects.GetBonusDescription(level);
-	}
-
-	[JsonIgnore]
-	public override Sprite Icon
-	{
-		get
-		{
-			return weaponDef.icon;
-		}
-	}
-
 	public float GetDamage()
 	{
 		return weaponDef.GetDamage(level);
@@ -79,11 +58,6 @@ public class Weapon : EquippableItem
 	public override int GetBaseDefence()
 	{
 		return 0;
-	}
-
-	public override string GetClassString()
-	{
-		return WeaponClassTypeParser.ToString(weaponDef.weaponClass);
 	}
 
 	public float TotalPropertyValue(BuffPropertyType property)
@@ -100,26 +74,12 @@ public class Weapon : EquippableItem
 		}
 	}
 
-	public override List<UnitAsset> GetHeroesEquippableBy()
-	{
-		return weaponDef.GetHeroesEquippableBy();
-	}
-
 	[JsonIgnore]
 	public override int ClassType
 	{
 		get
 		{
 			return (int)weaponDef.weaponClass;
-		}
-	}
-
-	[JsonIgnore]
-	public override int MaxLevel
-	{
-		get
-		{
-			return weaponDef.maxLevel;
 		}
 	}
 

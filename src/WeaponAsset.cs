@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class WeaponAsset
@@ -21,11 +20,5 @@ public class WeaponAsset
 	public float GetDamage(int level)
 	{
 		return baseDamage + damagePerLevel * (level - 1);
-	}
-
-	// The heroes (not monsters or defenses) whose weapon class is this weapon's.
-	public List<UnitAsset> GetHeroesEquippableBy()
-	{
-		return DataAsset.Instance.def.units.FindAll(unit => unit.unitType == UnitType.None && unit.weaponClassType == weaponClass);
 	}
 }

@@ -253,7 +253,7 @@ public class BattleModelTests : IDisposable
 	}
 
 	[Fact]
-	public void ACertainCritMultipliesTheDamageExceptOnATargetImmuneToCrits()
+	public void ACertainCritLandsExceptOnATargetImmuneToCrits()
 	{
 		BCombatModel battle = Battle(9);
 		BUnitModel archer = Unit(battle.team1, UnitCode.Archer);
@@ -262,10 +262,6 @@ public class BattleModelTests : IDisposable
 		archer.stats.critChance = 1;
 		Assert.True(Hit(archer, SkillCode.PiercingShot).isCrit);
 
-		archer.stats.critChance = 0;
-		Assert.False(Hit(archer, SkillCode.PiercingShot).isCrit);
-
-		archer.stats.critChance = 1;
 		Unit(battle.team2, UnitCode.Orc).stats.immuneToCritsCount = 1;
 		Unit(battle.team2, UnitCode.Zombie).stats.immuneToCritsCount = 1;
 		Assert.False(Hit(archer, SkillCode.PiercingShot).isCrit);

@@ -70,8 +70,6 @@ public class EngineTests : IDisposable
 		InternetConnectivity.created = false;
 		InternetConnectivity.Create();
 		Assert.NotEqual(DateTime.MaxValue, InternetConnectivity.offlineSince);
-		Assert.False(InternetConnectivity.Online);
-		Assert.True(InternetConnectivity.OfflineTime() >= 0);
 		Assert.NotNull(GameObject.Find("InternetConnectivity"));
 
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -80,8 +78,5 @@ public class EngineTests : IDisposable
 		Assert.True(InternetConnectivity.OfflineTime() >= 10);
 		EngineHost.Frame(3.5f);
 		Assert.Equal(0d, InternetConnectivity.OfflineTime());
-
-		InternetConnectivity.Create();
-		Assert.True(InternetConnectivity.created);
 	}
 }

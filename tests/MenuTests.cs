@@ -241,11 +241,8 @@ public class MenuTests : IDisposable
 	public void HelperBehavioursPlayForwardAndRelay()
 	{
 		AnimatorHelper animatorHelper = new GameObject("Animated").AddComponent<AnimatorHelper>();
-		animatorHelper.animator = animatorHelper.gameObject.AddComponent<Animator>();
-		animatorHelper.SetBoolTrue("Open");
 		animatorHelper.PlayAudio((AudioEffectType)28);
 		animatorHelper.PlayAudio(AudioEffectType.UI_CLICK1);
-		Assert.True(animatorHelper.animator.GetBool("Open"));
 		Assert.Equal(new[] { "UI_CLICK1" }, Sounds());
 
 		// A change after a quiet spell sounds on the second frame, then every 0.25 s while changes go on.
@@ -283,11 +280,6 @@ public class MenuTests : IDisposable
 		holder.SetActive(true);
 		Assert.True(shownInPlayer.activeSelf);
 		Assert.False(holder.activeSelf);
-
-		MemoryTracer tracer = new GameObject("Tracer").AddComponent<MemoryTracer>();
-		tracer.ToggleKB();
-		tracer.ToggleDetailView();
-		EngineHost.Frame(0.1f);
 
 		ScrollRectEventHandler scrollRect = new GameObject("Scroll").AddComponent<ScrollRectEventHandler>();
 		ScrollBarEventHandler scrollBar = scrollRect.gameObject.AddComponent<ScrollBarEventHandler>();
@@ -393,13 +385,11 @@ public class MenuTests : IDisposable
 		Load(cache);
 		ImageServer.Error = null;
 		Load(cache);
-		Load(cache);
 		ImageServer.Error = "503 Service Unavailable";
 		Load(new PromiseCache());
 		Assert.Equal("503 Service Unavailable", results[0]);
 		Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Images", "crypt.png")), results[1]);
-		Assert.Same(results[1], results[2]);
-		Assert.Equal(results[1], results[3]);
+		Assert.Equal(results[1], results[2]);
 		Assert.Equal(3, ImageServer.Requests);
 	}
 

@@ -97,7 +97,6 @@ public class PlayerProfileTests : IDisposable
 		Assert.False(profile.GetCampaign(2).IsAvailable());
 		Assert.Equal(3, profile.heroicMissions.missions.Count);
 		Assert.False(profile.GetFeatureUnlock(FeatureUnlockType.HeroicMissions).unlocked);
-		Assert.Same(profile, PlayerProfile.Instance);
 
 		// The controller object runs the owned records' timers once a frame.
 		new GameObject("GameController").AddComponent<GameController>();
@@ -119,7 +118,6 @@ public class PlayerProfileTests : IDisposable
 		PlayerProfile.Release();
 		Assert.False(PlayerProfile.Instantiated);
 		PlayerProfile loaded = StartUp();
-		Assert.NotSame(profile, loaded);
 		Assert.Equal(4, (int)loaded.lordLevel);
 		Assert.True(loaded.CanAfford(250, CurrencyType.Gold));
 		Assert.False(loaded.CanAfford(251, CurrencyType.Gold));

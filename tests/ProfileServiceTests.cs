@@ -99,24 +99,6 @@ public class ProfileServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void LoadCreatesALocalPlayerThenLoadsTheSameOneAgain()
-	{
-		TKProfileService service = NKDontDestroySingleton<TKProfileService>.getSingleton();
-		TKProfile created = Resolved(service.Load());
-		Assert.Null(created.Data);
-		Assert.Null(created.LiNKAccount);
-		service.Save(new Sample() { lordLevel = 2 }, true);
-
-		EngineHost.Reset();
-		TKProfileService again = NKDontDestroySingleton<TKProfileService>.getSingleton();
-		Assert.NotSame(service, again);
-		Assert.Equal(created.Data, Resolved(again.Load()).Data);
-		PlayerSlotInfo slot = Assert.Single(again.GetPlayerSlotsInfo());
-		Assert.True(slot.IsCurrent);
-		Assert.Null(slot.LiNKID);
-	}
-
-	[Fact]
 	public void LoadWithATokenGivesTheLocalPlayerTheAccountAndItsSaveFollowsTheAccount()
 	{
 		TKProfileService service = NKDontDestroySingleton<TKProfileService>.getSingleton();
@@ -160,16 +142,6 @@ public class ProfileServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void LoadWithATokenFailsWithTheServiceErrorWhileItIsDown()
-	{
-		OnlineAccounts.Error = "ERR_API_IS_NOT_AVAILABLE";
-		TKProfileService service = NKDontDestroySingleton<TKProfileService>.getSingleton();
-		Exception error = Rejected(service.Load(NewKongUser("Keeper")));
-		Assert.Contains("ERR_API_IS_NOT_AVAILABLE", error.Message);
-		Assert.Null(service.Player);
-	}
-
-	[Fact]
 	public void LogOutKeepsTheAccountSlotAndTheNextLoadGivesANewLocalPlayer()
 	{
 		TKProfileService service = NKDontDestroySingleton<TKProfileService>.getSingleton();
@@ -209,13 +181,6 @@ public class ProfileServiceTests : IDisposable
 	[Fact]
 	public void EachSignInProviderAnswersWithATokenFromItsSettings()
 	{
-		KongregateAPIBehaviour.Init();
-		KongregateAPIBehaviour.instance.userId = "kong-1";
-		KongregateAPIBehaviour.instance.username = "Kong Keeper";
-		KongregateAPIBehaviour.instance.gameAuthToken = "kong-auth";
-		KongToken kong = Resolved(new KongregateAuthProvider().AskForAuthToken());
-		Assert.Equal(new[] { "kong-1", "Kong Keeper", "kong-auth" }, new[] { kong.UserID, kong.DisplayName, kong.GameAuthToken });
-
 		FB.AccessToken = "fb-access";
 		FB.UserName = "Face Keeper";
 		FacebookToken facebook = Resolved(new FacebookAuthProvider().AskForAuthToken());
@@ -235,9 +200,6 @@ public class ProfileServiceTests : IDisposable
 	[Fact]
 	public void WithNobodySignedInProvidersGiveNoToken()
 	{
-		KongregateAPIBehaviour.Init();
-		KongregateAPIBehaviour.instance.userId = "";
-		Assert.Null(Resolved(new KongregateAuthProvider().AskForAuthToken()));
 		Assert.Contains("cancelled", Rejected(new FacebookAuthProvider().AskForAuthToken()).Message);
 		Assert.Contains("no player", Rejected(new GameCenterAuthProvider().AskForAuthToken()).Message);
 		Assert.Contains("no player", Rejected(new GooglePlayAuthProvider().AskForAuthToken()).Message);

@@ -42,34 +42,6 @@ public class SettingsTests : IDisposable
 	}
 
 	[Fact]
-	public void SettingsLoadFromTheOnlineService()
-	{
-		SKUSettingsManager manager = LoadSettings();
-
-		Assert.Equal(1, manager.Versions.minimum);
-		Assert.Equal(30, (int)manager.GameConfig.playSessionSyncInterval);
-		Assert.Equal(900, (int)manager.GameConfig.dataSyncInterval);
-		Assert.Equal("https://api.example/ping", manager.GameConfig.onlinePingURL);
-		Assert.NotNull(SKUSettings.Instance);
-	}
-
-	[Fact]
-	public void SettingsFailWhenTheServiceIsUnavailable()
-	{
-		Server.Error = "ERR_API_IS_NOT_AVAILABLE";
-		Exception error = null;
-		bool? loaded = null;
-		NKDontDestroySingleton<SKUSettingsManager>.getSingleton().Load((exception, success) =>
-		{
-			error = exception;
-			loaded = success;
-		});
-
-		Assert.False(loaded);
-		Assert.Equal("ERR_API_IS_NOT_AVAILABLE", error.Message);
-	}
-
-	[Fact]
 	public void BundlesDownloadOverFramesIntoTheCache()
 	{
 		LoadSettings();

@@ -47,7 +47,6 @@ namespace Secure
 		public List<Hero> heroes = new List<Hero>();
 		public List<Weapon> weapons = new List<Weapon>();
 		public List<Armor> armors = new List<Armor>();
-		public List<ItemBooster> itemBoosters = new List<ItemBooster>();
 		public List<SkillScroll> skillScrolls = new List<SkillScroll>();
 		public List<CampaignData> validCampaignData = new List<CampaignData>();
 

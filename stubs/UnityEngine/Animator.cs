@@ -49,15 +49,5 @@ namespace UnityEngine
 		{
 			return parameters.TryGetValue(name, out object value) && value is bool set && set;
 		}
-
-		public int GetInteger(string name)
-		{
-			return parameters.TryGetValue(name, out object value) && value is int number ? number : 0;
-		}
-
-		public float GetFloat(string name)
-		{
-			return parameters.TryGetValue(name, out object value) && value is float number ? number : 0f;
-		}
 	}
 }

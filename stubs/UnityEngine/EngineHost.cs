@@ -41,7 +41,6 @@ namespace UnityEngine
 		public static void Frame(float deltaTime)
 		{
 			Time.frameCount++;
-			Time.deltaTime = deltaTime;
 			Time.unscaledDeltaTime = deltaTime;
 			Time.time += deltaTime;
 			Time.realtimeSinceStartup += deltaTime;
@@ -115,7 +114,7 @@ namespace UnityEngine
 			invokes.Clear();
 			doomed.Clear();
 			operations.Clear();
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+			Time.time = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 			Input.pressedFrame = -1;
 			SceneManager.activeScene = "";
@@ -146,7 +145,7 @@ namespace UnityEngine
 
 		internal static bool Running(Behaviour behaviour)
 		{
-			return behaviour.isEnabled && behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
+			return behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy;
 		}
 
 		// Calls a Unity message (any access level, declared on the class or a base class); exceptions are logged like Unity does.
@@ -213,7 +212,7 @@ namespace UnityEngine
 				behaviour.awoken = true;
 				Call(behaviour, "Awake");
 			}
-			if (behaviour.isEnabled && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
+			if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy)
 			{
 				Call(behaviour, "OnEnable");
 			}
@@ -238,7 +237,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					if (behaviour.awoken && behaviour.isEnabled)
+					if (behaviour.awoken)
 					{
 						Call(behaviour, "OnDisable");
 					}
@@ -285,7 +284,7 @@ namespace UnityEngine
 			}
 			else if (target is Component component)
 			{
-				if (component is Behaviour behaviour && behaviour.awoken && behaviour.isEnabled && component.gameObject.activeInHierarchy)
+				if (component is Behaviour behaviour && behaviour.awoken && component.gameObject.activeInHierarchy)
 				{
 					Call(behaviour, "OnDisable");
 				}
@@ -360,10 +359,6 @@ namespace UnityEngine
 				}
 				Component clone = (Component)Activator.CreateInstance(component.GetType(), true);
 				clone.gameObject = copy;
-				if (clone is Behaviour behaviour)
-				{
-					behaviour.isEnabled = ((Behaviour)component).isEnabled;
-				}
 				copy.components.Add(clone);
 				map[component] = clone;
 			}

@@ -37,17 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine coroutine in EngineHost.coroutines.ToArray())
-			{
-				if (coroutine.owner == this)
-				{
-					coroutine.Finish();
-				}
-			}
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			EngineHost.invokes.Add(new EngineHost.Invocation { target = this, method = methodName, due = Time.time + time, repeat = -1f });
@@ -61,11 +50,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			EngineHost.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.invokes.Exists(i => i.target == this && i.method == methodName);
 		}
 	}
 }

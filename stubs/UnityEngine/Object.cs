@@ -28,11 +28,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return o != null;
-		}
-
 		public override bool Equals(object other)
 		{
 			return (other == null || other is Object) && this == (Object)other;
@@ -49,11 +44,6 @@ namespace UnityEngine
 			{
 				EngineHost.doomed.Add(obj);
 			}
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			EngineHost.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

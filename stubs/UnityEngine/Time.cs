@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 
-		public static float deltaTime { get; internal set; }
-
 		public static float unscaledDeltaTime { get; internal set; }
 
 		public static float realtimeSinceStartup { get; internal set; }

@@ -3,8 +3,6 @@ namespace BestHTTP.Authentication
 {
 	public enum AuthenticationTypes
 	{
-		Unknown,
-		Basic,
-		Digest
+		Unknown
 	}
 }
