@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 
 // Holds the game's definitions, read once from Resources/GameData.json. In the data a sprite is
-// its resource name (missing images give null), gear bonuses are their text
+// its name (a blank placeholder sprite of that name), gear bonuses are their text
 // (GearBonusEffects.Parse), a weapon class is its text (WeaponClassTypeParser.Parse) and a
 // dynamic campaign is marked with "$type".
 public class DataAsset
@@ -49,7 +49,7 @@ public class DataAsset
 			string text = (string)reader.Value;
 			if(objectType == typeof(Sprite))
 			{
-				return text == null ? null : Resources.Load(text) as Sprite;
+				return text == null ? null : new Sprite { name = text };
 			}
 			if(objectType == typeof(GearBonusEffects))
 			{

@@ -81,6 +81,13 @@ public class TKProfileService : PlayerService<TKProfile, string>
                 Fabric.Crashlytics.Crashlytics.Log(stackTrace);
             }
         };
+        if (onNK)
+        {
+            // The page cookie holds the newest session's number; another tab that replaces it ends this one.
+            uniqueSessionNumber = UnityEngine.Random.Range(1, int.MaxValue);
+            SetCookie(uniqueSessionNumber.ToString());
+            StartCoroutine(SessionConflictChecker());
+        }
     }
 
     #region Save and Load

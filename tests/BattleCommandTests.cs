@@ -54,7 +54,7 @@ public class BattleCommandTests : IDisposable
 
 	static string Describe(StageDef stage)
 	{
-		return string.Join(";", stage.units.Select(unit => unit.unitCode + " " + unit.level + " " + unit.hp + " " + unit.row + "," + unit.column + " " + string.Join(",", unit.skills.Select(skill => skill.skillCode + ":" + skill.level + ":" + skill.SkillAsset.SkillName))));
+		return string.Join(";", stage.units.Select(unit => unit.unitCode + " " + unit.level + " " + unit.hp + " " + unit.row + "," + unit.column + " " + string.Join(",", unit.skills.Select(skill => skill.skillCode + ":" + skill.level + ":" + skill.SkillAsset.SkillName)) + " " + (unit.HasWeapon() ? unit.weapon.weaponCode + ":" + unit.weapon.Level : "-") + " " + (unit.HasArmorSet() ? unit.armorSet.armorSetCode + ":" + unit.armorSet.Level + ":" + unit.armorSet.enchantAtkDefBonus : "-")));
 	}
 
 	static string Describe(BTurnData turn)
@@ -68,6 +68,8 @@ public class BattleCommandTests : IDisposable
 		List<StageDef> stages = Stages;
 		StageDef party = new StageDef();
 		party.units.Add(Hero(UnitCode.Archer, 1, 1, SkillCode.Volley, SkillCode.EagleEye));
+		party.units[0].weapon = new Weapon { weaponCode = WeaponCode.HuntingBow, level = 3 };
+		party.units[0].armorSet = new Armor { armorSetCode = ArmorSetCode.RangerLeathers, level = 2, enchantAtkDefBonus = 7 };
 		stages.Add(party);
 		BReplayGameData game = new BReplayGameData();
 		game.userName = "Keeper";

@@ -214,8 +214,14 @@ public class BattleModelTests : IDisposable
 		SkillApplyToGroup allEnemies = Skill(Unit(battle.team1, UnitCode.Archer), SkillCode.Volley).skillAsset.applyTo[0];
 		List<BUnitModel> targets = new List<BUnitModel>();
 
-		orc.stats.untargetableCount = 1;
 		zombie.stats.agroCount = 1;
+		for (int pick = 0; pick < 8; pick++)
+		{
+			BTargetingModel.GetTargets(battle.random, fighter, slash, targets, melee, true);
+		}
+		Assert.Equal(Enumerable.Repeat(zombie, 8), targets);
+		targets.Clear();
+		orc.stats.untargetableCount = 1;
 		BTargetingModel.GetTargets(battle.random, fighter, slash, targets, allEnemies, true);
 		Assert.Equal(new[] { zombie }, targets);
 
@@ -250,6 +256,64 @@ public class BattleModelTests : IDisposable
 		orc.stats.stunnedCount = 1;
 		zombie.stats.stunnedCount = 1;
 		Assert.IsType<BDealDamageCommand>(Actions(new BApplySkillModelBuilder().BuildFromSkillModel(Skill(Unit(battle.team1, UnitCode.Fighter), SkillCode.Slash))).Single());
+	}
+
+	[Fact]
+	public void ResistanceUpToItsCapTakesItsShareOffAHitAndPenetrationLowersIt()
+	{
+		Func<float, float, BDealDamageCommand> slash = (resistance, penetration) =>
+		{
+			BCombatModel battle = Battle(9);
+			foreach (BUnitModel enemy in battle.team2.units)
+			{
+				enemy.stats.dodgeChance = 0;
+				enemy.stats.resistance.physical = resistance;
+			}
+			Unit(battle.team1, UnitCode.Fighter).stats.penetration.physical = penetration;
+			return Hit(Unit(battle.team1, UnitCode.Fighter), SkillCode.Slash);
+		};
+		int whole = slash(0, 0).damageAmount;
+		Assert.InRange(slash(0.5f, 0).damageAmount, whole / 2, whole / 2 + 1);
+		Assert.Equal(whole, slash(0.5f, 0.5f).damageAmount);
+		BDealDamageCommand capped = slash(2, 0);
+		Assert.True(capped.highResistance);
+		Assert.InRange(capped.damageAmount, whole / 4, whole / 4 + 1);
+	}
+
+	// A passive on the unit itself with one effect of this op, X fixed at 5, as the battle sets it up.
+	static void GivePassive(BUnitModel unit, EffectModelOp op)
+	{
+		SkillAsset asset = new SkillAsset { skillType = SkillType.Passive, settings = new SkillSettings { x = new SkillSettings.Setting { min = 5, max = 5 } } };
+		asset.applyTo.Add(new SkillApplyToGroup { selection = SelectionFilter.Self });
+		asset.applyTo[0].effects.Add(new EffectModelDef { op = op, mainSkillSetting = SkillSettingType.X, damageType = DamageType.Physical });
+		BPassiveSkillModelBuilder.CreatePassiveSkills(unit, asset, 1);
+	}
+
+	[Fact]
+	public void AHitIsCounteredOnceAndADodgeIsAnsweredByADodgeCounter()
+	{
+		BCombatModel battle = Battle(13);
+		BUnitModel fighter = Unit(battle.team1, UnitCode.Fighter);
+		foreach (BUnitModel enemy in battle.team2.units)
+		{
+			enemy.stats.dodgeChance = 0;
+			GivePassive(enemy, EffectModelOp.CounterDamageType);
+		}
+		// The Longsword's bonus damage asks for a counter as the hit does; one comes back.
+		List<BDealDamageCommand> hits = Actions(new BApplySkillModelBuilder().BuildFromSkillModel(Skill(fighter, SkillCode.Slash))).OfType<BDealDamageCommand>().ToList();
+		Assert.Equal(new[] { false, true }, hits.Select(hit => hit.isCounter));
+		Assert.Same(fighter, hits[1].applyDamageToUnit);
+		Assert.Same(hits[0].applyDamageToUnit, hits[1].attacker);
+
+		foreach (BUnitModel enemy in battle.team2.units)
+		{
+			enemy.stats.dodgeChance = 1;
+			GivePassive(enemy, EffectModelOp.DodgeCounter);
+		}
+		BDealDamageCommand answer = (BDealDamageCommand)Actions(new BApplySkillModelBuilder().BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))).Single();
+		Assert.True(answer.isDodgeCounter);
+		Assert.Same(fighter, answer.applyDamageToUnit);
+		Assert.Empty(battle.team2.units.SelectMany(enemy => enemy.turn.durationCommands));
 	}
 
 	[Fact]

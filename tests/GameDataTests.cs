@@ -97,6 +97,7 @@ public class GameDataTests : IDisposable
 		Assert.Equal("Chance of", popup.subTitleTxt.text);
 		Assert.Equal("<color=#00FF2BFF>High Priest</color> Skill Scroll", popup.lootLine1Txt.text);
 		Assert.Equal("<color=#00FF2BFF>High Priest</color> Soul Stone", popup.lootLine2Txt.text);
+		Assert.Equal("Units/priest", Def.GetUnit(UnitCode.Priest).icon.name);
 	}
 
 	[Fact]
@@ -123,7 +124,8 @@ public class GameDataTests : IDisposable
 		Assert.Equal(DamageType.Cold, DamageTypeParser.Parse("Ice"));
 		Assert.Equal(DamageType.Undefined, DamageTypeParser.Parse("sonic"));
 		Assert.Equal(SkillCode.None, SkillCodeParser.Parse("made up"));
-		Assert.Equal(new[] { "Invalid damage type: sonic", "Invalid skill: made up" }, errors);
+		Assert.Equal(WeaponClassType.OneHandedSlashing, WeaponClassTypeParser.Parse("Sling"));
+		Assert.Equal(new[] { "Invalid damage type: sonic", "Invalid skill: made up", "Invalid weapon class type: sling" }, errors);
 	}
 
 	[Fact]

@@ -241,9 +241,10 @@ public class GuildTests : IDisposable
 		menu.searchInput.text = "irn";
 		EngineHost.Frame(0.1f);
 		Assert.False(menu.goBtn.interactable);
-		menu.searchInput.text = "irn wolvs";
+		menu.searchInput.text = "iron";
 		EngineHost.Frame(0.1f);
 		Assert.True(menu.goBtn.interactable);
+		menu.searchInput.text = "irn wolvs";
 		menu.goBtn.onClick.Invoke();
 		Assert.Equal(new[] { "1 Iron Wolves", "2 Iron Fist" }, Shown(menu));
 

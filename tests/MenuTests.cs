@@ -27,6 +27,7 @@ public class MenuTests : IDisposable
 		AudioDevice.Played.Clear();
 		ImageServer.Requests = 0;
 		MobileNativeRateUs.Shown = 0;
+		AdNetwork.Shown.Clear();
 	}
 
 	public void Dispose()
@@ -34,8 +35,11 @@ public class MenuTests : IDisposable
 		PlayerProfile.Release();
 		LanguageManager.Instance.ChangeLanguage("en");
 		TKProfileService.onNK = false;
+		TKProfileService.preventSaving = false;
+		PlaySessionConflictScreen.created = false;
 		Server.SkuSettings.Clear();
 		ImageServer.Error = null;
+		AdNetwork.ReadyAds.Clear();
 		MobileNativeRateUs.Answer = MNDialogResult.REMIND;
 		Screen.fullScreen = true;
 		Screen.width = 1920;
@@ -158,8 +162,11 @@ public class MenuTests : IDisposable
 		Assert.False(third.gameObject.activeSelf);
 
 		// A menu hidden from under another hands nothing back.
-		first.Hide();
-		Assert.Single(second.returns);
+		third.Show();
+		second.Hide();
+		Assert.Empty(first.returns);
+		Assert.False(first.button.interactable);
+		third.Hide();
 		second.Show();
 		first.Show();
 		Assert.True(first.button.interactable);
@@ -293,6 +300,24 @@ public class MenuTests : IDisposable
 		Assert.Equal(new[] { "rect begin", "bar end" }, drags);
 	}
 
+	[Fact]
+	public void AnAdPlaysOnlyWhenItsNetworkHasOneReadyAndTheWebConnectorsAreAskedFirst()
+	{
+		AdsHelper ads = NKDontDestroySingleton<AdsHelper>.getSingleton();
+		ads.Init();
+		ads.AddKongConnector();
+		List<bool> answers = new List<bool>();
+		ads.ShowRewardedIfReady((shown, error) => answers.Add(shown), "Interstitial");
+		AdNetwork.ReadyAds.UnionWith(new[] { "device:rewarded", "kongregate:rewarded", "device:interstitial" });
+		ads.ShowRewardedIfReady((shown, error) => answers.Add(shown), "Interstitial");
+		System.Collections.IEnumerator interstitial = ads.ShowInterstitialIfReady();
+		while (interstitial.MoveNext())
+		{
+		}
+		Assert.Equal(new[] { false, true }, answers);
+		Assert.Equal(new[] { "kongregate:rewarded:Interstitial", "device:interstitial:" }, AdNetwork.Shown);
+	}
+
 	static List<T> Children<T>(GameObject parent) where T : Component
 	{
 		List<T> children = new List<T>();
@@ -341,10 +366,16 @@ public class MenuTests : IDisposable
 		// shows its locked image from the image server.
 		CampaignPane crypt = cards[3];
 		Assert.False(crypt.GetComponent<Button>().interactable);
+		crypt.popupDisplayer.popup.SetActive(false);
 		crypt.popupDisplayer.OnPointerDown(new PointerEventData());
 		Assert.True(crypt.popupDisplayer.popup.activeSelf);
 		Assert.Equal("Locked", crypt.popupDisplayer.titleTxt.text);
 		Assert.Equal("Unlocks at Keeper Level 5", crypt.popupDisplayer.messageTxt.text);
+		crypt.popupDisplayer.OnPointerUp(new PointerEventData());
+		Assert.False(crypt.popupDisplayer.popup.activeSelf);
+		cards[1].popupDisplayer.popup.SetActive(false);
+		cards[1].popupDisplayer.OnPointerDown(new PointerEventData());
+		Assert.False(cards[1].popupDisplayer.popup.activeSelf);
 		Assert.NotNull(crypt.dynamicImg.texture);
 		Assert.Equal(1, ImageServer.Requests);
 

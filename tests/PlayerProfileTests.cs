@@ -110,6 +110,8 @@ public class PlayerProfileTests : IDisposable
 		Weapon sword = NewWeapon(WeaponCode.Longsword);
 		profile.weapons.Add(sword);
 		profile.GetHero(UnitCode.Fighter).EquipWeapon(sword);
+		profile.armors.Add(NewArmor(ArmorSetCode.KnightPlate));
+		profile.GetHero(UnitCode.Fighter).EquipArmor(profile.armors[0]);
 		Complete(profile.GetCampaign(1), Difficulty.Normal);
 		profile.Save(true);
 		string saved = Service.Player.Data;
@@ -126,6 +128,7 @@ public class PlayerProfileTests : IDisposable
 		Assert.Equal(7, fighter.Level);
 		Assert.Equal(WeaponCode.Longsword, fighter.equipedWeapon.weaponCode);
 		Assert.Same(loaded.weapons[0], fighter.equipedWeapon);
+		Assert.Same(loaded.armors[0], fighter.equipedArmor);
 		Assert.Equal("Longsword", fighter.equipedWeapon.Name);
 		Assert.True(loaded.GetCampaign(2).IsAvailable());
 		Assert.NotNull(loaded.GetCampaign(1).adventureData[0].adventureDef);

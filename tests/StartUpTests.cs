@@ -22,6 +22,9 @@ public class StartUpTests : IDisposable
 	{
 		TKProfileService.onKong = false;
 		TKProfileService.onNK = false;
+		TKProfileService.onSteam = false;
+		TKProfileService.preventSaving = false;
+		PlaySessionConflictScreen.created = false;
 		OnlineAccounts.Error = null;
 		Server.Error = null;
 		Server.SkuSettings.Clear();
@@ -111,16 +114,17 @@ public class StartUpTests : IDisposable
 	public void KongregateGuestPlaysLocallyAndASignedInUserGetsAnAccount()
 	{
 		TKProfileService.onKong = true;
-		KongregateAPIBehaviour.Init();
-		KongregateAPIBehaviour.instance.userId = "";
-
-		Assert.True(StartUp().initialiseSucceeded);
-		Assert.Null(Service.Player.LiNKAccount);
-		Assert.NotNull(KongregateAPIBehaviour.instance.onLoginAction);
-
 		SignInKongregate();
 		Assert.True(StartUp().initialiseSucceeded);
 		Assert.Equal("Kong Keeper", Service.Player.LiNKAccount.DisplayName);
+
+		// A guest after a signed-in user: the account's slot is logged out and the sign-in hook set.
+		EngineHost.Reset();
+		KongregateAPIBehaviour.Init();
+		KongregateAPIBehaviour.instance.userId = "";
+		Assert.True(StartUp().initialiseSucceeded);
+		Assert.Null(Service.Player.LiNKAccount);
+		Assert.Equal(KongregateLiNKAccountController.LoginHandler, KongregateAPIBehaviour.instance.onLoginAction);
 
 		SignInKongregate();
 		OnlineAccounts.Error = "ERR_API_IS_NOT_AVAILABLE";
@@ -128,6 +132,14 @@ public class StartUpTests : IDisposable
 		Assert.False(main.initialiseSucceeded);
 		Assert.Equal(Text("TitleMenu.Maintenance.Title"), main.initialiseErrorTitle);
 		Assert.Equal(Text("TitleMenu.Maintenance.Message"), main.initialiseErrorMessage);
+	}
+
+	private static void SignInOnThePage()
+	{
+		WebPage.Cookies["loggedin"] = "1";
+		WebPage.Cookies["user"] = "web-42";
+		WebPage.Cookies["name"] = "Web Keeper";
+		WebPage.Cookies["token"] = "web-token";
 	}
 
 	[Fact]
@@ -138,13 +150,17 @@ public class StartUpTests : IDisposable
 		Assert.True(main.initialiseSucceeded);
 		Assert.Null(Service.Player.LiNKAccount);
 
-		WebPage.Cookies["loggedin"] = "1";
-		WebPage.Cookies["user"] = "web-42";
-		WebPage.Cookies["name"] = "Web Keeper";
-		WebPage.Cookies["token"] = "web-token";
+		SignInOnThePage();
 		EngineHost.Frame(2.1f);
 		Assert.Equal("Web Keeper", Service.Player.LiNKAccount.DisplayName);
 		Assert.Equal("web-42", TKProfileService.nkUserID);
+
+		// A second tab takes over the session cookie: this one stops saving and shows the conflict.
+		Assert.False(PlaySessionConflictScreen.created);
+		WebPage.Cookies["uniqueSeshNo"] = "-7";
+		EngineHost.Frame(1.1f);
+		Assert.True(PlaySessionConflictScreen.created);
+		Assert.True(TKProfileService.preventSaving);
 
 		WebPage.Cookies.Clear();
 		EngineHost.Frame(2.1f);
@@ -154,12 +170,34 @@ public class StartUpTests : IDisposable
 			EngineHost.Frame(0.1f);
 		}
 		Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
+
+		// Signed in on the page at start: the cookies give the token and the account at once.
+		EngineHost.Reset();
+		SignInOnThePage();
+		Assert.True(StartUp().initialiseSucceeded);
+		Assert.Equal("Web Keeper", Service.Player.LiNKAccount.DisplayName);
+	}
+
+	[Fact]
+	public void SteamStartUpWaitsWhenTheProviderRejects()
+	{
+		TKProfileService.onSteam = true;
+		Main main = StartUp();
+		for (int frame = 0; frame < 10; frame++)
+		{
+			EngineHost.Frame(0.02f);
+		}
+		Assert.False(main.initialiseSucceeded);
+		Assert.Equal("steam disabled", main.initialiseErrorMessage);
+		Assert.Equal("Checking Steam login", main.initialiseStage);
+		Assert.Null(Service.Player);
 	}
 
 	[Fact]
 	public void SceneLoadHelperLoadsOneSceneAtATime()
 	{
-		new GameObject("Loader").AddComponent<TestTest>().LoadMenus();
+		GameObject sceneObject = new GameObject("Loader");
+		sceneObject.AddComponent<TestTest>().LoadMenus();
 		SceneLoadHelper helper = NKDontDestroySingleton<SceneLoadHelper>.getSingleton();
 		Assert.Null(helper.LoadLevel("MenusScene"));
 		for (int frame = 0; frame < 10; frame++)
@@ -168,6 +206,7 @@ public class StartUpTests : IDisposable
 		}
 		Assert.Equal("MenusScene", helper.loadedLevel);
 		Assert.Equal("MenusScene", SceneManager.GetActiveScene().name);
+		Assert.True(sceneObject == null);
 		Assert.NotNull(helper.LoadLevel("MenusScene"));
 	}
 
@@ -179,10 +218,12 @@ public class StartUpTests : IDisposable
 		EngineHost.Frame(0.1f);
 		Assert.Equal("NewBattle-BattlePriest", SceneManager.GetActiveScene().name);
 
-		LiNKSceneLoader loader = new GameObject("Loader").AddComponent<LiNKSceneLoader>();
-		loader.sceneName = "MenusScene";
-		LiNKLoginSceneLoader login = new GameObject("Login").AddComponent<LiNKLoginSceneLoader>();
-		login.sceneName = "TitleScene";
+		new GameObject("Loader").AddComponent<LiNKSceneLoader>().sceneName = "MenusScene";
+		EngineHost.Frame(0.1f);
+		EngineHost.Frame(0.1f);
+		Assert.Equal("MenusScene", SceneManager.GetActiveScene().name);
+
+		new GameObject("Login").AddComponent<LiNKLoginSceneLoader>().sceneName = "TitleScene";
 		EngineHost.Frame(0.1f);
 		EngineHost.Frame(0.1f);
 		Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
