@@ -39,13 +39,7 @@ public class DailyTests : IDisposable
 	// Start-up as the host does it, with the controller object that runs the profile's timers.
 	private static PlayerProfile StartUp()
 	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		EngineHost.Frame(0.02f);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		PlayerProfile profile = PlayerProfile.Instance;
 		new GameObject("GameController").AddComponent<GameController>();

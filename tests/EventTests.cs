@@ -52,13 +52,7 @@ public class EventTests : IDisposable
 	// is then read from the loaded player.
 	private static PlayerProfile StartUp(bool signIn)
 	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		EngineHost.Frame(0.02f);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		if (signIn)
 		{

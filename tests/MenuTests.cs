@@ -55,50 +55,11 @@ public class MenuTests : IDisposable
 		}
 	}
 
-	// Builds an object as the scene holds it: inactive until shown (so Awake waits), every empty public
-	// field of an engine type filled with a child object. Menus start inactive, other children active.
-	static T Build<T>(Transform parent = null) where T : Component
-	{
-		return (T)Build(typeof(T), parent, false);
-	}
-
-	static Component Build(Type type, Transform parent, bool active)
-	{
-		GameObject go = new GameObject(type.Name);
-		go.SetActive(active);
-		go.transform.SetParent(parent, false);
-		Component component = type == typeof(Transform) ? go.transform : (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
-		foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			if (field.GetValue(component) != null || !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType))
-			{
-				continue;
-			}
-			if (field.FieldType == typeof(GameObject))
-			{
-				GameObject child = new GameObject(field.Name);
-				child.transform.SetParent(go.transform, false);
-				field.SetValue(component, child);
-			}
-			else
-			{
-				field.SetValue(component, Build(field.FieldType, go.transform, !typeof(Menu).IsAssignableFrom(field.FieldType)));
-			}
-		}
-		return component;
-	}
-
 	// Starts the game through Main as the title scene does, then puts the menus scene's controller
 	// and menus holder in place.
 	static Menus StartUp()
 	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		EngineHost.Frame(0.02f);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		new GameObject("GameController").AddComponent<GameController>();
 		return BuildMenus();
@@ -114,7 +75,7 @@ public class MenuTests : IDisposable
 
 	static Menus BuildMenus()
 	{
-		Menus menus = Build<Menus>();
+		Menus menus = TestHost.Build<Menus>();
 		menus.gameObject.SetActive(true);
 		return menus;
 	}
@@ -139,13 +100,13 @@ public class MenuTests : IDisposable
 	public void HidingTheTopMenuGivesInputBackToTheOneBelowAndEscapeClosesTheTopOnly()
 	{
 		Menus menus = BuildMenus();
-		RecordingMenu first = Build<RecordingMenu>(menus.transform);
-		RecordingMenu second = Build<RecordingMenu>(menus.transform);
-		RecordingMenu third = Build<RecordingMenu>(menus.transform);
+		RecordingMenu first = TestHost.Build<RecordingMenu>(menus.transform);
+		RecordingMenu second = TestHost.Build<RecordingMenu>(menus.transform);
+		RecordingMenu third = TestHost.Build<RecordingMenu>(menus.transform);
 		first.name = "first";
 		second.name = "second";
 		third.name = "third";
-		Button locked = Build<Button>(first.transform);
+		Button locked = TestHost.Build<Button>(first.transform);
 		locked.gameObject.SetActive(true);
 		locked.interactable = false;
 
@@ -184,7 +145,7 @@ public class MenuTests : IDisposable
 	public void EachQuitClickHooksOneYesNoPairThatEitherAnswerUnhooks()
 	{
 		Menus menus = BuildMenus();
-		OptionsMenu options = Build<OptionsMenu>();
+		OptionsMenu options = TestHost.Build<OptionsMenu>();
 
 		options.QuitClicked();
 		Assert.True(menus.confirmDialog.gameObject.activeSelf);
@@ -214,7 +175,7 @@ public class MenuTests : IDisposable
 	{
 		Screen.width = 2400;
 		Screen.height = 1080;
-		RawImage image = Build<RawImage>();
+		RawImage image = TestHost.Build<RawImage>();
 		image.gameObject.AddComponent<RawImageBlackBar>();
 		image.gameObject.SetActive(true);
 		Assert.Equal(0.837f, image.uvRect.width, 3);
@@ -337,7 +298,7 @@ public class MenuTests : IDisposable
 		// The cards share one image cache for the whole run; this test starts it empty.
 		typeof(CampaignPane).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new PromiseCache());
 		Menus menus = StartUp();
-		CampaignPanel panel = Build<CampaignPanel>(menus.transform);
+		CampaignPanel panel = TestHost.Build<CampaignPanel>(menus.transform);
 		panel.campPanePrefab.gameObject.AddComponent<Button>();
 
 		panel.Open();
@@ -429,7 +390,7 @@ public class MenuTests : IDisposable
 	{
 		TKProfileService.onNK = true;
 		Menus menus = StartUp();
-		OptionsMenu options = Build<OptionsMenu>(menus.transform);
+		OptionsMenu options = TestHost.Build<OptionsMenu>(menus.transform);
 		options.musicSlider.onValueChanged.AddListener(value => options.SetMusicVol());
 		options.soundSlider.onValueChanged.AddListener(value => options.SetSoundVol());
 
@@ -474,7 +435,7 @@ public class MenuTests : IDisposable
 		Frames(10);
 		Assert.True(options == null);
 
-		options = Build<OptionsMenu>(BuildMenus().transform);
+		options = TestHost.Build<OptionsMenu>(BuildMenus().transform);
 		options.Open();
 		options.cboResolution_changed(0);
 		Assert.Equal(Screen.resolutions[0].width, Screen.width);
@@ -515,7 +476,7 @@ public class MenuTests : IDisposable
 		Menus menus = StartUp();
 		PlayerProfile profile = PlayerProfile.Instance;
 		profile.lordLevel = 4;
-		LordLevelUpDialog dialog = Build<LordLevelUpDialog>(menus.transform);
+		LordLevelUpDialog dialog = TestHost.Build<LordLevelUpDialog>(menus.transform);
 
 		dialog.Open();
 		Assert.Equal("2", dialog.lordLevelTxt.text);

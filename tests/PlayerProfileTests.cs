@@ -33,13 +33,7 @@ public class PlayerProfileTests : IDisposable
 	// Start-up as the host does it; the profile is then read from the loaded player.
 	private static PlayerProfile StartUp()
 	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		EngineHost.Frame(0.02f);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		return PlayerProfile.Instance;
 	}

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json.Linq;
 using OnlineService;
 using Secure;
@@ -42,57 +41,18 @@ public class ShopTests : IDisposable
 	// Start-up as the host does it; the profile is then read from the loaded player.
 	static PlayerProfile StartUp()
 	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		EngineHost.Frame(0.02f);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		return PlayerProfile.Instance;
 	}
 
-	// Builds an object as the scene holds it: every empty public field of an engine type gets a child object.
-	// Menus start inactive (their Awake waits for Show), other children active.
-	static T Build<T>(Transform parent = null) where T : Component
-	{
-		return (T)Build(typeof(T), parent, false);
-	}
-
-	static Component Build(Type type, Transform parent, bool active)
-	{
-		GameObject go = new GameObject(type.Name);
-		go.SetActive(active);
-		go.transform.SetParent(parent, false);
-		Component component = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
-		foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			if (field.GetValue(component) != null || !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType))
-			{
-				continue;
-			}
-			if (field.FieldType == typeof(GameObject))
-			{
-				GameObject child = new GameObject(field.Name);
-				child.transform.SetParent(go.transform, false);
-				field.SetValue(component, child);
-			}
-			else
-			{
-				field.SetValue(component, Build(field.FieldType, go.transform, !typeof(Menu).IsAssignableFrom(field.FieldType)));
-			}
-		}
-		return component;
-	}
-
 	static Menus BuildMenus()
 	{
-		Menus menus = Build<Menus>();
+		Menus menus = TestHost.Build<Menus>();
 		menus.gameObject.SetActive(true);
 		foreach (BRewardItemsPanel panel in new[] { menus.rewardItemsDialog.itemRewardsPanel, menus.chestContentsPopup.itemRewardsPanel })
 		{
-			panel.itemTxts = new[] { Build<TextMeshProUGUI>(panel.transform), Build<TextMeshProUGUI>(panel.transform), Build<TextMeshProUGUI>(panel.transform) };
+			panel.itemTxts = new[] { TestHost.Build<TextMeshProUGUI>(panel.transform), TestHost.Build<TextMeshProUGUI>(panel.transform), TestHost.Build<TextMeshProUGUI>(panel.transform) };
 		}
 		return menus;
 	}
@@ -125,7 +85,7 @@ public class ShopTests : IDisposable
 	{
 		PlayerProfile profile = StartUp();
 		Menus menus = BuildMenus();
-		BuyConfirmDialog dialog = Build<BuyConfirmDialog>(menus.transform);
+		BuyConfirmDialog dialog = TestHost.Build<BuyConfirmDialog>(menus.transform);
 		profile.AddCurrency(3000000, CurrencyType.Gold);
 		int paid = 0;
 
@@ -156,7 +116,7 @@ public class ShopTests : IDisposable
 	{
 		PlayerProfile profile = StartUp();
 		Menus menus = BuildMenus();
-		BuyConfirmDialog dialog = Build<BuyConfirmDialog>(menus.transform);
+		BuyConfirmDialog dialog = TestHost.Build<BuyConfirmDialog>(menus.transform);
 		profile.AddCurrency(40, CurrencyType.Gems);
 		int paid = 0;
 
@@ -177,7 +137,7 @@ public class ShopTests : IDisposable
 	{
 		PlayerProfile profile = StartUp();
 		Menus menus = BuildMenus();
-		BuyConfirmDialog dialog = Build<BuyConfirmDialog>(menus.transform);
+		BuyConfirmDialog dialog = TestHost.Build<BuyConfirmDialog>(menus.transform);
 		int watched = 0;
 
 		dialog.ShowPurchase("Speed up?", 100, CurrencyType.Gems, true);
@@ -205,7 +165,7 @@ public class ShopTests : IDisposable
 	{
 		PlayerProfile profile = StartUp();
 		Menus menus = BuildMenus();
-		BuyConfirmIAPDialog dialog = Build<BuyConfirmIAPDialog>(menus.transform);
+		BuyConfirmIAPDialog dialog = TestHost.Build<BuyConfirmIAPDialog>(menus.transform);
 		ShopItemDef pack = GemPack("gems-500", 4.99f, 500);
 		int bought = 0;
 
@@ -239,7 +199,7 @@ public class ShopTests : IDisposable
 	{
 		PlayerProfile profile = StartUp();
 		Menus menus = BuildMenus();
-		BuyConfirmIAPDialog dialog = Build<BuyConfirmIAPDialog>(menus.transform);
+		BuyConfirmIAPDialog dialog = TestHost.Build<BuyConfirmIAPDialog>(menus.transform);
 		ShopItemDef bundle = GemPack("fighter-bundle", 9.99f, 100);
 		bundle.lootSet.AddSoulStone(UnitCode.Fighter);
 		int bought = 0;

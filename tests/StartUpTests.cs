@@ -36,18 +36,6 @@ public class StartUpTests : IDisposable
 		}
 	}
 
-	private static Main StartUp()
-	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		EngineHost.Frame(0.02f);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
-		return main;
-	}
-
 	private static TKProfileService Service
 	{
 		get { return NKDontDestroySingleton<TKProfileService>.getSingleton(); }
@@ -61,7 +49,7 @@ public class StartUpTests : IDisposable
 	[Fact]
 	public void DefaultStartUpCompletesThenTheNextRunLoadsTheSavedPlayer()
 	{
-		Main main = StartUp();
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		Assert.Equal("Complete", main.initialiseStage);
 		Assert.Equal(1f, main.initialiseProgress);
@@ -72,7 +60,7 @@ public class StartUpTests : IDisposable
 		Service.Player.Save();
 
 		EngineHost.Reset();
-		Assert.True(StartUp().initialiseSucceeded);
+		Assert.True(TestHost.StartUp().initialiseSucceeded);
 		Assert.Equal("saved by the first run", Service.Player.Data);
 		Assert.Single(Service.GetPlayerSlotsInfo());
 	}
@@ -84,7 +72,7 @@ public class StartUpTests : IDisposable
 		settings["versions"]["minimum"] = BuildInfoSettings.Instance.buildNumber + 1;
 		Server.SkuSettings[(TKProfileService.APP_ID, TKProfileService.SKU_ID, TKProfileService.ENVIRONMENT)] = settings.ToString();
 
-		Main main = StartUp();
+		Main main = TestHost.StartUp();
 		Assert.False(main.initialiseSucceeded);
 		Assert.Equal(Text("TitleMenu.UpdateClient.Title"), main.initialiseErrorTitle);
 		Assert.Equal(Text("TitleMenu.UpdateClient.Message"), main.initialiseErrorMessage);
@@ -95,7 +83,7 @@ public class StartUpTests : IDisposable
 	{
 		Server.Error = "503 Service Unavailable";
 
-		Main main = StartUp();
+		Main main = TestHost.StartUp();
 		Assert.False(main.initialiseSucceeded);
 		Assert.Equal("Error", main.initialiseErrorTitle);
 		Assert.Equal("SKU settings couldn't be loaded.\n503 Service Unavailable.", main.initialiseErrorMessage);
@@ -115,20 +103,20 @@ public class StartUpTests : IDisposable
 	{
 		TKProfileService.onKong = true;
 		SignInKongregate();
-		Assert.True(StartUp().initialiseSucceeded);
+		Assert.True(TestHost.StartUp().initialiseSucceeded);
 		Assert.Equal("Kong Keeper", Service.Player.LiNKAccount.DisplayName);
 
 		// A guest after a signed-in user: the account's slot is logged out and the sign-in hook set.
 		EngineHost.Reset();
 		KongregateAPIBehaviour.Init();
 		KongregateAPIBehaviour.instance.userId = "";
-		Assert.True(StartUp().initialiseSucceeded);
+		Assert.True(TestHost.StartUp().initialiseSucceeded);
 		Assert.Null(Service.Player.LiNKAccount);
 		Assert.Equal(KongregateLiNKAccountController.LoginHandler, KongregateAPIBehaviour.instance.onLoginAction);
 
 		SignInKongregate();
 		OnlineAccounts.Error = "ERR_API_IS_NOT_AVAILABLE";
-		Main main = StartUp();
+		Main main = TestHost.StartUp();
 		Assert.False(main.initialiseSucceeded);
 		Assert.Equal(Text("TitleMenu.Maintenance.Title"), main.initialiseErrorTitle);
 		Assert.Equal(Text("TitleMenu.Maintenance.Message"), main.initialiseErrorMessage);
@@ -146,7 +134,7 @@ public class StartUpTests : IDisposable
 	public void WebsiteLoginFollowsThePageCookies()
 	{
 		TKProfileService.onNK = true;
-		Main main = StartUp();
+		Main main = TestHost.StartUp();
 		Assert.True(main.initialiseSucceeded);
 		Assert.Null(Service.Player.LiNKAccount);
 
@@ -174,7 +162,7 @@ public class StartUpTests : IDisposable
 		// Signed in on the page at start: the cookies give the token and the account at once.
 		EngineHost.Reset();
 		SignInOnThePage();
-		Assert.True(StartUp().initialiseSucceeded);
+		Assert.True(TestHost.StartUp().initialiseSucceeded);
 		Assert.Equal("Web Keeper", Service.Player.LiNKAccount.DisplayName);
 	}
 
@@ -182,7 +170,7 @@ public class StartUpTests : IDisposable
 	public void SteamStartUpWaitsWhenTheProviderRejects()
 	{
 		TKProfileService.onSteam = true;
-		Main main = StartUp();
+		Main main = TestHost.StartUp();
 		for (int frame = 0; frame < 10; frame++)
 		{
 			EngineHost.Frame(0.02f);
