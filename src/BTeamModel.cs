@@ -13,17 +13,10 @@ public class BTeamModel
 		CombatModel = combatModel;
 		foreach (TeamMemberDef def in defs)
 		{
-			AddUnit(def);
+			BUnitModel unit = new BUnitModel();
+			unit.Init(this, def);
+			units.Add(unit);
 		}
-	}
-
-	// Also how a summoned unit joins the team.
-	public BUnitModel AddUnit(TeamMemberDef def)
-	{
-		BUnitModel unit = new BUnitModel();
-		unit.Init(this, def);
-		units.Add(unit);
-		return unit;
 	}
 
 	public BUnitModel GetUnit(int row, int column)
