@@ -6,15 +6,8 @@ using UnityEngine;
 /// The game's controller object: hosts coroutines for objects that are not behaviours and runs the
 /// profile's Update once a frame.
 /// </summary>
-public class GameController : MonoBehaviour
+public class GameController : NKSingleton<GameController>
 {
-	public static GameController Instance { get; private set; }
-
-	private void Awake()
-	{
-		Instance = this;
-	}
-
 	private void Update()
 	{
 		if (PlayerProfile.Instantiated)

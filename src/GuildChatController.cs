@@ -4,17 +4,10 @@ using UnityEngine;
 /// <summary>
 /// Guild chat: a signed-in player chats in their guild's room while they are a member allowed to chat.
 /// </summary>
-public class GuildChatController : MonoBehaviour
+public class GuildChatController : NKSingleton<GuildChatController>
 {
-	public static GuildChatController Instance { get; private set; }
-
 	// The guild whose room the chat is in, or null when the player may not chat.
 	public string Room { get; private set; }
-
-	private void Awake()
-	{
-		Instance = this;
-	}
 
 	public void PlayerLinkIDOrGuildChanged()
 	{

@@ -1,17 +1,10 @@
 using UnityEngine;
 
-public class GuildController : MonoBehaviour
+public class GuildController : NKSingleton<GuildController>
 {
 	public static GuildSystem guildSystem = new GuildSystem();
 
-	public static GuildController Instance { get; private set; }
-
 	public GuildsMenu guildsMenu;
-
-	private void Awake()
-	{
-		Instance = this;
-	}
 
 	public void OpenMenu(GuildOpenForMenu menu)
 	{

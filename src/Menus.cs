@@ -4,10 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The menus scene's holder of the shared dialogs, and of the order in which menus were shown.
 /// </summary>
-public class Menus : MonoBehaviour
+public class Menus : NKSingleton<Menus>
 {
-	public static Menus Instance { get; private set; }
-
 	public ConfirmDialog confirmDialog;
 	public OtherGuildMenu otherGuildMenu;
 	public CreateGuildDialog createGuildDialog;
@@ -23,9 +21,4 @@ public class Menus : MonoBehaviour
 	internal readonly List<Menu> shown = new List<Menu>();
 	// The frame whose back key press a menu has answered.
 	internal int backFrame = -1;
-
-	private void Awake()
-	{
-		Instance = this;
-	}
 }
