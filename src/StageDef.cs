@@ -5,8 +5,8 @@ public class StageDef
 {
 	public List<TeamMemberDef> units = new List<TeamMemberDef>();
 
-	// Per unit: code, level, hp, row, column, the skills (code and level), then the weapon code
-	// and weapon, and the armour set code and armour; an empty slot is its None code alone.
+	// Per unit: code, level, hp, row, column, the skills (code and level), then whether a weapon
+	// follows and the weapon, and whether an armour set follows and the armour.
 	public void Write(BinaryWriter writer)
 	{
 		writer.Write(units.Count);
@@ -23,12 +23,12 @@ public class StageDef
 				writer.Write((int)skill.skillCode);
 				writer.Write(skill.level);
 			}
-			writer.Write((int)(unit.HasWeapon() ? unit.weapon.weaponCode : WeaponCode.None));
+			writer.Write(unit.HasWeapon());
 			if(unit.HasWeapon())
 			{
 				unit.weapon.Write(writer);
 			}
-			writer.Write((int)(unit.HasArmorSet() ? unit.armorSet.armorSetCode : ArmorSetCode.None));
+			writer.Write(unit.HasArmorSet());
 			if(unit.HasArmorSet())
 			{
 				unit.armorSet.Write(writer);
@@ -58,15 +58,15 @@ public class StageDef
 				unit.skills.Add(new SkillLevelDef(skillCode, reader.ReadInt32(), def.GetSkill(skillCode)));
 			}
 			unit.weapon = new Weapon();
-			unit.weapon.weaponCode = (WeaponCode)reader.ReadInt32();
-			if(unit.HasWeapon())
+			unit.weapon.weaponCode = WeaponCode.None;
+			if(reader.ReadBoolean())
 			{
 				unit.weapon.Read(reader);
-				unit.weapon.weaponDef = def.GetWeapon(unit.weapon.weaponCode);
+				unit.weapon.InitDataDef(def.GetWeapon(unit.weapon.weaponCode));
 			}
 			unit.armorSet = new Armor();
-			unit.armorSet.armorSetCode = (ArmorSetCode)reader.ReadInt32();
-			if(unit.HasArmorSet())
+			unit.armorSet.armorSetCode = ArmorSetCode.None;
+			if(reader.ReadBoolean())
 			{
 				unit.armorSet.Read(reader);
 				unit.armorSet.InitDataDef(def.GetArmorSet(unit.armorSet.armorSetCode));
