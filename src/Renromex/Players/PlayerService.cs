@@ -96,27 +96,7 @@ namespace Renromex.Players
 					return;
 				}
 
-				TPlayer player = Open(identity.LiNKID);
-				player.LiNKAccountController.LogPlayerIn(new LoginResponseModel()
-				{
-					user = new UserModel()
-					{
-						nkapiID = identity.LiNKID,
-						displayName = identity.DisplayName,
-						avatar = identity.Avatar,
-						clan = identity.Clan,
-						continent = identity.Continent,
-						country = identity.Country,
-						email = identity.Email,
-						online = identity.Online,
-						onlineApp = identity.OnlineApp,
-						providersAvailable = identity.ProvidersAvailable
-					},
-					session = new SessionModel()
-					{
-						sessionID = identity.SessionID
-					}
-				});
+				TPlayer player = Open(identity);
 				result.Resolve(player);
 			});
 
@@ -165,10 +145,11 @@ namespace Renromex.Players
 			}).ToList();
 		}
 
-		// Loads the slot of the LiNK ID (the current slot when there is none), else the local slot,
-		// else a new local slot, and makes it current.
-		private TPlayer Open(string linkID)
+		// Loads the slot of the signed-in identity's LiNK ID (the current slot when there is none),
+		// else the local slot, else a new local slot, makes it current, and logs the identity in.
+		private TPlayer Open(Identity signedIn)
 		{
+			string linkID = signedIn == null ? null : signedIn.LiNKID;
 			File<Dictionary<string, Guid>> indexFile = IndexFile();
 			Dictionary<string, Guid> index = indexFile.Content ?? new Dictionary<string, Guid>();
 
@@ -185,24 +166,27 @@ namespace Renromex.Players
 			player.file = FileStorage.Load<TData>("link/" + fileID + "/" + Configuration.PlayerSaveFileName, Password());
 			player.link = LiNK;
 			player.Data = player.file.Content;
-			player.LiNKAccountController = new LiNKAccountController(response => LogIn(player, fileID, response));
+			player.LiNKAccountController = new LiNKAccountController(response => LogIn(player, fileID, ToIdentity(response)));
+			Player = player;
+
+			if (signedIn != null)
+			{
+				LogIn(player, fileID, signedIn);
+				return player;
+			}
 
 			Identity identity = IdentityFile(fileID).Content;
 			if (identity != null)
 			{
 				player.LiNKAccount = new LiNKAccount(identity.LiNKID, identity.DisplayName, identity.SessionID);
 			}
-
-			Player = player;
 			return player;
 		}
 
-		// Gives the player of slot fileID the signed-in account: its identity is stored, the index
-		// lists the slot under the LiNK ID (no longer as the local slot), and the save is synced.
-		private LiNKAccount LogIn(TPlayer player, Guid fileID, LoginResponseModel response)
+		private static Identity ToIdentity(LoginResponseModel response)
 		{
 			UserModel user = response.user;
-			IdentityFile(fileID).SetContentAndSave(new Identity()
+			return new Identity()
 			{
 				LiNKID = user.nkapiID,
 				SessionID = response.session.sessionID,
@@ -215,7 +199,14 @@ namespace Renromex.Players
 				Online = user.online,
 				OnlineApp = user.onlineApp,
 				ProvidersAvailable = user.providersAvailable
-			});
+			};
+		}
+
+		// Gives the player of slot fileID the signed-in account: its identity is stored, the index
+		// lists the slot under the LiNK ID (no longer as the local slot), and the save is synced.
+		private LiNKAccount LogIn(TPlayer player, Guid fileID, Identity identity)
+		{
+			IdentityFile(fileID).SetContentAndSave(identity);
 
 			File<Dictionary<string, Guid>> indexFile = IndexFile();
 			Dictionary<string, Guid> index = indexFile.Content ?? new Dictionary<string, Guid>();
@@ -224,10 +215,10 @@ namespace Renromex.Players
 			{
 				index.Remove(LocalKey);
 			}
-			index[user.nkapiID] = fileID;
+			index[identity.LiNKID] = fileID;
 			indexFile.SetContentAndSave(index);
 
-			player.LiNKAccount = new LiNKAccount(user.nkapiID, user.displayName, response.session.sessionID);
+			player.LiNKAccount = new LiNKAccount(identity.LiNKID, identity.DisplayName, identity.SessionID);
 			Sync(player);
 
 			return player.LiNKAccount;
