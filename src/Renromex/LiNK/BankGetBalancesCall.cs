@@ -20,21 +20,15 @@ namespace Renromex.LiNK
 
 		public void Call(string accountName, string[] walletNames, Action<HttpError, Dictionary<string, WalletModel>> callback)
 		{
-			Dictionary<string, WalletModel> response = new Dictionary<string, WalletModel>();
-			try
+			HttpError.Answer(() =>
 			{
+				Dictionary<string, WalletModel> response = new Dictionary<string, WalletModel>();
 				foreach (KeyValuePair<string, Dictionary<string, long>> wallet in Wallets.Get(sessionID, accountName, walletNames))
 				{
 					response[wallet.Key] = new WalletModel() { currencies = wallet.Value };
 				}
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, response);
+				return response;
+			}, callback);
 		}
 	}
 }

@@ -24,17 +24,11 @@ namespace Renromex.LiNK
 		// balances is a kj<kv<int>> or a StructWrapper<Struct<int, long>> payload.
 		public void Call(string accountName, object balances, Action<HttpError, bool> callback)
 		{
-			try
+			HttpError.Answer(() =>
 			{
 				Wallets.Set(sessionID, accountName, JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, long>>>(JsonConvert.SerializeObject(balances)), add);
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), false);
-				return;
-			}
-
-			callback(null, true);
+				return true;
+			}, callback);
 		}
 	}
 }

@@ -19,18 +19,11 @@ namespace Renromex.LiNK
 
 		public void Call(string leaderboardId, Action<HttpError, RankModel> callback)
 		{
-			(int rank, int total) place;
-			try
+			HttpError.Answer(() =>
 			{
-				place = Leaderboards.GetRank(sessionID, leaderboardId);
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, new RankModel() { rank = place.rank, total = place.total });
+				(int rank, int total) place = Leaderboards.GetRank(sessionID, leaderboardId);
+				return new RankModel() { rank = place.rank, total = place.total };
+			}, callback);
 		}
 	}
 }

@@ -21,18 +21,7 @@ namespace Renromex.LiNK
 
 		public void Call(string leaderboardId, string[] userIds, Action<HttpError, RankModel[]> callback)
 		{
-			RankModel[] response;
-			try
-			{
-				response = Leaderboards.GetRanks(sessionID, leaderboardId, userIds).Select(place => new RankModel() { rank = place.rank, total = place.total }).ToArray();
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, response);
+			HttpError.Answer(() => Leaderboards.GetRanks(sessionID, leaderboardId, userIds).Select(place => new RankModel() { rank = place.rank, total = place.total }).ToArray(), callback);
 		}
 	}
 }

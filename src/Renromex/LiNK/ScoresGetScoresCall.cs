@@ -20,18 +20,7 @@ namespace Renromex.LiNK
 
 		public void Call(string leaderboardId, string[] userIds, Action<HttpError, ScoreModel[]> callback)
 		{
-			ScoreModel[] response;
-			try
-			{
-				response = Leaderboards.GetScores(sessionID, leaderboardId, userIds).Select(score => new ScoreModel() { score = score }).ToArray();
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, response);
+			HttpError.Answer(() => Leaderboards.GetScores(sessionID, leaderboardId, userIds).Select(score => new ScoreModel() { score = score }).ToArray(), callback);
 		}
 	}
 }

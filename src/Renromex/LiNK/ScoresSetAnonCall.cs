@@ -21,18 +21,7 @@ namespace Renromex.LiNK
 
 		public void Call(string leaderboardId, string userId, int score, string meta, string mode, long expiryMs, Action<HttpError, ScoreModel> callback)
 		{
-			int stored;
-			try
-			{
-				stored = Leaderboards.SetAnon(sessionID, leaderboardId, userId, score, mode, expiryMs);
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, new ScoreModel() { score = stored });
+			HttpError.Answer(() => new ScoreModel() { score = Leaderboards.SetAnon(sessionID, leaderboardId, userId, score, mode, expiryMs) }, callback);
 		}
 	}
 }

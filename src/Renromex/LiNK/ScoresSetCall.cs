@@ -20,18 +20,7 @@ namespace Renromex.LiNK
 
 		public void Call(string leaderboardId, int score, string meta, string mode, long expiryMs, Action<HttpError, ScoreModel> callback)
 		{
-			int stored;
-			try
-			{
-				stored = Leaderboards.Set(sessionID, leaderboardId, score, mode, expiryMs);
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, new ScoreModel() { score = stored });
+			HttpError.Answer(() => new ScoreModel() { score = Leaderboards.Set(sessionID, leaderboardId, score, mode, expiryMs) }, callback);
 		}
 	}
 }

@@ -14,60 +14,35 @@ namespace Renromex.Players
 	{
 		public void GetIdentity(AuthenticationProviderToken token, Action<HttpError, Identity> callback)
 		{
-			Identity identity;
-			try
+			HttpError.Answer(() =>
 			{
 				string provider, userID, displayName;
 				Describe(token, out provider, out userID, out displayName);
 
 				string sessionID;
 				OnlineAccounts.Account account = OnlineAccounts.SignIn(provider, userID, displayName, out sessionID);
-				identity = new Identity()
+				return new Identity()
 				{
 					LiNKID = account.LiNKID,
 					SessionID = sessionID,
 					DisplayName = account.DisplayName,
 					ProvidersAvailable = account.Providers.ToArray()
 				};
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, identity);
+			}, callback);
 		}
 
 		public void UploadSave(LiNKAccount account, string save, Action<HttpError> callback)
 		{
-			try
+			HttpError.Answer(() =>
 			{
 				OnlineAccounts.Upload(account.SessionID, save);
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message));
-				return;
-			}
-
-			callback(null);
+				return true;
+			}, (error, uploaded) => callback(error));
 		}
 
 		public void DownloadSave(LiNKAccount account, Action<HttpError, string> callback)
 		{
-			string save;
-			try
-			{
-				save = OnlineAccounts.Download(account.SessionID);
-			}
-			catch (Exception e)
-			{
-				callback(new HttpError(e.Message), null);
-				return;
-			}
-
-			callback(null, save);
+			HttpError.Answer(() => OnlineAccounts.Download(account.SessionID), callback);
 		}
 
 		// The provider a token comes from and the user it names there.
