@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using Renromex.LiNK;
 using Renromex.Players.Files;
 using UnityEngine;
@@ -24,11 +23,11 @@ namespace Renromex.Players
 		/// </summary>
 		public void Save()
 		{
-			file.SetContentAndSave(Data);
+			string json = file.SetContentAndSave(Data);
 
 			if (LiNKAccount != null)
 			{
-				link.UploadSave(LiNKAccount, JsonConvert.SerializeObject(Data), error =>
+				link.UploadSave(LiNKAccount, json, error =>
 				{
 					if (error != null)
 					{

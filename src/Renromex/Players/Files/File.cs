@@ -27,7 +27,8 @@ namespace Renromex.Players.Files
 
 		public T Content { get; private set; }
 
-		public void SetContentAndSave(T content)
+		// Returns the JSON written, for callers that send the same content on.
+		public string SetContentAndSave(T content)
 		{
 			Content = content;
 			string json = JsonConvert.SerializeObject(content);
@@ -41,6 +42,7 @@ namespace Renromex.Players.Files
 			{
 				System.IO.File.WriteAllBytes(path, Codec.Encode(json, password));
 			}
+			return json;
 		}
 	}
 }
