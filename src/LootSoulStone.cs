@@ -12,7 +12,7 @@ public class LootSoulStone : Loot
 
 	public override string GetName()
 	{
-		return Localization.Instance.GetFormatedText("Loot.SoulStone", "Hero", DataAsset.Instance.def.GetUnit(unitCode).UnitName);
+		return Localization.Instance.GetFormatedText("Loot.SoulStone", "Hero", HeroTypeR.GetString(unitCode));
 	}
 
 	public override void Award(PlayerProfile profile)

@@ -31,7 +31,7 @@ public class ShopItemDef
 		List<string> lines = new List<string>();
 		if (unitCode != UnitCode.None)
 		{
-			lines.Add(DataAsset.Instance.def.GetUnit(unitCode).UnitName);
+			lines.Add(HeroTypeR.GetString(unitCode));
 		}
 		foreach (Loot reward in lootSetToAward.loot)
 		{
