@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Debug (not the real engine): messages go to Application.logMessageReceived, and to Console.Error when EngineHost.EchoLog is on.
+// Stand-in for the Unity engine's Debug (not the real engine): messages go to Application.logMessageReceived.
 using System;
 
 namespace UnityEngine
@@ -36,10 +36,6 @@ namespace UnityEngine
 		static void Report(object message, string stackTrace, LogType type)
 		{
 			string condition = message == null ? "Null" : message.ToString();
-			if (EngineHost.EchoLog)
-			{
-				Console.Error.WriteLine(type + ": " + condition);
-			}
 			if (Application.logHandlers != null)
 			{
 				Application.logHandlers(condition, stackTrace, type);

@@ -24,8 +24,6 @@ namespace UnityEngine
 		internal static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
-		// When on, every Debug message is also written to Console.Error.
-		public static bool EchoLog;
 		// Every URL given to Application.OpenURL, oldest first.
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitCalled;
@@ -124,7 +122,6 @@ namespace UnityEngine
 			OpenedUrls.Clear();
 			QuitCalled = false;
 			WebPage.Cookies.Clear();
-			WebPage.Scripts.Clear();
 		}
 
 		internal static List<Behaviour> Behaviours()

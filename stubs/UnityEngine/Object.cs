@@ -66,13 +66,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			if (original is GameObject || original is Component)
-			{
-				return EngineHost.Clone(original);
-			}
-			Object copy = (Object)original.MemberwiseClone();
-			copy.name = original.name + "(Clone)";
-			return copy;
+			return EngineHost.Clone(original);
 		}
 	}
 }

@@ -8,20 +8,17 @@ namespace UnityEngine
 	{
 		// The page's cookies, by name.
 		public static readonly Dictionary<string, string> Cookies = new Dictionary<string, string>();
-		// Every script handed to ExternalEval, oldest first.
-		public static readonly List<string> Scripts = new List<string>();
 
 		static readonly object jQuery = new object();
 		static List<string> tokens;
 		static int at;
 		static Dictionary<string, object> variables;
 
-		// Understands var, if/else, blocks, string literals, +, ===/!==/==/!=, ||/&&, null/undefined, $.cookie(name[, value]), x.toString() and SendMessage.
+		// Understands var, if/else, blocks, single-quoted strings, +, ===, ||, null/undefined, $.cookie(name[, value]), x.toString() and SendMessage.
 		internal static void Eval(string script)
 		{
-			Scripts.Add(script);
 			tokens = new List<string>();
-			foreach (Match match in Regex.Matches(script, @"'[^']*'|""[^""]*""|===|!==|==|!=|\|\||&&|[\w$]+|\S"))
+			foreach (Match match in Regex.Matches(script, @"'[^']*'|===|\|\||[\w$]+|\S"))
 			{
 				tokens.Add(match.Value);
 			}
@@ -89,11 +86,10 @@ namespace UnityEngine
 		static object Expression(bool run)
 		{
 			object left = Comparison(run);
-			while (at < tokens.Count && (tokens[at] == "||" || tokens[at] == "&&"))
+			while (Take("||"))
 			{
-				bool or = Next() == "||";
 				bool right = Truthy(Comparison(run));
-				left = or ? Truthy(left) || right : Truthy(left) && right;
+				left = Truthy(left) || right;
 			}
 			return left;
 		}
@@ -101,10 +97,9 @@ namespace UnityEngine
 		static object Comparison(bool run)
 		{
 			object left = Sum(run);
-			while (at < tokens.Count && (tokens[at] == "===" || tokens[at] == "==" || tokens[at] == "!==" || tokens[at] == "!="))
+			while (Take("==="))
 			{
-				bool equal = Next()[0] == '=';
-				left = Equals(left, Sum(run)) == equal;
+				left = Equals(left, Sum(run));
 			}
 			return left;
 		}
@@ -141,23 +136,13 @@ namespace UnityEngine
 		static object Primary(bool run)
 		{
 			string token = Next();
-			if (token == "(")
-			{
-				object value = Expression(run);
-				Take(")");
-				return value;
-			}
-			if (token.Length > 1 && (token[0] == '\'' || token[0] == '"'))
+			if (token.Length > 1 && token[0] == '\'' )
 			{
 				return token.Substring(1, token.Length - 2);
 			}
 			if (token == "$")
 			{
 				return jQuery;
-			}
-			if (token == "true" || token == "false")
-			{
-				return token == "true";
 			}
 			if (Take("("))
 			{
@@ -196,14 +181,7 @@ namespace UnityEngine
 			}
 			if (run && arguments.Count > 1)
 			{
-				if (arguments[1] == null)
-				{
-					Cookies.Remove(name);
-				}
-				else
-				{
-					Cookies[name] = Text(arguments[1]);
-				}
+				Cookies[name] = Text(arguments[1]);
 			}
 			return null;
 		}
