@@ -12,13 +12,17 @@ public class ButtonAudio : MonoBehaviour
 
     public void Awake()
     {
+        button = GetComponent<Button>();
+        button.onClick.AddListener(OnButtonClick);
     }
 
     public void OnDestroy()
     {
+        button.onClick.RemoveListener(OnButtonClick);
     }
 
     public void OnButtonClick()
     {
+        SoundManager.PlaySFX(clickAudio, clickVolume);
     }
 }

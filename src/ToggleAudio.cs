@@ -14,13 +14,17 @@ public class ToggleAudio : MonoBehaviour
 
 	public void Awake()
 	{
+		toggle = GetComponent<Toggle>();
+		toggle.onValueChanged.AddListener(OnValueChanged);
 	}
 
 	public void OnDestroy()
 	{
+		toggle.onValueChanged.RemoveListener(OnValueChanged);
 	}
 
 	public void OnValueChanged(bool isOn)
 	{
+		SoundManager.PlaySFX(clickAudio, clickVolume);
 	}
 }

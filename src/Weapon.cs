@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
+using UnityEngine;
 
 /// <summary>
 /// Persisted weapon, the counterpart of Armor: weaponCode is saved and the def is found again from
@@ -42,6 +43,25 @@ public class Weapon : EquippableItem
 		get
 		{
 			return weaponDef.WeaponName;
+		}
+	}
+
+	public override string GetDescription()
+	{
+		return weaponDef.Description;
+	}
+
+	public override string GetBonusDescription()
+	{
+		return weaponDef.bonusEffects.GetBonusDescription(level);
+	}
+
+	[JsonIgnore]
+	public override Sprite Icon
+	{
+		get
+		{
+			return weaponDef.icon;
 		}
 	}
 

@@ -59,6 +59,24 @@ public class GameDataTests : IDisposable
 	}
 
 	[Fact]
+	public void AWeaponDescribesItselfFromItsDef()
+	{
+		Weapon bow = new Weapon { weaponCode = WeaponCode.HuntingBow };
+		Assert.Equal("Light and quick to draw.", bow.GetDescription());
+		Assert.Equal("-5.0% Enemy Dodge Chance\nIgnores 20% of Armor", bow.GetBonusDescription());
+		Assert.NotNull(bow.Icon);
+		Assert.Same(bow.weaponDef.icon, bow.Icon);
+	}
+
+	[Fact]
+	public void LosingHPIsWordedOnceAsTheLanguageFileSaysIt()
+	{
+		Assert.Equal("-3 HP every 4 turns", GearBonusEffects.Parse("-3 hp regeneration per 4 ticks").GetBonusDescription(1));
+		Assert.Equal("-2 HP every turn", GearBonusEffects.Parse("-2 hp regeneration per 1 ticks").GetBonusDescription(1));
+		Assert.True(Localization.Instance.HasKey("Heroes.GearBonus.NegativeHPRegen"));
+	}
+
+	[Fact]
 	public void WeaponClassTextInTheDataIsParsedAndShownLocalized()
 	{
 		WeaponAsset longsword = Def.GetWeapon(WeaponCode.Longsword);

@@ -67,7 +67,7 @@ public class LanguageTests : IDisposable
 		Assert.Equal("Locked", localization.GetText("Campaign.Locked\uFEFF"));
 		Assert.True(localization.HasKey("GuildTermsDlg.Title\uFEFF"));
 		Assert.Equal("Ends in 2:00", localization.GetFormatedText("Campaign.EndsIn", "Countdown", "2:00"));
-		Assert.Equal("Lose 5 HP every 3 turns", localization.GetFormatedText("Heroes.GearBonus.NegativeHPRegenTurns", "[HP] HP every [Turns] turns", new[] { "HP", "Turns" }, new[] { "5", "3" }));
+		Assert.Equal("Regen 5 HP every 3 turns", localization.GetFormatedText("Heroes.GearBonus.HPRegenTurns", "[HP] HP every [Turns] turns", new[] { "HP", "Turns" }, new[] { "5", "3" }));
 
 		Assert.False(localization.HasKey("No.Such.Key"));
 		Assert.Equal("ERR:No.Such.Key", localization.GetText("No.Such.Key"));

@@ -262,6 +262,41 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
+	public void ButtonAndToggleAudioPlayEachClickUntilDestroyed()
+	{
+		Button button = new GameObject("Button").AddComponent<Button>();
+		button.gameObject.AddComponent<ButtonAudio>().clickVolume = 0.5f;
+		Toggle toggle = new GameObject("Toggle").AddComponent<Toggle>();
+		toggle.gameObject.AddComponent<ToggleAudio>();
+		button.onClick.Invoke();
+		toggle.isOn = true;
+		toggle.isOn = false;
+		Assert.Equal(new[] { ("UI_CLICK1", 0.5f), ("UI_CLICK3", 1f), ("UI_CLICK3", 1f) }, AudioDevice.Played);
+
+		UnityEngine.Object.Destroy(button.gameObject);
+		UnityEngine.Object.Destroy(toggle.gameObject);
+		EngineHost.Frame(0.1f);
+		button.onClick.Invoke();
+		toggle.isOn = true;
+		Assert.Equal(3, AudioDevice.Played.Count);
+	}
+
+	[Fact]
+	public void MemoryOverlayShowsMBThenKBAndTheReservedHeapInDetail()
+	{
+		MemoryTracer tracer = new GameObject("Memory").AddComponent<MemoryTracer>();
+		tracer.text = new GameObject("Text").AddComponent<TextMeshProUGUI>();
+		EngineHost.Frame(0.1f);
+		Assert.Matches(@"^\d+\.\d MB$", tracer.text.text);
+		tracer.ToggleKB();
+		EngineHost.Frame(0.1f);
+		Assert.Matches(@"^\d+\.\d KB$", tracer.text.text);
+		tracer.ToggleDetailView();
+		EngineHost.Frame(0.1f);
+		Assert.Matches(@"^\d+\.\d KB / \d+\.\d KB reserved$", tracer.text.text);
+	}
+
+	[Fact]
 	public void AnAdPlaysOnlyWhenItsNetworkHasOneReadyAndTheWebConnectorsAreAskedFirst()
 	{
 		AdsHelper ads = NKDontDestroySingleton<AdsHelper>.getSingleton();

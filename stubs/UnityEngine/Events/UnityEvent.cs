@@ -10,6 +10,11 @@ namespace UnityEngine.Events
 			calls += call;
 		}
 
+		public void RemoveListener(UnityAction call)
+		{
+			calls -= call;
+		}
+
 		public void Invoke()
 		{
 			calls?.Invoke();

@@ -10,6 +10,11 @@ namespace UnityEngine.Events
 			calls += call;
 		}
 
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			calls -= call;
+		}
+
 		public void Invoke(T0 arg0)
 		{
 			calls?.Invoke(arg0);
