@@ -3,7 +3,7 @@ using Renromex.Players;
 
 /// <summary>
 /// Keeps the game save that went further: the one with the higher keeper (lord) level, the server
-/// copy on a tie.
+/// copy on a tie. When the server copy is kept, the profile in memory is read again from it.
 /// </summary>
 public class TKDataConflictResolver : DataConflictResolver<string>
 {
@@ -11,7 +11,12 @@ public class TKDataConflictResolver : DataConflictResolver<string>
 
 	public override string Resolve(string local, string remote)
 	{
-		return LordLevel(local) > LordLevel(remote) ? local : remote;
+		if (LordLevel(local) > LordLevel(remote))
+		{
+			return local;
+		}
+		Secure.PlayerProfile.Release();
+		return remote;
 	}
 
 	private static int LordLevel(string save)

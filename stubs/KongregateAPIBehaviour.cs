@@ -1,5 +1,6 @@
 // Stand-in for the Kongregate web API wrapper (not the real SDK): the API is ready at once; the user is the settings
-// username, userId and gameAuthToken, a guest (not signed in) while userId is empty, as it is by default.
+// username, userId and gameAuthToken, a guest (not signed in) while userId is empty, as it is by default. Its object is
+// kept across scene loads, as the real wrapper's is.
 using System;
 using UnityEngine;
 
@@ -17,6 +18,7 @@ public class KongregateAPIBehaviour : MonoBehaviour
 		if (instance == null)
 		{
 			instance = new GameObject("KongregateAPI").AddComponent<KongregateAPIBehaviour>();
+			DontDestroyOnLoad(instance);
 		}
 	}
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using OnlineService;
 using Renromex.Framework.Utils;
@@ -28,6 +29,7 @@ public class StartUpTests : IDisposable
 		OnlineAccounts.Error = null;
 		Server.Error = null;
 		Server.SkuSettings.Clear();
+		Secure.PlayerProfile.Release();
 		EngineHost.Reset();
 		Application.persistentDataPath = previousPath;
 		if (Directory.Exists(folder))
@@ -122,6 +124,36 @@ public class StartUpTests : IDisposable
 		Assert.Equal(Text("TitleMenu.Maintenance.Message"), main.initialiseErrorMessage);
 	}
 
+	[Fact]
+	public void AKongregateGuestWhoSignsInGetsTheAccountAfterTheTitleScene()
+	{
+		TKProfileService.onKong = true;
+		KongregateAPIBehaviour.Init();
+		Main main = TestHost.StartUp();
+		Assert.Null(Service.Player.LiNKAccount);
+		Service.Player.Data = "played as a guest";
+		Service.Player.Save();
+
+		KongregateAPIBehaviour.instance.userId = "kong-9";
+		KongregateAPIBehaviour.instance.username = "Late Keeper";
+		KongregateAPIBehaviour.instance.gameAuthToken = "kong-auth";
+		KongregateAPIBehaviour.instance.onLoginAction();
+		for (int frame = 0; frame < 10; frame++)
+		{
+			EngineHost.Frame(0.1f);
+		}
+		Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
+		main.Initialise();
+		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
+		{
+			EngineHost.Frame(0.02f);
+		}
+		Assert.True(main.initialiseSucceeded);
+		Assert.Equal("Late Keeper", Service.Player.LiNKAccount.DisplayName);
+		Assert.Equal("played as a guest", Service.Player.Data);
+		Assert.Single(Service.GetPlayerSlotsInfo());
+	}
+
 	private static void SignInOnThePage()
 	{
 		WebPage.Cookies["loggedin"] = "1";
@@ -164,6 +196,43 @@ public class StartUpTests : IDisposable
 		SignInOnThePage();
 		Assert.True(TestHost.StartUp().initialiseSucceeded);
 		Assert.Equal("Web Keeper", Service.Player.LiNKAccount.DisplayName);
+	}
+
+	// A local player at level localLevel on the game's page signs in to an account whose save is at
+	// level accountLevel; returns the account.
+	private static OnlineAccounts.Account SignInMidGame(int localLevel, int accountLevel)
+	{
+		EngineHost.Reset();
+		Secure.PlayerProfile.Release();
+		TKProfileService.onNK = true;
+		Assert.True(TestHost.StartUp().initialiseSucceeded);
+		Secure.PlayerProfile.Instance.lordLevel = localLevel;
+		Secure.PlayerProfile.Instance.Save(true);
+
+		string userID = Guid.NewGuid().ToString("N");
+		OnlineAccounts.Account account = OnlineAccounts.SignIn("nkwebsite", userID, "Web Keeper", out string sessionID);
+		JObject save = JObject.Parse(Service.Player.Data);
+		save["lordLevel"] = accountLevel;
+		OnlineAccounts.Upload(sessionID, JsonConvert.SerializeObject(save.ToString()));
+
+		SignInOnThePage();
+		WebPage.Cookies["user"] = userID;
+		EngineHost.Frame(2.1f);
+		Assert.Equal("Web Keeper", Service.Player.LiNKAccount.DisplayName);
+		return account;
+	}
+
+	[Fact]
+	public void AWebsiteSignInMidGamePlaysOnFromTheFurtherSave()
+	{
+		OnlineAccounts.Account account = SignInMidGame(4, 10);
+		Assert.Equal(10, (int)Secure.PlayerProfile.Instance.lordLevel);
+		Secure.PlayerProfile.Instance.Save(true);
+		Assert.Equal(10, (int)JObject.Parse(JsonConvert.DeserializeObject<string>(account.Save))["lordLevel"]);
+
+		account = SignInMidGame(12, 10);
+		Assert.Equal(12, (int)Secure.PlayerProfile.Instance.lordLevel);
+		Assert.Equal(12, (int)JObject.Parse(JsonConvert.DeserializeObject<string>(account.Save))["lordLevel"]);
 	}
 
 	[Fact]
