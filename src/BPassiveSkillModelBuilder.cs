@@ -135,12 +135,9 @@ public class BPassiveSkillModelBuilder
             owner.passiveSkills.Add(model);
             foreach (var afterUnit in the_units)
             {
-                // cmd is declared outside the effect loop, so it is not reset for each effect. A
-                // case that only breaks without setting cmd reuses the previous effect's command
-                // in the apply step below.
-                BBaseCommand cmd = null;
                 foreach (var effect in skillApplyAsset.effects)
                 {
+                    BBaseCommand cmd = null;
                     switch (effect.op)
                     {
                         case EffectModelOp.IncreaseDodgeChance:
@@ -735,7 +732,7 @@ public class BPassiveSkillModelBuilder
 
                         case EffectModelOp.FireOfRebirth:
                             // Stores the skill and its damage range on the owner's stats. cmd is
-                            // not set, so any earlier effect's command is reused below.
+                            // not set, so nothing is applied below.
                             var fireMinValue = CalcMinFieldValue(model, effect.mainSkillSetting);
                             var fireMaxValue = CalcMaxFieldValue(model, effect.mainSkillSetting);
                             model.owner.stats.fireOfRebirthSkill = model;
@@ -743,8 +740,7 @@ public class BPassiveSkillModelBuilder
                             model.owner.stats.maxFireOfRebirthDamage = fireMaxValue;
                             break;
 
-                        // Breaks without setting cmd, so an earlier effect's command is reused
-                        // below.
+                        // Breaks without setting cmd, so nothing is applied below.
                         case EffectModelOp.BuffReduceTargetsResistance:
                             {
                                 break;

@@ -97,14 +97,13 @@ public class BReplayTurn
         p1Turns = BTurnData.BasicRead(reader);
         p2Turns = BTurnData.BasicRead(reader);
 
-        // Turns are paired by index after this check. When p2 has fewer entries, indexing fails
-        // even though the mismatch was logged.
+        // Turns are paired by index after this check; only the turns that both sides hold are paired.
         if (p1Turns.Count != p2Turns.Count)
         {
             Debug.LogError("Invalid replay turn counts");
         }
 
-        for (int i = 0; i < p1Turns.Count; ++i)
+        for (int i = 0; i < Mathf.Min(p1Turns.Count, p2Turns.Count); ++i)
         {
             var replayTurn = new BReplayTurn();
             replayTurn.p1Turn = p1Turns[i];

@@ -164,13 +164,14 @@ public class BuyConfirmDialog : Menu {
             Secure.PlayerProfile.Instance.Save(false);
             SoundManager.PlaySFX(AudioEffectType.UI_CLICK2);
 			Hide();
-			// The dialog hides before the listener runs, so the listener can open another dialog,
-			// or this one again, with new listeners that RemoveEvents would then clear.
-			if (PurchaseSuccessEvent != null)
-			{
-				PurchaseSuccessEvent();
-			}
+			// The dialog hides and clears its listeners before the listener runs, so the listener
+			// can open another dialog, or this one again, with new listeners.
+			System.Action listener = PurchaseSuccessEvent;
 			RemoveEvents();
+			if (listener != null)
+			{
+				listener();
+			}
 		}
 		else
 		{
@@ -190,11 +191,12 @@ public class BuyConfirmDialog : Menu {
 			if (result)
 			{
 				Hide();
-				if (VideoSuccessEvent != null)
-				{
-					VideoSuccessEvent();
-				}
+				System.Action listener = VideoSuccessEvent;
 				RemoveEvents();
+				if (listener != null)
+				{
+					listener();
+				}
 			}
 			else
 			{
@@ -217,11 +219,12 @@ public class BuyConfirmDialog : Menu {
             Secure.PlayerProfile.Instance.Save(false);
             SoundManager.PlaySFX(AudioEffectType.UI_CLICK2);
 			Hide();
-			if (VideoSuccessEvent != null)
-			{
-				VideoSuccessEvent();
-			}
+			System.Action listener = VideoSuccessEvent;
 			RemoveEvents();
+			if (listener != null)
+			{
+				listener();
+			}
 		}
 		else
 		{

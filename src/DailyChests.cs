@@ -89,9 +89,7 @@ public class DailyChests
 
             if (validAdventures.Count > 0)
             {
-                // Random.value can be 1.0, which would give an index equal to Count; for example,
-                // 3 adventures give index 3.
-                AdventureData rolledAdventure = validAdventures[(int)(UnityEngine.Random.value * validAdventures.Count)];
+                AdventureData rolledAdventure = validAdventures[UnityEngine.Random.Range(0, validAdventures.Count)];
                 
                 List<Difficulty> modes = new List<Difficulty>();
                 modes.Add(Difficulty.Normal);
@@ -104,7 +102,7 @@ public class DailyChests
                     modes.Add(Difficulty.Extreme);
                 }
 
-                Difficulty rolledMode = modes[(int)(UnityEngine.Random.value * modes.Count)];
+                Difficulty rolledMode = modes[UnityEngine.Random.Range(0, modes.Count)];
 
                 DailyChest chest = new DailyChest();
                 chest.campaignId = camp.campaignID;

@@ -138,8 +138,7 @@ public class HeroBattleData
 	{
 		if (amount < 0)
 		{
-			// A negative amount returns without calling callback, so a caller waiting on it never
-			// hears back.
+			callback(false);
 			return;
 		}
 		AddGuildMarksWallet(amount * -1, delegate(bool valid)
@@ -147,15 +146,13 @@ public class HeroBattleData
 			if (valid)
 			{
 				tempGuildMarks -= amount;
+				if ((int)tempGuildMarks < 0)
+				{
+					Debug.LogError("GuildMarks went under zero, please check your conditions!");
+				}
 			}
 			callback(valid);
 		});
-		// This check runs before the async wallet call answers, so it sees the balance from before
-		// this subtraction.
-		if ((int)tempGuildMarks < 0)
-		{
-			Debug.LogError("GuildMarks went under zero, please check your conditions!");
-		}
 	}
 
 	public void AddBattleKeys(int amount)

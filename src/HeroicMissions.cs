@@ -130,9 +130,8 @@ public class HeroicMissions
 	public void AddPoints(int amount)
 	{
 		points += amount;
-		// Each check fires only when this addition crosses that threshold. Only the lowest
-		// threshold crossed gets an event, so an amount that crosses both bronze and silver only
-		// reports Small.
+		// Each check fires only when this addition crosses that threshold; each threshold crossed
+		// gets its event.
 		if ((int)points - amount < bronzeLootDef.pointsToUnlock && (int)points >= bronzeLootDef.pointsToUnlock)
 		{
 			if (this.HeroicMissionUnlockedEvent != null)
@@ -140,14 +139,14 @@ public class HeroicMissions
 				this.HeroicMissionUnlockedEvent(HeroicLootType.Small);
 			}
 		}
-		else if ((int)points - amount < silverLootDef.pointsToUnlock && (int)points >= silverLootDef.pointsToUnlock)
+		if ((int)points - amount < silverLootDef.pointsToUnlock && (int)points >= silverLootDef.pointsToUnlock)
 		{
 			if (this.HeroicMissionUnlockedEvent != null)
 			{
 				this.HeroicMissionUnlockedEvent(HeroicLootType.Medium);
 			}
 		}
-		else if ((int)points - amount < goldLootDef.pointsToUnlock && (int)points >= goldLootDef.pointsToUnlock && this.HeroicMissionUnlockedEvent != null)
+		if ((int)points - amount < goldLootDef.pointsToUnlock && (int)points >= goldLootDef.pointsToUnlock && this.HeroicMissionUnlockedEvent != null)
 		{
 			this.HeroicMissionUnlockedEvent(HeroicLootType.Large);
 		}

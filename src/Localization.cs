@@ -26,7 +26,8 @@ public class Localization
 
     /// <summary>
     /// Replaces each "[name]" with the matching entry: "Hi [name]" with {"name"} and {"Bo"} gives
-    /// "Hi Bo". The arrays must match in length; a mismatch is only logged.
+    /// "Hi Bo". The arrays must match in length; a mismatch is logged and only the pairs that both
+    /// hold are replaced.
     /// </summary>
     public string GetFormatedText(string key, string[] replace, string[] with)
     {
@@ -37,7 +38,7 @@ public class Localization
 
         var template = this.GetText(key);
         // Replacements run in order, so a value that contains a later token is replaced again.
-        for (int i = 0; i < replace.Length; i++)
+        for (int i = 0; i < Mathf.Min(replace.Length, with.Length); i++)
         {
             template = template.Replace("[" + replace[i] + "]", with[i]);
         }
@@ -54,7 +55,7 @@ public class Localization
         }
 
         var template = (this.HasKey(key) == true) ? this.GetText(key) : defaultTemplate;
-        for (int i = 0; i < replace.Length; i++)
+        for (int i = 0; i < Mathf.Min(replace.Length, with.Length); i++)
         {
             template = template.Replace("[" + replace[i] + "]", with[i]);
         }
@@ -70,7 +71,7 @@ public class Localization
             Debug.LogError("Invalid replace with " + template);
         }
 
-        for (int i = 0; i < replace.Length; i++)
+        for (int i = 0; i < Mathf.Min(replace.Length, with.Length); i++)
         {
             template = template.Replace("[" + replace[i] + "]", with[i]);
         }

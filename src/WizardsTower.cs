@@ -76,21 +76,21 @@ public class WizardsTower
 			return;
 		}
 
+		int before = wizardTowerTickets;
 		wizardTowerTickets = wizardTowerTickets - amount;
+
+		// The clamp happens before listeners fire, so they see the total kept and the change made.
+		if (wizardTowerTickets < 0)
+		{
+			wizardTowerTickets = 0;
+			Debug.LogWarning("Warning Profile: SubtractWizardTowerTickets() wizardTowerTickets has gone below 0! Have you forgotten to check how much wizardTowerTickets you have before trying to take it away?");
+		}
 		profile.CollectableChanged();
 
 		if (WizardTowerTicketsChangedEvent != null)
 
 		{
-			WizardTowerTicketsChangedEvent((int)wizardTowerTickets, -amount);
-		}
-
-
-		// The clamp happens after listeners fire, so they may see a negative total.
-		if (wizardTowerTickets < 0)
-		{
-			wizardTowerTickets = 0;
-			Debug.LogWarning("Warning Profile: SubtractWizardTowerTickets() wizardTowerTickets has gone below 0! Have you forgotten to check how much wizardTowerTickets you have before trying to take it away?");
+			WizardTowerTicketsChangedEvent((int)wizardTowerTickets, wizardTowerTickets - before);
 		}
 	}
 

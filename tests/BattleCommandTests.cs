@@ -99,7 +99,7 @@ public class BattleCommandTests : IDisposable
 	}
 
 	[Fact]
-	public void ReplayTurnsWithFewerSecondSideEntriesAreLoggedAndCannotBePaired()
+	public void ReplayTurnsWithFewerSecondSideEntriesAreLoggedAndOnlyTheSharedOnesPaired()
 	{
 		List<string> errors = new List<string>();
 		Application.logMessageReceived += (message, stackTrace, type) =>
@@ -115,7 +115,7 @@ public class BattleCommandTests : IDisposable
 		BTurnData.BasicWrite(writer, new List<BTurnData> { new BTurnData() });
 		stream.Position = 0;
 
-		Assert.Throws<ArgumentOutOfRangeException>(() => BReplayTurn.OptimizedRead(new BinaryReader(stream)));
+		Assert.Single(BReplayTurn.OptimizedRead(new BinaryReader(stream)));
 		Assert.Equal(new[] { "Invalid replay turn counts" }, errors);
 	}
 

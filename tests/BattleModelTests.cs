@@ -280,13 +280,25 @@ public class BattleModelTests : IDisposable
 		Assert.InRange(capped.damageAmount, whole / 4, whole / 4 + 1);
 	}
 
-	// A passive on the unit itself with one effect of this op, X fixed at 5, as the battle sets it up.
-	static void GivePassive(BUnitModel unit, EffectModelOp op)
+	// A passive on the unit itself with one effect of each op, X fixed at 5, as the battle sets it up.
+	static void GivePassive(BUnitModel unit, params EffectModelOp[] ops)
 	{
 		SkillAsset asset = new SkillAsset { skillType = SkillType.Passive, settings = new SkillSettings { x = new SkillSettings.Setting { min = 5, max = 5 } } };
 		asset.applyTo.Add(new SkillApplyToGroup { selection = SelectionFilter.Self });
-		asset.applyTo[0].effects.Add(new EffectModelDef { op = op, mainSkillSetting = SkillSettingType.X, damageType = DamageType.Physical });
+		foreach (EffectModelOp op in ops)
+		{
+			asset.applyTo[0].effects.Add(new EffectModelDef { op = op, mainSkillSetting = SkillSettingType.X, damageType = DamageType.Physical });
+		}
 		BPassiveSkillModelBuilder.CreatePassiveSkills(unit, asset, 1);
+	}
+
+	[Fact]
+	public void AnEffectThatSetsNoCommandDoesNotRepeatTheOneBeforeIt()
+	{
+		BUnitModel orc = Unit(Battle(17).team2, UnitCode.Orc);
+		int commands = orc.turn.passiveCommands.Count;
+		GivePassive(orc, EffectModelOp.IncreaseArmor, EffectModelOp.BuffReduceTargetsResistance);
+		Assert.Equal(commands + 1, orc.turn.passiveCommands.Count);
 	}
 
 	[Fact]

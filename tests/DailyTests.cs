@@ -257,8 +257,8 @@ public class DailyTests : IDisposable
 		Assert.Equal(new[] { HeroicLootType.Small }, unlocked);
 		Assert.True(heroic.missions[0].IsUnlocked());
 		Assert.False(heroic.missions[1].IsUnlocked());
-		heroic.AddPoints(30);
-		heroic.AddPoints(100);
+		// One addition that crosses silver and gold announces both.
+		heroic.AddPoints(130);
 		Assert.Equal(new[] { HeroicLootType.Small, HeroicLootType.Medium, HeroicLootType.Large }, unlocked);
 		Assert.All(heroic.missions, mission => Assert.True(mission.IsUnlocked()));
 	}

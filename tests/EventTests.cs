@@ -286,6 +286,9 @@ public class EventTests : IDisposable
 		Assert.True(spent);
 		Assert.Equal(15, (int)battles.tempGuildMarks);
 		Assert.Equal(15L, UserData(account)["guildMarks"]);
+		battles.SubtractGuildMarks(-5, valid => spent = valid);
+		Assert.False(spent);
+		Assert.Equal(15, (int)battles.tempGuildMarks);
 
 		// An older save's local marks are uploaded once as the balance, then read back.
 		battles.guildMarks = 7;
@@ -367,7 +370,7 @@ public class EventTests : IDisposable
 		tower.AddWizardTowerTickets(2);
 		tower.SubtractWizardTowerTickets(5);
 		Assert.Equal(0, (int)tower.wizardTowerTickets);
-		Assert.Equal(new[] { new[] { 1, 1 }, new[] { 3, 2 }, new[] { -2, -5 } }, changes);
+		Assert.Equal(new[] { new[] { 1, 1 }, new[] { 3, 2 }, new[] { 0, -3 } }, changes);
 
 		GameEvent gameEvent = profile.gameEventManager.GetActiveGameEvent(SKUEventType.WizardsTower);
 		tower.floorTeam.Add(new TeamMemberDef());

@@ -77,6 +77,18 @@ public class GameDataTests : IDisposable
 	}
 
 	[Fact]
+	public void FewerValuesThanNamesAreLoggedAndOnlyThePairsBothHoldReplaced()
+	{
+		Localization localization = Localization.Instance;
+		string[] names = { "HP", "Turns" };
+		string[] values = { "5" };
+		Assert.Equal("Regen 5 HP every [Turns] turns", localization.GetFormatedText("Heroes.GearBonus.HPRegenTurns", names, values));
+		Assert.Equal("5 HP every [Turns] turns", localization.GetFormatedText("No.Such.Key", "[HP] HP every [Turns] turns", names, values));
+		Assert.Equal("5 of [Turns]", localization.TestFormatedText("[HP] of [Turns]", names, values));
+		Assert.Equal(new[] { "Invalid replace with Heroes.GearBonus.HPRegenTurns", "Invalid replace with No.Such.Key", "Invalid replace with [HP] of [Turns]" }, errors);
+	}
+
+	[Fact]
 	public void WeaponClassTextInTheDataIsParsedAndShownLocalized()
 	{
 		WeaponAsset longsword = Def.GetWeapon(WeaponCode.Longsword);

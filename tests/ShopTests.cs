@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -109,6 +110,28 @@ public class ShopTests : IDisposable
 		Assert.Equal("1,500", dialog.buyCostTxt.text);
 		Assert.False(dialog.videoBtn.gameObject.activeSelf);
 		Assert.False(dialog.shopBtn.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AListenerThatOpensTheDialogAgainKeepsTheNewListener()
+	{
+		PlayerProfile profile = StartUp();
+		BuyConfirmDialog dialog = TestHost.Build<BuyConfirmDialog>(BuildMenus().transform);
+		profile.AddCurrency(100, CurrencyType.Gold);
+		List<string> runs = new List<string>();
+
+		dialog.ShowPurchase("First?", 10, CurrencyType.Gold);
+		dialog.AddPurchaseSuccessEvent(() =>
+		{
+			runs.Add("first");
+			dialog.ShowPurchase("Second?", 20, CurrencyType.Gold);
+			dialog.AddPurchaseSuccessEvent(() => runs.Add("second"));
+		});
+		dialog.buyBtn.onClick.Invoke();
+		Assert.True(dialog.gameObject.activeSelf);
+		dialog.buyBtn.onClick.Invoke();
+		Assert.Equal(new[] { "first", "second" }, runs);
+		Assert.Equal(70, Saved(CurrencyType.Gold));
 	}
 
 	[Fact]
