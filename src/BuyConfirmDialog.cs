@@ -124,6 +124,19 @@ public class BuyConfirmDialog : Menu {
 		VideoSuccessEvent = null;
 	}
 
+	/// <summary>
+	/// The listeners are cleared before the one that was set runs, so it can open another dialog,
+	/// or this one again, with new listeners.
+	/// </summary>
+	void RemoveEventsAndCall(System.Action listener)
+	{
+		RemoveEvents();
+		if (listener != null)
+		{
+			listener();
+		}
+	}
+
 	private void CancelClicked()
 	{
 		Hide();
@@ -164,14 +177,7 @@ public class BuyConfirmDialog : Menu {
             Secure.PlayerProfile.Instance.Save(false);
             SoundManager.PlaySFX(AudioEffectType.UI_CLICK2);
 			Hide();
-			// The dialog hides and clears its listeners before the listener runs, so the listener
-			// can open another dialog, or this one again, with new listeners.
-			System.Action listener = PurchaseSuccessEvent;
-			RemoveEvents();
-			if (listener != null)
-			{
-				listener();
-			}
+			RemoveEventsAndCall(PurchaseSuccessEvent);
 		}
 		else
 		{
@@ -191,12 +197,7 @@ public class BuyConfirmDialog : Menu {
 			if (result)
 			{
 				Hide();
-				System.Action listener = VideoSuccessEvent;
-				RemoveEvents();
-				if (listener != null)
-				{
-					listener();
-				}
+				RemoveEventsAndCall(VideoSuccessEvent);
 			}
 			else
 			{
@@ -219,12 +220,7 @@ public class BuyConfirmDialog : Menu {
             Secure.PlayerProfile.Instance.Save(false);
             SoundManager.PlaySFX(AudioEffectType.UI_CLICK2);
 			Hide();
-			System.Action listener = VideoSuccessEvent;
-			RemoveEvents();
-			if (listener != null)
-			{
-				listener();
-			}
+			RemoveEventsAndCall(VideoSuccessEvent);
 		}
 		else
 		{
