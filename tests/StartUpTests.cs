@@ -143,12 +143,7 @@ public class StartUpTests : IDisposable
 			EngineHost.Frame(0.1f);
 		}
 		Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
-		main.Initialise();
-		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
-		{
-			EngineHost.Frame(0.02f);
-		}
-		Assert.True(main.initialiseSucceeded);
+		Assert.True(TestHost.Initialise(main).initialiseSucceeded);
 		Assert.Equal("Late Keeper", Service.Player.LiNKAccount.DisplayName);
 		Assert.Equal("played as a guest", Service.Player.Data);
 		Assert.Single(Service.GetPlayerSlotsInfo());

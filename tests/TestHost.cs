@@ -10,6 +10,12 @@ public static class TestHost
 	{
 		Main main = new GameObject("Main").AddComponent<Main>();
 		EngineHost.Frame(0.02f);
+		return Initialise(main);
+	}
+
+	// Runs start-up on main, as the title scene does, until it succeeds or fails.
+	public static Main Initialise(Main main)
+	{
 		main.Initialise();
 		for (int frame = 0; frame < 500 && !main.initialiseSucceeded.HasValue; frame++)
 		{
