@@ -516,7 +516,7 @@ public class BApplySkillModelBuilder
 	/// <summary>
 	/// A target with counter damage and a DodgeCounter skill answers a dodge with damage instead of
 	/// a plain dodge; a counter that is itself dodged adds nothing, and no plain dodge is recorded
-	/// either.
+	/// either. Without a DodgeCounter skill the dodge is a plain dodge.
 	/// </summary>
 	void AddDodge(BUnitModel attacker, BUnitModel target, BUnitModel dealDamageToTarget, BSkillModel skill, bool fromCounter)
 	{
@@ -533,6 +533,10 @@ public class BApplySkillModelBuilder
 					return;
 
 				newDealDamage.isDodgeCounter = true;
+			}
+			else
+			{
+				AddBasic(BBasicActionType.Dodge);
 			}
 		}
 		else

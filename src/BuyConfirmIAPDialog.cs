@@ -57,6 +57,7 @@ public class BuyConfirmIAPDialog : Menu
 		}
 		else
 		{
+			buyBtnTxt.gameObject.SetActive(true);
 			buyBtnTxt.text = shopItemToPurchase.GetCostString();
 			saleOnObj.SetActive(false);
 		}

@@ -55,8 +55,8 @@ public class CameraBlackBar : MonoBehaviour
 
         if (my < 1.0f)
         {
-            rectCamera.width = my;
-            rectCamera.x -= (1.0f - my) / 2;
+            rectCamera.x += rectCamera.width * (1.0f - my) / 2;
+            rectCamera.width *= my;
         }
 
 

@@ -79,9 +79,10 @@ public class CampaignPanel : Menu
     //Go through the list and create a card for all campaigns that can unlocked based upon keys/glory cost/campaign is active
     private void CheckAndAddPanesForCampaigns()
     {
-		//Wipe the old panes
+		//Wipe the old panes; a card whose event ended has destroyed itself already
 		foreach (CampaignPane cp in campaigns) {
-            Destroy(cp.gameObject);
+            if (cp != null)
+                Destroy(cp.gameObject);
         }
         // The old cards are destroyed and a new list is built each time, so refreshing never
         // leaves duplicate cards.

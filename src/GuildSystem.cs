@@ -17,13 +17,13 @@ public class GuildSystem
 		Answer(() => Guilds.Top(100), callback);
 	}
 
-	// GuildsMenu passes true for fromCache while its last sync of that list is under a minute old: the
+	// GuildsMenu passes false for shouldGet while its last sync of that list is under a minute old: the
 	// last answer for these statuses is given again. The meaning of the third argument (always false) is
 	// not known; it is not used.
-	public void ListGuilds(bool fromCache, List<GuildStatus> statuses, bool unknown, Action<List<Guild>> callback)
+	public void ListGuilds(bool shouldGet, List<GuildStatus> statuses, bool unknown, Action<List<Guild>> callback)
 	{
 		string key = string.Join(",", statuses);
-		if (fromCache && lastLists.ContainsKey(key))
+		if (!shouldGet && lastLists.ContainsKey(key))
 		{
 			callback(lastLists[key]);
 			return;

@@ -169,11 +169,11 @@ public class GuildsMenu : Menu
     {
         guildListSpinner.SetActive(true);
         sortBtnTxt.text = getSortDescription();
-        bool shouldGet = true;
+        bool shouldGet = false;
         //check the time since the last sync for this sort option
         if (lastSyncTimeForSortOption[(int)currSortOption] + TimeSpan.FromMinutes(minsUntilNextSync) < TimeUtils.ServerTimeUTC)
         {
-            shouldGet = false;
+            shouldGet = true;
             lastSyncTimeForSortOption[(int)currSortOption] = TimeUtils.ServerTimeUTC;
         }
         

@@ -27,7 +27,7 @@ public class RateUsHelper : NKDontDestroySingleton<RateUsHelper>
     //Show the rate pop up on the game after the player press back from end game popup
     public void RateUs(System.Action<bool> callback)
     {
-        // Counts of 0, 10, 20 and so on pass this check; 7 or 13 do not.
+        // Counts of 0, 10, 20 and so on pass this check; 7 or 13 do not and answer false at once.
         if ((NKDontDestroySingleton<ThingToSaveSpendingAndMissions>.getSingleton().MissionPlayedCount % 10) == 0)
         {
         // Either flag stops the prompt; the stored key is checked as well as the profile flag.
@@ -45,6 +45,10 @@ public class RateUsHelper : NKDontDestroySingleton<RateUsHelper>
         {
             callback(false);
         }
+        }
+        else
+        {
+            callback(false);
         }
     }
 

@@ -36,6 +36,7 @@ public class SkillScroll : Collectable {
 		UnitAsset unitAsset = data.def.GetUnitWithSkill(skillCode);
 		if(unitAsset == null){
 			Debug.LogWarning("SkillScroll: InitDataDef(): skill scroll ("+skillCode+") data did not find a matching heroDef, did you remove a skill recently?");
+			return;
 		}
 		skillDef = unitAsset.GetSkill(skillCode);
 		

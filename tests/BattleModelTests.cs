@@ -317,9 +317,20 @@ public class BattleModelTests : IDisposable
 		Assert.Same(fighter, hits[1].applyDamageToUnit);
 		Assert.Same(hits[0].applyDamageToUnit, hits[1].attacker);
 
+		// A dodge counter that an ally's passive gives leaves the target no dodge-counter skill of
+		// its own, so its dodge is a plain dodge.
 		foreach (BUnitModel enemy in battle.team2.units)
 		{
 			enemy.stats.dodgeChance = 1;
+		}
+		SkillAsset shared = new SkillAsset { skillType = SkillType.Passive, settings = new SkillSettings { x = new SkillSettings.Setting { min = 5, max = 5 } } };
+		shared.applyTo.Add(new SkillApplyToGroup { selection = SelectionFilter.AllAllies });
+		shared.applyTo[0].effects.Add(new EffectModelDef { op = EffectModelOp.DodgeCounter, mainSkillSetting = SkillSettingType.X });
+		BPassiveSkillModelBuilder.CreatePassiveSkills(battle.team2.units.First(enemy => enemy != hits[0].applyDamageToUnit), shared, 1);
+		Assert.Equal(BBasicActionType.Dodge, ((BBasicCommand)Actions(new BApplySkillModelBuilder().BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))).Single()).op);
+
+		foreach (BUnitModel enemy in battle.team2.units)
+		{
 			GivePassive(enemy, EffectModelOp.DodgeCounter);
 		}
 		BDealDamageCommand answer = (BDealDamageCommand)Actions(new BApplySkillModelBuilder().BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))).Single();

@@ -31,6 +31,11 @@ public class EngineTests : IDisposable
 		Assert.Equal(0.0815f, camera.rect.x, 3);
 		Assert.Equal(1f, camera.rect.height, 3);
 
+		// Clipped to the safe area's lower 90% it is still too wide, so it narrows about its centre.
+		Rect clipped = CameraBlackBar.GetCameraRectX();
+		Assert.Equal(0.837f * 0.9f, clipped.width, 3);
+		Assert.Equal(0.5f, clipped.x + clipped.width / 2, 3);
+
 		Screen.width = 1920;
 		Rect narrow = CameraBlackBar.GetCameraRect();
 		Assert.Equal(new Rect(0f, 0f, 1f, 1f), narrow);

@@ -136,7 +136,7 @@ public class GuildTests : IDisposable
 	private static Guild Listed(string guildID)
 	{
 		List<Guild> listed = null;
-		GuildController.guildSystem.ListGuilds(false, new List<GuildStatus> { GuildStatus.OpenToJoin, GuildStatus.ApplyToJoin }, false, guilds => listed = guilds);
+		GuildController.guildSystem.ListGuilds(true, new List<GuildStatus> { GuildStatus.OpenToJoin, GuildStatus.ApplyToJoin }, false, guilds => listed = guilds);
 		return listed.Find(guild => guild.guildID == guildID);
 	}
 

@@ -565,6 +565,6 @@ public class MenuTests : IDisposable
 		helper.RateUs(answers.Add);
 		Assert.Equal(2, MobileNativeRateUs.Shown);
 		Assert.True(PlayerProfile.Instance.rated);
-		Assert.Equal(new[] { false, true, false }, answers);
+		Assert.Equal(new[] { false, false, true, false }, answers);
 	}
 }

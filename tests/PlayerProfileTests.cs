@@ -265,6 +265,11 @@ public class PlayerProfileTests : IDisposable
 		Assert.Equal("Fireball", scroll.GetName());
 		Assert.Equal(Def.formulas.skillScroll.scrollXP[1], scroll.GetXPValue());
 		Assert.False(scroll.isNew);
+
+		// A scroll whose skill no unit has any more loads with no skill.
+		SkillScroll removed = new SkillScroll();
+		removed.Init(SkillCode.None, SkillScrollType.Medium, profile.data);
+		Assert.Null(removed.skillDef);
 	}
 
 	[Fact]

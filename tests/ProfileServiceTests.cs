@@ -162,15 +162,22 @@ public class ProfileServiceTests : IDisposable
 	public void ConvertOldToNewMovesAnOldPlayerPrefsSaveIntoFileStorage()
 	{
 		Guid fileID = Guid.NewGuid();
-		PlayerPrefs.SetString("player-index-LIVE", OldFormat(new Dictionary<string, Guid>() { { "current", fileID } }));
+		Guid unreadable = Guid.NewGuid();
+		PlayerPrefs.SetString("player-index-LIVE", OldFormat(new Dictionary<string, Guid>() { { "current", fileID }, { "local", unreadable } }));
 		PlayerPrefs.SetString(fileID + "-identity", OldFormat(new Identity() { LiNKID = "old-link-id", DisplayName = "Old Keeper" }));
 		PlayerPrefs.SetString(fileID + "-TKProfile.Save", OldFormat("{\"lordLevel\":9}"));
+		PlayerPrefs.SetString(unreadable + "-identity", OldFormat("not an identity"));
+		List<string> errors = new List<string>();
+		Application.logMessageReceived += (message, stackTrace, type) => { if (type == LogType.Error) errors.Add(message); };
 
 		// TKProfileService.Awake converts the old save before the service loads anything.
 		TKProfileService service = NKDontDestroySingleton<TKProfileService>.getSingleton();
 		Assert.False(PlayerPrefs.HasKey("player-index-LIVE"));
 		Assert.False(PlayerPrefs.HasKey(fileID + "-identity"));
 		Assert.False(PlayerPrefs.HasKey(fileID + "-TKProfile.Save"));
+		// The save that could not be read is reported and kept.
+		Assert.Contains(errors, error => error.StartsWith("player " + unreadable + " not converted"));
+		Assert.True(PlayerPrefs.HasKey(unreadable + "-identity"));
 
 		TKProfile player = Resolved(service.Load());
 		Assert.Equal("{\"lordLevel\":9}", player.Data);

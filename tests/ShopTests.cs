@@ -211,6 +211,7 @@ public class ShopTests : IDisposable
 		Assert.False(menus.rewardItemsDialog.gameObject.activeSelf);
 
 		dialog.ShowPurchase(pack, () => bought++);
+		Assert.True(dialog.buyBtnTxt.gameObject.activeSelf);
 		Assert.Equal("$4.99", dialog.buyBtnTxt.text);
 		Assert.False(dialog.saleOnObj.activeSelf);
 		Assert.False(dialog.bonusRewardObj.activeSelf);

@@ -39,11 +39,14 @@ namespace Renromex.LiNK
                     LoadOldPlayerSave(fileID, saveName)
                         .SaveNew()
                         .DeleteOld();
-                }
-                catch
-                { }
 
-                Debug.Log("re-saved player");
+                    Debug.Log("re-saved player");
+                }
+                catch (Exception e)
+                {
+                    // The old keys of this player stay in PlayerPrefs.
+                    Debug.LogError("player " + fileID + " not converted: " + e.Message);
+                }
             }
         }
 
