@@ -214,7 +214,7 @@ public class GearBonusEffects
 			}
 			else if(trimEffect.Contains("faster cooldowns") || trimEffect.Contains("slower cooldowns"))
 			{
-				bonusEffects.skillFasterCooldowns = ParseFirstPercent(trimEffect, -10000);
+				bonusEffects.skillFasterCooldowns = ParseFirstPercent(trimEffect, -10000) * (trimEffect.Contains("slower cooldowns") ? -1 : 1);
 			}
 			else if(trimEffect.Contains("cooldown for party"))
 			{

@@ -26,6 +26,6 @@ public class LiNKLoginSceneLoader : MonoBehaviour
 
                     SceneManager.LoadScene(sceneName);
                 },
-                delegate(Exception reason) { });
+                delegate(Exception reason) { Debug.LogError(reason.Message); });
     }
 }

@@ -25,6 +25,6 @@ public class LiNKSceneLoader : MonoBehaviour
 
                     SceneManager.LoadScene(sceneName);
                 },
-                delegate(Exception reason) { });
+                delegate(Exception reason) { Debug.LogError(reason.Message); });
     }
 }

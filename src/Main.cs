@@ -250,9 +250,10 @@ public class Main : NKSingleton<Main>
 				initialiseErrorMessage = reason.Message;
 			});
 
-			// This loop only ends when a token arrives; a null token or an exception sets the
-			// error state but leaves the loop waiting, so start-up stays suspended.
+			// Waits for a token; a null token or an exception sets the error state and stops start-up.
 			while (currentPlayerSteamToken == null) {
+				if (initialiseSucceeded == false)
+					yield break;
 				yield return null;
 			}
 

@@ -135,7 +135,8 @@ public class TKProfileService : PlayerService<TKProfile, string>
 
     void OnApplicationQuit() 
     {
-        _objectToSave = null;
+        if (_objectToSave != null)
+            Save(_objectToSave, true);
     }
     #endregion
 

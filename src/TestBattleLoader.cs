@@ -26,8 +26,8 @@ public class TestBattleLoader : MonoBehaviour {
 
         }, delegate(System.Exception reason)
         {
-            // A load failure is dropped: nothing is logged and no scene loads.
-            return;
+            // A load failure is logged and no scene loads.
+            Debug.LogError(reason.Message);
         });	
     }
 }

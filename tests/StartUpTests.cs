@@ -231,7 +231,7 @@ public class StartUpTests : IDisposable
 	}
 
 	[Fact]
-	public void SteamStartUpWaitsWhenTheProviderRejects()
+	public void SteamStartUpStopsWhenTheProviderRejects()
 	{
 		TKProfileService.onSteam = true;
 		Main main = TestHost.StartUp();

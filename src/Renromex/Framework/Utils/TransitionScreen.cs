@@ -54,11 +54,13 @@ namespace Renromex.Framework.Utils
 				_fadeIn = null;
 			}
 
-			if (_checkLoading == null)
+			// Progress updates left running by a load that was replaced restart on the new checker.
+			if (_checkLoading != null)
 			{
-				_checkLoading = checkLoading(checker);
-				StartCoroutine(_checkLoading);
+				StopCoroutine(_checkLoading);
 			}
+			_checkLoading = checkLoading(checker);
+			StartCoroutine(_checkLoading);
 
 			// The fade runs only once until hide resets it. A second show does not wait again.
 			if (_fadeOut == null)
