@@ -283,8 +283,14 @@ public class BattleModelTests : IDisposable
 	// A passive on the unit itself with one effect of each op, X fixed at 5, as the battle sets it up.
 	static void GivePassive(BUnitModel unit, params EffectModelOp[] ops)
 	{
+		GivePassive(unit, SelectionFilter.Self, ops);
+	}
+
+	// The same passive, given to the units that selection picks.
+	static void GivePassive(BUnitModel unit, SelectionFilter selection, params EffectModelOp[] ops)
+	{
 		SkillAsset asset = new SkillAsset { skillType = SkillType.Passive, settings = new SkillSettings { x = new SkillSettings.Setting { min = 5, max = 5 } } };
-		asset.applyTo.Add(new SkillApplyToGroup { selection = SelectionFilter.Self });
+		asset.applyTo.Add(new SkillApplyToGroup { selection = selection });
 		foreach (EffectModelOp op in ops)
 		{
 			asset.applyTo[0].effects.Add(new EffectModelDef { op = op, mainSkillSetting = SkillSettingType.X, damageType = DamageType.Physical });
@@ -323,10 +329,7 @@ public class BattleModelTests : IDisposable
 		{
 			enemy.stats.dodgeChance = 1;
 		}
-		SkillAsset shared = new SkillAsset { skillType = SkillType.Passive, settings = new SkillSettings { x = new SkillSettings.Setting { min = 5, max = 5 } } };
-		shared.applyTo.Add(new SkillApplyToGroup { selection = SelectionFilter.AllAllies });
-		shared.applyTo[0].effects.Add(new EffectModelDef { op = EffectModelOp.DodgeCounter, mainSkillSetting = SkillSettingType.X });
-		BPassiveSkillModelBuilder.CreatePassiveSkills(battle.team2.units.First(enemy => enemy != hits[0].applyDamageToUnit), shared, 1);
+		GivePassive(battle.team2.units.First(enemy => enemy != hits[0].applyDamageToUnit), SelectionFilter.AllAllies, EffectModelOp.DodgeCounter);
 		Assert.Equal(BBasicActionType.Dodge, ((BBasicCommand)Actions(new BApplySkillModelBuilder().BuildFromSkillModel(Skill(fighter, SkillCode.ShieldBash))).Single()).op);
 
 		foreach (BUnitModel enemy in battle.team2.units)
