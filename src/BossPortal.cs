@@ -252,7 +252,7 @@ public class BossPortal
         TKProfile player = NKDontDestroySingleton<TKProfileService>.getSingleton().Player;
         // Stores the count with time ticks divided by 1000 as a long, and the read multiplies by
         // 1000, so sub-tick precision is dropped.
-        StructWrapper<Struct<int, long>> pair = new StructWrapper<Struct<int, long>>(new Struct<int, long>(attacksLeftValue, tempNextAttackTime.Ticks / 1000L));
+        UserDataWallet<BossAttackCurrencies<int, long>> pair = new UserDataWallet<BossAttackCurrencies<int, long>>(new BossAttackCurrencies<int, long>(attacksLeftValue, tempNextAttackTime.Ticks / 1000L));
         player.LiNKAccount.Bank_SetBalances.Call(walletAccountName, pair, (error, response) =>
         {
             if (error == null)

@@ -410,7 +410,7 @@ public class HeroBattleData
 			return;
 		}
 		// Bank_AddBalances takes a signed delta, so negative values subtract.
-		kj<kv<int>> value = new kj<kv<int>>(new kv<int>(guildMarksDelta));
+		UserDataWallet<GuildMarksCurrencies<int>> value = new UserDataWallet<GuildMarksCurrencies<int>>(new GuildMarksCurrencies<int>(guildMarksDelta));
 		NKDontDestroySingleton<TKProfileService>.getSingleton().Player.LiNKAccount.Bank_AddBalances.Call(walletDataAccountName, value, delegate(HttpError error, bool response)
 		{
 			if (error == null)
@@ -432,7 +432,7 @@ public class HeroBattleData
 			completedCallback(obj: false);
 			return;
 		}
-		kj<kv<int>> value = new kj<kv<int>>(new kv<int>(guildMarksValue));
+		UserDataWallet<GuildMarksCurrencies<int>> value = new UserDataWallet<GuildMarksCurrencies<int>>(new GuildMarksCurrencies<int>(guildMarksValue));
 		NKDontDestroySingleton<TKProfileService>.getSingleton().Player.LiNKAccount.Bank_SetBalances.Call(walletDataAccountName, value, delegate(HttpError error, bool response)
 		{
 			if (error == null)

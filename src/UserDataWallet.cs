@@ -1,12 +1,12 @@
 /// <summary>
 /// Balances payload naming the wallet "UserData" (BossPortal stores attacks left and the next
-/// attack time this way); it is sent as its JSON, {"UserData":...}.
+/// attack time this way, HeroBattleData guild marks); it is sent as its JSON, {"UserData":...}.
 /// </summary>
-public class StructWrapper<T>
+public class UserDataWallet<T>
 {
 	public T UserData;
 
-	public StructWrapper(T value)
+	public UserDataWallet(T value)
 	{
 		UserData = value;
 	}
