@@ -371,15 +371,15 @@ public class BApplySkillModelBuilder
 				// When the average turn duration is below 1 the stun is shortened by that factor,
 				// with 0.1 as the floor; e.g. average 0.5 halves it, and average 0.05 cuts it to a
 				// tenth.
-				float attackTurnCount = turn.owner.CombatModel.averageTurnDuration;
+				float averageTurnDuration = turn.owner.CombatModel.averageTurnDuration;
 				float reduceFraction = 0.1f;
-				if (attackTurnCount < reduceFraction)
+				if (averageTurnDuration < reduceFraction)
                 {
 					duration *= reduceFraction;
                 }
-				else if (attackTurnCount < 1)
+				else if (averageTurnDuration < 1)
                 {
-					duration *= attackTurnCount;
+					duration *= averageTurnDuration;
 				}
 
 				// Stunning a unit can trigger its counter damage of the Stun type against the
@@ -394,7 +394,7 @@ public class BApplySkillModelBuilder
 			cmd.UpdateDebugInfo();
 
 			BDurationCommand durationCmd = new BDurationCommand();
-			durationCmd.Init(target, cmd, (float)duration);
+			durationCmd.Init(target, cmd, duration);
 			applyToUnit.actions.Add(durationCmd);
 
 		}
@@ -418,7 +418,7 @@ public class BApplySkillModelBuilder
 			cmd.UpdateDebugInfo();
 
 			BDurationCommand durationCmd = new BDurationCommand();
-			durationCmd.Init(target, cmd, (float)duration);
+			durationCmd.Init(target, cmd, duration);
 			applyToUnit.actions.Add(durationCmd);
 		}
 	}
@@ -648,12 +648,12 @@ public class BApplySkillModelBuilder
 		if (moreDamageIfHPLessThan_hp > 0)
 		{
 			bool hasHpOfAttackerParam = HasFieldParamField(skill, effect, EffectModelParamType.MoreDamageIfHPLessThan_hpOfAttacker);
-			float moreDamageDamageIfHPLessThan_damage = CalcFieldParamValue(skill, effect, EffectModelParamType.MoreDamageIfHPLessThan_damage);
+			float moreDamageIfHPLessThan_damage = CalcFieldParamValue(skill, effect, EffectModelParamType.MoreDamageIfHPLessThan_damage);
 
 			if ((hasHpOfAttackerParam && attackerTargetRef.HPPercent < moreDamageIfHPLessThan_hp) || (!hasHpOfAttackerParam && target.HPPercent < moreDamageIfHPLessThan_hp))
 			{
-				Debug.Log((hasHpOfAttackerParam ? "Attacker HP " : "Target HP ") + (hasHpOfAttackerParam ? attackerTargetRef.HPPercent.ToString("0%") : target.HPPercent.ToString("0%")) + " < " + moreDamageIfHPLessThan_hp.ToString("0%") + " => Inc damage " + moreDamageDamageIfHPLessThan_damage.ToString("0%"));
-				effectValue *= (1 + moreDamageDamageIfHPLessThan_damage);
+				Debug.Log((hasHpOfAttackerParam ? "Attacker HP " : "Target HP ") + (hasHpOfAttackerParam ? attackerTargetRef.HPPercent.ToString("0%") : target.HPPercent.ToString("0%")) + " < " + moreDamageIfHPLessThan_hp.ToString("0%") + " => Inc damage " + moreDamageIfHPLessThan_damage.ToString("0%"));
+				effectValue *= (1 + moreDamageIfHPLessThan_damage);
 			}
 		}
 
@@ -701,7 +701,7 @@ public class BApplySkillModelBuilder
 
 		// Damage is rounded up, so any positive fraction deals at least 1.
 		int damageRounded = Mathf.CeilToInt(effectValue);
-		bool hp0orLess = false;
+		bool ignoredHighResistance = false;
 
 		BDealDamageCommand dealDamageCommand = AddDealDamage(skill, damageType, damageRounded, crit, highResistance);
 		dealDamageCommand.applyDamageToUnit = targetRef;
@@ -722,7 +722,7 @@ public class BApplySkillModelBuilder
 
 			float penetrationBonus = attackerTargetRef.stats.penetration.GetRes(bonusDamageType);
 
-			bonusDamageAmount = target.CalcDamage(bonusDamageAmount, attackerTargetRef.level, targetRef.level, attackerTargetRef.stats.attack, targetRef.stats.defense, bonusDamageType, out hp0orLess, penetrationBonus);
+			bonusDamageAmount = target.CalcDamage(bonusDamageAmount, attackerTargetRef.level, targetRef.level, attackerTargetRef.stats.attack, targetRef.stats.defense, bonusDamageType, out ignoredHighResistance, penetrationBonus);
 			dealDamageCommand.AddBonusDamage(Mathf.CeilToInt(bonusDamageAmount), bonusDamageType);
 
 			// Each bonus damage type can trigger its own counter from the target.
@@ -745,12 +745,12 @@ public class BApplySkillModelBuilder
             DamageType extraDamageType = damageType;
 			// Skill reflect is a fraction of the rounded damage and is reduced by the attacker's
 			// own resistance before it is recorded.
-			float red = Mathf.CeilToInt(damageRounded * reflectDamage);
-            float pen = attackerTargetRef.stats.penetration.GetRes(extraDamageType);
-            red = attackerTargetRef.CalcRes(red, extraDamageType, out hp0orLess, pen);
+			float reflectAmount = Mathf.CeilToInt(damageRounded * reflectDamage);
+            float reflectPenetration = attackerTargetRef.stats.penetration.GetRes(extraDamageType);
+            reflectAmount = attackerTargetRef.CalcRes(reflectAmount, extraDamageType, out ignoredHighResistance, reflectPenetration);
 			if (extraDamageType != DamageType.Undefined)
 			{
-				dealDamageCommand.AddReflectDamage(Mathf.CeilToInt(red), extraDamageType);
+				dealDamageCommand.AddReflectDamage(Mathf.CeilToInt(reflectAmount), extraDamageType);
 			}
         }
         float nextAttackReflectDamage = targetRef.stats.nextAttackReflectDamagePercent;
@@ -767,7 +767,7 @@ public class BApplySkillModelBuilder
                 float revAmount = meleeReflect.isPercent ? damageRounded * meleeReflect.amount : meleeReflect.amount;
                 DamageType revDamageType = meleeReflect.damageType == DamageType.Undefined ? damageType : meleeReflect.damageType;
                 float revPenentration = attackerTargetRef.stats.penetration.GetRes(revDamageType);
-                revAmount = attackerTargetRef.CalcRes((float)revAmount, revDamageType, out hp0orLess, revPenentration);
+                revAmount = attackerTargetRef.CalcRes(revAmount, revDamageType, out ignoredHighResistance, revPenentration);
                 dealDamageCommand.AddReflectDamage(Mathf.CeilToInt(revAmount), revDamageType);
             }
         }
@@ -779,7 +779,7 @@ public class BApplySkillModelBuilder
 				float revAmount = reflect.isPercent ? damageRounded * reflect.amount : reflect.amount;
 				DamageType revDamageType = reflect.damageType == DamageType.Undefined ? damageType : reflect.damageType;
 				float revPenentration = attackerTargetRef.stats.penetration.GetRes(revDamageType);
-				revAmount = attackerTargetRef.CalcRes((float)revAmount, revDamageType, out hp0orLess, revPenentration);
+				revAmount = attackerTargetRef.CalcRes(revAmount, revDamageType, out ignoredHighResistance, revPenentration);
 				dealDamageCommand.AddReflectDamage(Mathf.CeilToInt(revAmount), revDamageType);
 			}
 		}
@@ -822,7 +822,7 @@ public class BApplySkillModelBuilder
         // reflect and life steal stay on the command.
         if (target.stats.immuneToDamageCount > 0)
         {
-            target.stats.immuneToDamageCount = target.stats.immuneToDamageCount - 1;
+            target.stats.immuneToDamageCount--;
             dealDamageCommand.isImmuneToDamage = true;
             dealDamageCommand.bonusDamage.Clear();
             dealDamageCommand.damageAmount = 0;
@@ -834,7 +834,7 @@ public class BApplySkillModelBuilder
         float increaseDamageAttack = attackerTargetRef.stats.PopIncreasedDamageForAttack();
         if (increaseDamageAttack > 0)
         {
-            dealDamageCommand.damageAmount = dealDamageCommand.damageAmount + (Mathf.CeilToInt(dealDamageCommand.damageAmount * increaseDamageAttack));
+            dealDamageCommand.damageAmount += Mathf.CeilToInt(dealDamageCommand.damageAmount * increaseDamageAttack);
         }
 
         AddCounterDamage(attackerTargetRef, target, targetRef, skill, fromCounter, damageType);
@@ -867,7 +867,7 @@ public class BApplySkillModelBuilder
 				{
 					// DistributeDamage splits one hit across the targets, e.g. 3 targets each take
 					// one third.
-					float damagePercent = 1f /(float)targetCount;
+					float damagePercent = 1f / targetCount;
 					if (AddDamage(applyGroup, skill, target, effect, null, false, 0, damagePercent) == null)
 						return false;
 				}
@@ -912,14 +912,14 @@ public class BApplySkillModelBuilder
 					BReduceResistanceCommand cmd = new BReduceResistanceCommand();
                     float resistanceAmount = CalcFieldValue(skill, effect.mainSkillSetting);
 
-					BSkillModel targetIncreaseReduceSkill;
+					BSkillModel ownerIncreaseReduceSkill;
 					SkillApplyToGroup increaseReduceApplyGroup;
 					EffectModelDef debuffReduceResistanceEffect;
 					// The owner's resistance-reduction buff adds to the debuff only when its group
 					// lists this skill.
-					if (skill.owner.GetSkillWithOp(EffectModelOp.BuffReduceTargetsResistance, out targetIncreaseReduceSkill, out increaseReduceApplyGroup, out debuffReduceResistanceEffect) && increaseReduceApplyGroup.skills.Contains(skill.SkillCode))
+					if (skill.owner.GetSkillWithOp(EffectModelOp.BuffReduceTargetsResistance, out ownerIncreaseReduceSkill, out increaseReduceApplyGroup, out debuffReduceResistanceEffect) && increaseReduceApplyGroup.skills.Contains(skill.SkillCode))
 					{
-						float resistanceBuff = CalcFieldValue(targetIncreaseReduceSkill, debuffReduceResistanceEffect.mainSkillSetting);
+						float resistanceBuff = CalcFieldValue(ownerIncreaseReduceSkill, debuffReduceResistanceEffect.mainSkillSetting);
 						resistanceAmount += resistanceBuff;
 					}
 

@@ -128,12 +128,12 @@ public class BPassiveSkillModelBuilder
             var model = new BSkillModel();
             model.Init(owner, skillAsset, skillLevel);
 
-            var the_units = new List<BUnitModel>();
+            var targets = new List<BUnitModel>();
             // Targets are resolved once, here at battle start, so the target set of a passive
             // stays fixed for the whole battle.
-            BTargetingModel.GetTargets(owner.random, owner, model, the_units, skillApplyAsset, false);
+            BTargetingModel.GetTargets(owner.random, owner, model, targets, skillApplyAsset, false);
             owner.passiveSkills.Add(model);
-            foreach (var afterUnit in the_units)
+            foreach (var target in targets)
             {
                 foreach (var effect in skillApplyAsset.effects)
                 {
@@ -152,7 +152,7 @@ public class BPassiveSkillModelBuilder
                             {
                                 var castedCmd = new BIncreaseArmorCommand();
                                 var value = CalcFieldValue(model, effect.mainSkillSetting);
-                                castedCmd.Init((float)value);
+                                castedCmd.Init(value);
                                 cmd = castedCmd;
                                 break;
                             }
@@ -172,7 +172,7 @@ public class BPassiveSkillModelBuilder
                                         Debug.LogError("Only % supported");
                                     }
 
-                                    afterUnit.stats.AddIncDamageIfTargetHpLessThan(targetHpLessThenPercent, value);
+                                    target.stats.AddIncDamageIfTargetHpLessThan(targetHpLessThenPercent, value);
                                     continue;
                                 }
                                 else
@@ -273,7 +273,7 @@ public class BPassiveSkillModelBuilder
 
                                 var castedCmd = new BIncreaseDurationCommand();
                                 castedCmd.applyToSkills = skillApplyAsset.skills;
-                                var value = (float)CalcFieldValue(model, effect.mainSkillSetting);
+                                var value = CalcFieldValue(model, effect.mainSkillSetting);
                                 castedCmd.Init(value);
                                 cmd = castedCmd;
                                 break;
@@ -282,7 +282,7 @@ public class BPassiveSkillModelBuilder
                         case EffectModelOp.IncreaseHealEffect:
                             {
                                 var castedCmd = new BIncreaseHealEffectCommand();
-                                var value = (float)CalcFieldValue(model, effect.mainSkillSetting);
+                                var value = CalcFieldValue(model, effect.mainSkillSetting);
                                 bool is_percent = GetIsPercent(model, effect.mainSkillSetting);
                                 castedCmd.Init(value, is_percent);
                                 cmd = castedCmd;
@@ -292,7 +292,7 @@ public class BPassiveSkillModelBuilder
                         case EffectModelOp.ReduceHealEffect:
                             {
                                 var castedCmd = new BReduceHealEffectCommand();
-                                var value = (float)CalcFieldValue(model, effect.mainSkillSetting);
+                                var value = CalcFieldValue(model, effect.mainSkillSetting);
                                 bool is_percent = GetIsPercent(model, effect.mainSkillSetting);
                                 castedCmd.Init(value, is_percent);
                                 cmd = castedCmd;
@@ -345,7 +345,7 @@ public class BPassiveSkillModelBuilder
                                     // start-of-skill trigger on the target instead of being
                                     // applied now. cmd is cleared so the shared apply step does
                                     // not apply it too.
-                                    afterUnit.turn.AddStartSkillChanceTrigger(cmd, chance);
+                                    target.turn.AddStartSkillChanceTrigger(cmd, chance);
                                     cmd = null;
                                     continue;
                                 }
@@ -360,7 +360,7 @@ public class BPassiveSkillModelBuilder
                                 // The reduction is fixed here from the target's defense at battle
                                 // start. Example: defense 50 and a value of 0.2 reduce defense by
                                 // 10.
-                                castedCmd.Init(model, afterUnit.stats.defense * value);
+                                castedCmd.Init(model, target.stats.defense * value);
                                 cmd = castedCmd;
                                 break;
                             }
@@ -397,7 +397,7 @@ public class BPassiveSkillModelBuilder
                                     // only for self
                                     if (isPercent)
                                     {
-                                        castedCmd.Init(model, afterUnit.stats.defense * value, skillApplyAsset.skills);
+                                        castedCmd.Init(model, target.stats.defense * value, skillApplyAsset.skills);
                                     }
                                     else
                                     {
@@ -432,7 +432,7 @@ public class BPassiveSkillModelBuilder
                                     {
                                         // Example: attack 80 with a 0.15 percent bonus passes a
                                         // flat 12.
-                                        castedCmd.Init(model, afterUnit.stats.attack * value, skillApplyAsset.skills);
+                                        castedCmd.Init(model, target.stats.attack * value, skillApplyAsset.skills);
                                     }
                                     else
                                     {
@@ -471,8 +471,7 @@ public class BPassiveSkillModelBuilder
                                 break;
                             }
 
-                        // Breaks without setting cmd, so the command from an earlier effect of
-                        // this entry, if any, goes through the apply step again.
+                        // Breaks without setting cmd, so nothing is applied below.
                         case EffectModelOp.IncreaseVampireHeal:
                             break;
 
@@ -508,7 +507,7 @@ public class BPassiveSkillModelBuilder
                                 casted_cmd.RepeatInit(currentTurn, model, effect, repCount);
                                 // Registered as a repeating turn command here, and also sent
                                 // through the shared apply step below.
-                                afterUnit.turn.AddRepeatTurnCommand(casted_cmd);
+                                target.turn.AddRepeatTurnCommand(casted_cmd);
                                 cmd = casted_cmd;
                                 break;
                             }
@@ -522,7 +521,7 @@ public class BPassiveSkillModelBuilder
                                 var y = Mathf.CeilToInt(model.CalcFieldValue(SkillSettingType.Y));
                                 var z = model.CalcFieldValue(SkillSettingType.Z);
                                 castedCmd.Init(x, y, z, model);
-                                afterUnit.turn.AddRepeatTurnCommand(castedCmd);
+                                target.turn.AddRepeatTurnCommand(castedCmd);
                                 cmd = castedCmd;
                                 break;
                             }
@@ -567,7 +566,7 @@ public class BPassiveSkillModelBuilder
                         case EffectModelOp.FindWeakness:
                             {
                                 var castedCmd = new BReduceTargetsDefenseOnAttackPercentCommand();
-                                var percent = (float)CalcFieldValue(model, effect.mainSkillSetting);
+                                var percent = CalcFieldValue(model, effect.mainSkillSetting);
                                 castedCmd.Init(percent);
                                 cmd = castedCmd;
                                 break;
@@ -578,7 +577,7 @@ public class BPassiveSkillModelBuilder
                                 var percent = CalcFieldValue(model, effect.mainSkillSetting);
                                 // The revive HP is fixed from the target's maxHP at battle start.
                                 // Example: maxHP 300 at 0.3 gives 90.
-                                castedCmd.Init(Mathf.CeilToInt(afterUnit.maxHP * percent));
+                                castedCmd.Init(Mathf.CeilToInt(target.maxHP * percent));
                                 cmd = castedCmd;
                                 break;
                             }
@@ -761,7 +760,7 @@ public class BPassiveSkillModelBuilder
                     }
                     else if (hpPercent > 0f)
                     {
-                        afterUnit.turn.AddPassiveSkillHPTrigger(cmd, hpPercent);
+                        target.turn.AddPassiveSkillHPTrigger(cmd, hpPercent);
                     }
                     else
                     {
@@ -769,16 +768,16 @@ public class BPassiveSkillModelBuilder
                         // only recorded in passiveCommands.
                         if (model.skillAsset.skillTrigger == SkillTrigger.None)
                         {
-                            cmd.Apply(afterUnit);
+                            cmd.Apply(target);
                         }
 
-                        afterUnit.turn.passiveCommands.Add(cmd);
+                        target.turn.passiveCommands.Add(cmd);
 
                         // Commands placed on enemy units are also tracked on the owner's turn, so
                         // the owner can find what it put on other units.
-                        if (owner.team != afterUnit.team)
+                        if (owner.team != target.team)
                         {
-                            owner.turn.AddPassiveTargetCommand(cmd, afterUnit);
+                            owner.turn.AddPassiveTargetCommand(cmd, target);
                         }
                     }
                 }

@@ -22,7 +22,7 @@ public class BattleModelTests : IDisposable
 	}
 
 	// A hero as the player has it: learned skills switched on, gear equipped; then its team
-	// snapshot through the first commit's Unit.CreateTeamMember.
+	// snapshot through Unit.CreateTeamMember, as the game takes it.
 	static TeamMemberDef Hero(UnitCode code, int level, int row, int column, WeaponCode weaponCode, ArmorSetCode armorCode, params (SkillCode code, int level)[] learned)
 	{
 		Unit unit = new Unit();
