@@ -212,11 +212,11 @@ public class BuyConfirmDialog : Menu {
 	{
 		// The currency-paid video alternative has a fixed price of 3 in the dialog's currency,
 		// independent of the item cost.
-		int cost = 3;
+		int videoGemsCost = 3;
 
-		if (Secure.PlayerProfile.Instance.CanAfford(cost, currencyType))
+		if (Secure.PlayerProfile.Instance.CanAfford(videoGemsCost, currencyType))
 		{
-			Secure.PlayerProfile.Instance.SubtractCurrency(cost, currencyType);
+			Secure.PlayerProfile.Instance.SubtractCurrency(videoGemsCost, currencyType);
             Secure.PlayerProfile.Instance.Save(false);
             SoundManager.PlaySFX(AudioEffectType.UI_CLICK2);
 			Hide();

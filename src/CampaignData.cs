@@ -179,7 +179,7 @@ public class CampaignData
         {
             var campaignDefD = (DynamicCampaignAsset)campaignDef;
 
-            bool meetsHeroPrereq = (int)Secure.PlayerProfile.Instance.lordLevel >= campaignDefD.minKeeperLevel;
+            bool meetsKeeperLevel = (int)Secure.PlayerProfile.Instance.lordLevel >= campaignDefD.minKeeperLevel;
             bool heroesAvailable = true;
 
             foreach (UnitCode requiredHero in campaignDefD.requiredHeroes)
@@ -201,7 +201,7 @@ public class CampaignData
                 }
             }
 
-            return IsPreRequisiteComplete() &&  meetsHeroPrereq && heroesAvailable;
+            return IsPreRequisiteComplete() &&  meetsKeeperLevel && heroesAvailable;
         }
         else
         {

@@ -157,7 +157,7 @@ public class GuildsMenu : Menu
         ++currSortOption;
         if (currSortOption == GuildSortOption.Max)
         {
-            currSortOption = 0;
+            currSortOption = GuildSortOption.TopRanking;
         }
         DisplayGuilds();
     }

@@ -225,12 +225,12 @@ public class HeroBattleData
 
 	public GuildShopItem GetGuildShopItemDataForSku(SKUGuildShopItem skuItem, bool createIfMissing)
 	{
-		foreach (GuildShopItem guildShopItemDatum in guildShopItemData)
+		foreach (GuildShopItem item in guildShopItemData)
 		{
-			if (guildShopItemDatum.skuID == skuItem.id)
+			if (item.skuID == skuItem.id)
 			{
-				guildShopItemDatum.InitSkuDef(skuItem);
-				return guildShopItemDatum;
+				item.InitSkuDef(skuItem);
+				return item;
 			}
 		}
 		if (createIfMissing)
@@ -315,13 +315,13 @@ public class HeroBattleData
 	public void Update()
 	{
 		// Catches up on every refill period that has passed. For example, with a 4 hour refill and
-		// the timer due 9 hours ago, num = 1 + 9/4 = 3 tickets. nextTicketTime then moves forward
+		// the timer due 9 hours ago, ticketsEarned = 1 + 9/4 = 3 tickets. nextTicketTime then moves forward
 		// 12 hours, to 3 hours from now, so the leftover time still counts.
 		if ((int)battleTickets < (int)SKUSettings.Instance.pvpConfig.MaxBattles && nextTicketTime <= TimeUtils.ServerTimeUTC)
 		{
-			int num = 1 + (int)((TimeUtils.ServerTimeUTC - nextTicketTime).TotalHours / (double)SKUSettings.Instance.pvpConfig.RefreshBattlesTime);
-			AddBattleTickets(num);
-			nextTicketTime = nextTicketTime.AddHours(num * SKUSettings.Instance.pvpConfig.RefreshBattlesTime);
+			int ticketsEarned = 1 + (int)((TimeUtils.ServerTimeUTC - nextTicketTime).TotalHours / (double)SKUSettings.Instance.pvpConfig.RefreshBattlesTime);
+			AddBattleTickets(ticketsEarned);
+			nextTicketTime = nextTicketTime.AddHours(ticketsEarned * SKUSettings.Instance.pvpConfig.RefreshBattlesTime);
 			profile.Save(false);
 		}
 	}
@@ -376,7 +376,7 @@ public class HeroBattleData
 		string walletDataAccountName = BossPortal.GetWalletDataAccountName();
 		if (walletDataAccountName == null)
 		{
-			completedCallback(0, arg2: false);
+			completedCallback(0, false);
 			return;
 		}
 		NKDontDestroySingleton<TKProfileService>.getSingleton().Player.LiNKAccount.Bank_GetBalances.Call(walletDataAccountName, new string[1]
@@ -387,16 +387,16 @@ public class HeroBattleData
 			if (error == null)
 			{
 				// A wallet with no guildMarks entry counts as a valid zero balance.
-				int arg = 0;
+				int walletGuildMarks = 0;
 				if (response["UserData"].currencies.ContainsKey("guildMarks"))
 				{
-					arg = (int)response["UserData"].currencies["guildMarks"];
+					walletGuildMarks = (int)response["UserData"].currencies["guildMarks"];
 				}
-				completedCallback(arg, arg2: true);
+				completedCallback(walletGuildMarks, true);
 			}
 			else
 			{
-				completedCallback(0, arg2: false);
+				completedCallback(0, false);
 			}
 		});
 	}
@@ -406,7 +406,7 @@ public class HeroBattleData
 		string walletDataAccountName = BossPortal.GetWalletDataAccountName();
 		if (walletDataAccountName == null)
 		{
-			completedCallback(obj: false);
+			completedCallback(false);
 			return;
 		}
 		// Bank_AddBalances takes a signed delta, so negative values subtract.
@@ -415,11 +415,11 @@ public class HeroBattleData
 		{
 			if (error == null)
 			{
-				completedCallback(obj: true);
+				completedCallback(true);
 			}
 			else
 			{
-				completedCallback(obj: false);
+				completedCallback(false);
 			}
 		});
 	}
@@ -429,7 +429,7 @@ public class HeroBattleData
 		string walletDataAccountName = BossPortal.GetWalletDataAccountName();
 		if (walletDataAccountName == null)
 		{
-			completedCallback(obj: false);
+			completedCallback(false);
 			return;
 		}
 		UserDataWallet<GuildMarksCurrencies<int>> value = new UserDataWallet<GuildMarksCurrencies<int>>(new GuildMarksCurrencies<int>(guildMarksValue));
@@ -437,11 +437,11 @@ public class HeroBattleData
 		{
 			if (error == null)
 			{
-				completedCallback(obj: true);
+				completedCallback(true);
 			}
 			else
 			{
-				completedCallback(obj: false);
+				completedCallback(false);
 			}
 		});
 	}

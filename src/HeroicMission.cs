@@ -93,7 +93,7 @@ public class HeroicMission : Collectable
 			double totalSeconds = GetTimeUntilCompletetion().TotalSeconds;
 			// Notifications take whole seconds as an int, so durations that are zero or do not fit
 			// in an int are not scheduled.
-			if (totalSeconds > 0.0 && totalSeconds < 2147483647.0)
+			if (totalSeconds > 0.0 && totalSeconds < int.MaxValue)
 			{
 				string formatedText = Localization.Instance.GetFormatedText("HeroicMissionsDlg.HeroReturnedMessage", new string[2]
 				{
@@ -151,7 +151,7 @@ public class HeroicMission : Collectable
 	{
 		if (TimeUtils.ServerTimeUTC >= finishTime)
 		{
-			return TimeSpan.FromSeconds(0.0);
+			return TimeSpan.Zero;
 		}
 		return finishTime - TimeUtils.ServerTimeUTC;
 	}
@@ -165,13 +165,13 @@ public class HeroicMission : Collectable
 
 	public int GetCostToFinishNow()
 	{
-		int num = Mathf.CeilToInt((float)GetTimeUntilCompletetion().TotalMinutes);
+		int minutesLeft = Mathf.CeilToInt((float)GetTimeUntilCompletetion().TotalMinutes);
 		// Up to lastMinuteCount of the remaining minutes are priced at the last-minute rate, and
 		// the rest at the normal rate. For example, with 30 minutes left, lastMinuteCount 10,
 		// per-last-minute 2 and per-minute 1, the cost is 10*2 + 20*1 = 40.
-		int num2 = ((num >= lootDef.lastMinuteCount) ? lootDef.lastMinuteCount : num);
-		int num3 = num - num2;
-		return Mathf.RoundToInt((float)num2 * lootDef.gemsToOpenPerLastMinutes + (float)num3 * lootDef.gemsToOpenPerMinute);
+		int lastMinutes = ((minutesLeft >= lootDef.lastMinuteCount) ? lootDef.lastMinuteCount : minutesLeft);
+		int normalMinutes = minutesLeft - lastMinutes;
+		return Mathf.RoundToInt(lastMinutes * lootDef.gemsToOpenPerLastMinutes + normalMinutes * lootDef.gemsToOpenPerMinute);
 	}
 
 	public LootSet GetReward()
