@@ -45,78 +45,78 @@ public class Armor : EquippableItem {
 	[JsonIgnore]
 	public override string Name {
 		get {
-			return ((ArmorSetAsset)armorDef).ArmorSetName;
+			return armorDef.ArmorSetName;
 		}
 	}
 
 	public override string GetDescription() {
-		return ((ArmorSetAsset)armorDef).Description;
+		return armorDef.Description;
 	}
 
 	public override string GetBonusDescription() {
-		return ((ArmorSetAsset)armorDef).bonusEffects.GetBonusDescription(level);
+		return armorDef.bonusEffects.GetBonusDescription(level);
 	}
 	
 	[JsonIgnore]
 	public override Sprite Icon {
 		get {
-			return ((ArmorSetAsset)armorDef).icon;
+			return armorDef.icon;
 		}
 	}
 
 	public float GetArmor() {
-		return ((ArmorSetAsset)armorDef).GetArmor(level);
+		return armorDef.GetArmor(level);
 	}
 	
 	public string GetArmorString() {
 		// The armor value is a fraction, so 0.25 is shown as "25%".
-		return (((ArmorSetAsset)armorDef).GetArmor(level) * 100f) + "%";
+		return (armorDef.GetArmor(level) * 100f) + "%";
 	}
 	
 	public override int GetBaseAttack() {
-		return ((ArmorSetAsset)armorDef).GetAttack(level);
+		return armorDef.GetAttack(level);
 	}
 	
 	public override int GetBaseDefence() {
-		return ((ArmorSetAsset)armorDef).GetDefense(level);
+		return armorDef.GetDefense(level);
 	}
 	
 	public override string GetClassString() {
-		return ArmorClassTypeParser.ToString(((ArmorSetAsset)armorDef).armorClass);
+		return ArmorClassTypeParser.ToString(armorDef.armorClass);
 	}
 	
 	public override Sprite GetClassIcon() {
 		// The sprite array is indexed by the enum's integer value, so it must be ordered like
 		// ArmorClassType.
-		return DataAsset.Instance.def.globalAssets.armorTypeSprites[(int)((ArmorSetAsset)armorDef).armorClass];
+		return DataAsset.Instance.def.globalAssets.armorTypeSprites[(int)armorDef.armorClass];
 	}
 
 	public float TotalPropertyValue(BuffPropertyType armorProperty) {
-		return ((ArmorSetAsset)armorDef).bonusEffects.TotalPropertyValue(armorProperty);
+		return armorDef.bonusEffects.TotalPropertyValue(armorProperty);
 	}
 
 	[JsonIgnore]
 	public override Rarity Rarity {
 		get {
-			return ((ArmorSetAsset)armorDef).rarity;
+			return armorDef.rarity;
 		}
 	}
 
 	public override List<UnitAsset> GetHeroesEquippableBy() {
-		return ((ArmorSetAsset)armorDef).GetHeroesEquippableBy();
+		return armorDef.GetHeroesEquippableBy();
 	}
 
 	[JsonIgnore]
 	public override int ClassType {
 		get {
-			return (int)((ArmorSetAsset)armorDef).armorClass;
+			return (int)armorDef.armorClass;
 		}
 	}
 	
 	[JsonIgnore]
 	public override int MaxLevel {
 		get {
-			return ((ArmorSetAsset)armorDef).maxLevel;
+			return armorDef.maxLevel;
 		}
 	}
 

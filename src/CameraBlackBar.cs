@@ -23,25 +23,25 @@ public class CameraBlackBar : MonoBehaviour
     /// </summary>
     private static Rect CampAspect(Rect rect, float width, float height)
     {
-        float num1 = width / height;
-        float num2 = num1 / targetAspect;
-        if ((double)num2 >= 1.0)
+        float aspect = width / height;
+        float aspectOverTarget = aspect / targetAspect;
+        if (aspectOverTarget >= 1f)
         {
-            float num3 = 1f / num2;
-            rect.width = num3;
-            rect.x = (1f - num3) / 2f;
+            float newWidth = 1f / aspectOverTarget;
+            rect.width = newWidth;
+            rect.x = (1f - newWidth) / 2f;
         }
         return rect;
     }
 
     public static Rect GetCameraRectX()
     {
-        Rect rectCamera = CampAspect(new Rect(0.0f, 0.0f, 1f, 1f), (float)Screen.width, (float)Screen.height);
+        Rect rectCamera = CampAspect(new Rect(0.0f, 0.0f, 1f, 1f), Screen.width, Screen.height);
 
         Rect safeArea = Screen.safeArea;
         // Only the height is scaled, so the safe area loses its top 10% while yMin stays put.
         safeArea.height *= 0.9f;
-        Rect inSafeArea = new Rect(safeArea.xMin / (float)Screen.width, safeArea.yMin / (float)Screen.height, safeArea.width / (float)Screen.width, safeArea.height / (float)Screen.height);
+        Rect inSafeArea = new Rect(safeArea.xMin / Screen.width, safeArea.yMin / Screen.height, safeArea.width / Screen.width, safeArea.height / Screen.height);
 
         // Intersects the aspect-clamped rect with the normalized safe area.
         rectCamera.xMin = Mathf.Max(rectCamera.xMin, inSafeArea.xMin);
@@ -50,18 +50,18 @@ public class CameraBlackBar : MonoBehaviour
         rectCamera.yMax = Mathf.Min(rectCamera.yMax, inSafeArea.yMax);
 
         // The aspect is checked again in pixels, because clipping to the safe area can change it.
-        float authority = rectCamera.width * Screen.width / (rectCamera.height * Screen.height);
-        float my = targetAspect / authority;
+        float clippedAspect = rectCamera.width * Screen.width / (rectCamera.height * Screen.height);
+        float widthScale = targetAspect / clippedAspect;
 
-        if (my < 1.0f)
+        if (widthScale < 1.0f)
         {
-            rectCamera.x += rectCamera.width * (1.0f - my) / 2;
-            rectCamera.width *= my;
+            rectCamera.x += rectCamera.width * (1.0f - widthScale) / 2;
+            rectCamera.width *= widthScale;
         }
 
 
-        float testImp = rectCamera.width * Screen.width / (rectCamera.height * Screen.height);
-        Debug.Log(testImp);
+        float finalAspect = rectCamera.width * Screen.width / (rectCamera.height * Screen.height);
+        Debug.Log(finalAspect);
 
         return rectCamera;
     }
@@ -80,14 +80,14 @@ public class CameraBlackBar : MonoBehaviour
 
         float currentAspectSAFEAREA = safeArea.width / safeArea.height;
 
-        float my = targetAspect / currentAspectSAFEAREA;
+        float widthScale = targetAspect / currentAspectSAFEAREA;
         Rect r = new Rect(safeArea.xMin / rectWidthSCREEN, safeArea.y / rectHeightSCREEN,
             safeArea.width / rectWidthSCREEN, safeArea.height / rectHeightSCREEN);
-        if (my < 1.0f)
+        if (widthScale < 1.0f)
         {
-            // A 2200x1080 safe area on a 2400-wide screen gives my 0.913. It loses 191 px, so
-            // width is 0.837 and x moves right by 0.040.
-            float widthChange = safeArea.width * (1.0f - my);
+            // A 2200x1080 safe area on a 2400-wide screen gives widthScale 0.913. It loses 191 px,
+            // so width is 0.837 and x moves right by 0.040.
+            float widthChange = safeArea.width * (1.0f - widthScale);
             safeArea.width -= widthChange;
             r.width = safeArea.width / rectWidthSCREEN;
             r.x += widthChange / rectWidthSCREEN / 2f;

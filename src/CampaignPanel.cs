@@ -71,7 +71,7 @@ public class CampaignPanel : Menu
 		cp.transform.SetParent(content.transform, false);
 		cp.gameObject.SetActive(true);
 
-		cp.CampPaneClickedEvent += new CampaignPane.CampPaneClickedEventHandler(CampPaneClicked);
+		cp.CampPaneClickedEvent += CampPaneClicked;
 
 		return cp;
 	}

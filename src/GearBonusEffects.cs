@@ -450,14 +450,14 @@ public class GearBonusEffects
 
 		foreach(DamageTypeBonus item in resistances)
 		{
-			string c = localization.GetFormatedText("Heroes.GearBonus.Resistance",
-			                                        new string[] { "Value", "Resistance" },
-			                                        new string[] { item.value.ToString("0%"), DamageTypeParser.FormatResistance(item.damageType) });
+			string resistanceText = localization.GetFormatedText("Heroes.GearBonus.Resistance",
+			                                                     new string[] { "Value", "Resistance" },
+			                                                     new string[] { item.value.ToString("0%"), DamageTypeParser.FormatResistance(item.damageType) });
 			if(item.value < 0)
 			{
-				c = c.Replace("+", string.Empty);
+				resistanceText = resistanceText.Replace("+", string.Empty);
 			}
-			upgradeDescription.Add(c);
+			upgradeDescription.Add(resistanceText);
 		}
 
 		foreach(DamageType dmgType in damageTypes)

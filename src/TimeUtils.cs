@@ -145,12 +145,12 @@ public class TimeUtils
 
     public static DateTime GetNextWeekDateTime(DayOfWeek day)
     {
-        DateTime day1 = GetNextMidnightDateTime();
+        DateTime nextMidnight = GetNextMidnightDateTime();
         // Adding 7 keeps the modulo non-negative: with the reset on Friday and day Monday, (1 - 5
         // + 7) % 7 = 3.
-        int daysToAdd = ((int)day - (int)day1.DayOfWeek + 7) % 7;
+        int daysToAdd = ((int)day - (int)nextMidnight.DayOfWeek + 7) % 7;
 
-        return day1.AddDays(daysToAdd);
+        return nextMidnight.AddDays(daysToAdd);
     }
 
     public static bool IsMinDate(DateTime date)

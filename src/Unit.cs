@@ -257,7 +257,7 @@ public class Unit : Collectable, CombineItem {
 		return dodgeBonus;
 	}
 	public float GetDodgeChance() {
-		return ((UnitAsset)unitAsset).dodgeChance;
+		return unitAsset.dodgeChance;
 	}
 
 	public float GetCritChance() {
@@ -331,7 +331,7 @@ public class Unit : Collectable, CombineItem {
 			if(unitType == UnitType.Monster) {
 				// Monster value is level squared times goldMult, capped by rarity. For example,
 				// level 10 with goldMult 2.5 gives 250, unless maxPrice is lower.
-				return Mathf.Min(maxPrice, (int)((int)level * (int)level * unitAsset.goldMult));
+				return Mathf.Min(maxPrice, (int)(level * level * unitAsset.goldMult));
 			} else if(unitType == UnitType.Defense) {
 				// Defense units need a craftingRecipe on their asset, or this throws.
 				return Mathf.Min(maxPrice, unitAsset.craftingRecipe.GetItemSellValue(level, Rarity));
