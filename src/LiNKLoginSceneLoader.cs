@@ -16,7 +16,7 @@ public class LiNKLoginSceneLoader : MonoBehaviour
     {
         NKDontDestroySingleton<TKProfileService>.getSingleton().Load()
             .Then(
-                delegate (TKProfile valid)
+                delegate (TKProfile profile)
                 {
                     if (NKDontDestroySingleton<TKProfileService>.getSingleton().Player == null)
                     {

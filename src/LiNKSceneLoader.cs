@@ -15,7 +15,7 @@ public class LiNKSceneLoader : MonoBehaviour
     private void Start()
     {
         NKDontDestroySingleton<TKProfileService>.getSingleton().Load()
-            .Then(delegate(TKProfile valid)
+            .Then(delegate(TKProfile profile)
                 {
                     if (NKDontDestroySingleton<TKProfileService>.getSingleton().Player == null)
                     {

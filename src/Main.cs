@@ -98,8 +98,6 @@ public class Main : NKSingleton<Main>
 		NKSingleton<Main>.Instance.gameObject.AddComponent<FirebaseHandler>();
 
 		InternetConnectivity.Create();
-
-		new List<long>();
 	}
 
 	/// <summary>
@@ -186,10 +184,8 @@ public class Main : NKSingleton<Main>
 		initialiseProgress = 0.43f;
 		TKProfileService liNKService = NKDontDestroySingleton<TKProfileService>.getSingleton();
 
-		// The settings hold these periods as non-integers and the casts truncate them, for example
-		// 59.9 becomes 59 seconds.
-		liNKService.Options.AutoCheckPlaySessionPeriodSeconds = (int)NKDontDestroySingleton<SKUSettingsManager>.getSingleton().GameConfig.playSessionSyncInterval;
-		liNKService.Options.AutoSyncPeriodSeconds = (int)NKDontDestroySingleton<SKUSettingsManager>.getSingleton().GameConfig.dataSyncInterval;
+		liNKService.Options.AutoCheckPlaySessionPeriodSeconds = NKDontDestroySingleton<SKUSettingsManager>.getSingleton().GameConfig.playSessionSyncInterval;
+		liNKService.Options.AutoSyncPeriodSeconds = NKDontDestroySingleton<SKUSettingsManager>.getSingleton().GameConfig.dataSyncInterval;
 
 		AuthenticationProviderToken token = null;
 

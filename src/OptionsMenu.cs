@@ -58,8 +58,6 @@ public class OptionsMenu : Menu
 
 	public void cboResolution_changed(int index)
 	{
-		PlayerOptions options = Secure.PlayerProfile.Instance.options;
-
 		// Applies the chosen entry from resolutions at the current full-screen state, then reloads
 		// the menus scene so layout is rebuilt at the new size.
 		Screen.SetResolution(resolutions[index].width,resolutions[index].height, Screen.fullScreen);

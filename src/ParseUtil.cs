@@ -9,9 +9,9 @@ public class ParseUtil
     /// "1,2,3" gives [1, 2, 3]. Every piece must parse, so an empty string or a trailing comma
     /// throws.
     /// </summary>
-    public static List<int> ParseIntList(string type)
+    public static List<int> ParseIntList(string text)
     {
-        var parsed = type.Split(",".ToCharArray());
+        var parsed = text.Split(",".ToCharArray());
         var result = new List<int>();
 
         foreach (var item in parsed)

@@ -12,7 +12,7 @@ public class TestBattleLoader : MonoBehaviour {
     {
         // Loads the profile with no authentication token, then opens the battle scene only if a
         // player exists.
-        NKDontDestroySingleton<TKProfileService>.getSingleton().Load((AuthenticationProviderToken)null).Then(delegate(TKProfile valid)
+        NKDontDestroySingleton<TKProfileService>.getSingleton().Load().Then(delegate(TKProfile profile)
         {
             if (NKDontDestroySingleton<TKProfileService>.getSingleton().Player == null)
             {

@@ -11,7 +11,7 @@ namespace RenroMex.NetStore
 		private int skuId;
 		private Environments environment;
 
-		// The only caller passes null for the fifth argument, so its type is unknown. The stand-in service answers at
+		// The only caller passes null for the fifth argument, so its type is unknown. The online service answers at
 		// once, so the signature and the timeout are not used.
 		public SkuSettingsHelper(int appId, int skuId, string skuSignature, Environments environment, object unknown, int timeoutSeconds)
 		{

@@ -179,9 +179,9 @@ namespace Renromex.LiNK
             // The inner layer is Base64, then Codec, then JSON of T, nested inside the same
             // encoding of the wrapper.
             byte[] bytes = Convert.FromBase64String(fileModel.encodedContent);
-            string obj = Codec.Decode(bytes);
+            string json = Codec.Decode(bytes);
 
-            return JsonConvert.DeserializeObject<T>(obj);
+            return JsonConvert.DeserializeObject<T>(json);
         }
 
         private static OldFileModel LoadOldFileModel(string name)
@@ -195,9 +195,9 @@ namespace Renromex.LiNK
                 return null;
             }
 
-            string str = Codec.Decode(bytes);
+            string json = Codec.Decode(bytes);
 
-            return JsonConvert.DeserializeObject<OldFileModel>(str);
+            return JsonConvert.DeserializeObject<OldFileModel>(json);
         }
     }
 }

@@ -3,25 +3,25 @@ using System;
 namespace Renromex.Players.Utils
 {
 	/// <summary>
-	/// Makes the password of an encoded file from its parts, in order; the only caller passes null
-	/// for a and b, and c gives the app ID as a string.
+	/// Makes the password of an encoded file from its parts, in order; the callers pass null for
+	/// the first two parts, and the last gives the app ID as a string.
 	/// </summary>
 	public class PasswordGenerator
 	{
-		private object a;
-		private object b;
-		private Func<string> c;
+		private object firstPart;
+		private object secondPart;
+		private Func<string> getLastPart;
 
-		public PasswordGenerator(object a, object b, Func<string> c)
+		public PasswordGenerator(object firstPart, object secondPart, Func<string> getLastPart)
 		{
-			this.a = a;
-			this.b = b;
-			this.c = c;
+			this.firstPart = firstPart;
+			this.secondPart = secondPart;
+			this.getLastPart = getLastPart;
 		}
 
 		public string Generate()
 		{
-			return string.Concat(a, b, c == null ? null : c());
+			return string.Concat(firstPart, secondPart, getLastPart == null ? null : getLastPart());
 		}
 	}
 }
