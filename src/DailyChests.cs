@@ -5,7 +5,6 @@ using System.Xml;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UE = System.Xml.Serialization;
 using System.Xml.Serialization;
 using Secure;
 using Newtonsoft.Json;

@@ -379,7 +379,7 @@ public class HeroBattleData
 			completedCallback(0, false);
 			return;
 		}
-		NKDontDestroySingleton<TKProfileService>.getSingleton().Player.LiNKAccount.Bank_GetBalances.Call(walletDataAccountName, new string[1]
+		NKDontDestroySingleton<TKProfileService>.getSingleton().Player.LiNKAccount.Bank_GetBalances.Call(walletDataAccountName, new string[]
 		{
 			"UserData"
 		}, delegate(HttpError error, Dictionary<string, WalletModel> response)

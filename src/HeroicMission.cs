@@ -95,11 +95,11 @@ public class HeroicMission : Collectable
 			// in an int are not scheduled.
 			if (totalSeconds > 0.0 && totalSeconds < int.MaxValue)
 			{
-				string formatedText = Localization.Instance.GetFormatedText("HeroicMissionsDlg.HeroReturnedMessage", new string[2]
+				string formatedText = Localization.Instance.GetFormatedText("HeroicMissionsDlg.HeroReturnedMessage", new string[]
 				{
 					"HeroName",
 					"MissionName"
-				}, new string[2]
+				}, new string[]
 				{
 					HeroTypeR.GetString(heroAssigned),
 					areaDef.ItemName
