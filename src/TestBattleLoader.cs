@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Renromex.LiNK;
-using Renromex.LiNK.AuthenticationProviders;
 using Renromex.Framework.Utils;
 
 

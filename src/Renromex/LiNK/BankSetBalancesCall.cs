@@ -21,7 +21,7 @@ namespace Renromex.LiNK
 			this.add = add;
 		}
 
-		// balances is a UserDataWallet<GuildMarksCurrencies<int>> or a UserDataWallet<BossAttackCurrencies<int, long>> payload.
+		// balances is a UserDataWallet of GuildMarksCurrencies or of BossAttackCurrencies.
 		public void Call(string accountName, object balances, Action<HttpError, bool> callback)
 		{
 			HttpError.Answer(() =>
